@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UIItemRow : MonoBehaviour
+{
+    public UIItemCell[] _slotList;
+
+}
