@@ -347,7 +347,7 @@ public class UIRootLobby : MonoBehaviour
             }
         }
 
-        UIRootLoading._gLoadingType = UIRootLoading.eLOADING_TYPE.Normal;
+        UIRootLoading._gLoadingType = 0;
         PlaySpeedChanger.Set(1f);
 
         MGSound.instance.playBgm("BGM_Lobby");

@@ -328,7 +328,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		UserData._myHeroDeckList.Add(UICursorData._pickHeroName);
 		PlayerPrefEx.setList("_myHeroDeckList", UserData._myHeroDeckList);
 		GameSceneClass._gMGGame._gStageManager.addHero(UICursorData._pickHeroName);
-		GameSceneClass._gLobbyUiRoot.SetHeroFaceCut(UICursorData._pickHeroName.ToString(), isAddHero: true);
+		GameSceneClass._gLobbyUiRoot.SetHeroFaceCut(UICursorData._pickHeroName.ToString(), bOnOff: true);
 		updateHeroData();
 	}
 
@@ -338,7 +338,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		UserData._myHeroDeckList.Remove(UICursorData._pickHeroName);
 		PlayerPrefEx.setList("_myHeroDeckList", UserData._myHeroDeckList);
 		GameSceneClass._gMGGame._gStageManager.delHero(UICursorData._pickHeroName);
-		GameSceneClass._gLobbyUiRoot.SetHeroFaceCut(UICursorData._pickHeroName.ToString(), isAddHero: false);
+		GameSceneClass._gLobbyUiRoot.SetHeroFaceCut(UICursorData._pickHeroName.ToString(), bOnOff: false);
 		UserData._myHeroData[eHeroName]._myDeckNum = 0;
 		PlayerPrefEx.setDic("_myHeroData", UserData._myHeroData);
 		updateHeroData();

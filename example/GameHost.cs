@@ -1,0 +1,390 @@
+using System;
+using System.Collections.Generic;
+using Spine.Unity;
+using UIRootGames;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+// Plays Unity's part: prefabs, scenes, the first object and the frames.
+public static class GameHost
+{
+    public const float FrameTime = 1f / 30f;
+
+    public static void Start()
+    {
+        EngineLoop.Reset();
+        Global._prefabDic.Clear();
+        Global._sprDic.Clear();
+        Global._SSdDic.Clear();
+        Global._spineBldgDic.Clear();
+        RegisterPrefabs();
+        RegisterScenes();
+        new GameObject("MGScene").AddComponent<MGScene>();
+        for (int i = 0; GameSceneClass._gMGGame == null; i++)
+        {
+            if (i > 900)
+                throw new InvalidOperationException("the lobby did not come up");
+            EngineLoop.RunFrame(FrameTime);
+        }
+        RunFrames(2);
+    }
+
+    public static void RunFrames(int n)
+    {
+        for (int i = 0; i < n; i++)
+            EngineLoop.RunFrame(FrameTime);
+    }
+
+    public static void RunSeconds(float s)
+    {
+        RunFrames((int)Math.Ceiling(s / FrameTime));
+    }
+
+    public static void Click(Button b)
+    {
+        EventSystem.current.SetSelectedGameObject(b.gameObject);
+        b.onClick.Invoke();
+    }
+
+    public static void RegisterScenes()
+    {
+        SceneManager.RegisterScene("Loading", BuildLoading);
+        SceneManager.RegisterScene("MainScene", BuildMain);
+    }
+
+    public static void RegisterPrefabs()
+    {
+        foreach (ePrefabs k in Enum.GetValues(typeof(ePrefabs)))
+        {
+            int v = (int)k;
+            if (k == ePrefabs.None || k == ePrefabs.Castle || k == ePrefabs.towerMax || k == ePrefabs.heroStart || k == ePrefabs.heroMax)
+                continue;
+            GameObject go = Resources.CreatePrefab("Prefabs/" + k);
+            if (v >= (int)ePrefabs.BaseBlank)
+            {
+                CONCharacter ch = k == ePrefabs.BaseBlank ? go.AddComponent<CONBoss>()
+                    : k == ePrefabs.MinionHumanSword ? go.AddComponent<CONMinionHumanSword>() : go.AddComponent<CONCharacter>();
+                ch._myKind = k;
+                continue;
+            }
+            switch (k)
+            {
+                case ePrefabs.MainCamera:
+                    go.AddComponent<Camera>();
+                    break;
+                case ePrefabs.HeroBtnBattle:
+                    go.AddComponent<Button>();
+                    go.AddComponent<UIHeroBtnBattle>();
+                    Path(go, "Frame/Hero").AddComponent<Image>();
+                    break;
+                case ePrefabs.NewHeroUx:
+                    UIShowHeroBtn h = go.AddComponent<UIShowHeroBtn>();
+                    CardButtons(h.levelupOnBtnObj, h.equipBtnObj, h.removeBtnObj);
+                    Path(go, "Frame/IMG_Icon/Hero").AddComponent<SkeletonGraphic>();
+                    break;
+                case ePrefabs.NewTowerUx:
+                    UIShowTowerBtn t = go.AddComponent<UIShowTowerBtn>();
+                    CardButtons(t.levelupOnBtnObj, t.equipBtnObj, t.removeBtnObj);
+                    Objs(t.starGradeObj.transform, "Star", 3);
+                    Path(go, "Frame/IMG_Icon/Tower").AddComponent<SkeletonGraphic>();
+                    break;
+                case ePrefabs.UIMap:
+                    go.AddComponent<UIMap>();
+                    break;
+                case ePrefabs.UIMapTutorial:
+                    go.AddComponent<UIMapTutorial>()._goPages = Objs(go.transform, "Page", 2);
+                    break;
+                case ePrefabs.UIItemTutorial:
+                    UIItemTutorial it = go.AddComponent<UIItemTutorial>();
+                    it._imgList = Objs(go.transform, "Img", 6);
+                    it._btnList = Objs(go.transform, "Hand", 6);
+                    break;
+                case ePrefabs.UIInfinityPopup:
+                    go.AddComponent<UIInfinityPopup>();
+                    break;
+                case ePrefabs.UIBossPopup:
+                    go.AddComponent<UIBossPopup>();
+                    break;
+            }
+        }
+    }
+
+    static void CardButtons(GameObject levelUp, GameObject equip, GameObject remove)
+    {
+        levelUp.AddComponent<Button>();
+        Add<Text>(levelUp.transform, "moneyText");
+        equip.AddComponent<Button>();
+        remove.AddComponent<Button>();
+    }
+
+    public static void BuildLoading()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        GameObject root = new GameObject("LoadingCanvas");
+        UIRootLoading l = Add<UIRootLoading>(root.transform, "UIRootLoading");
+        l._loadingTypeObj = Objs(l.transform, "LoadingType", 2);
+        l._loadingTooltipObj = Objs(l.transform, "Tooltip", 5);
+        l._loadingSpineRes = Resources.LoadAll<SkeletonDataAsset>("Spine/Units");
+    }
+
+    public static void BuildMain()
+    {
+        new GameObject("EventSystem").AddComponent<EventSystem>();
+        List<GameObject> hide = new List<GameObject>();
+        if (GameSceneClass._gLevelUpBtn == null)
+        {
+            UILevelUp lv = new GameObject("UILevelUp").AddComponent<UILevelUp>();
+            lv._cg = lv.gameObject.AddComponent<CanvasGroup>();
+            Add<Button>(lv.transform, "10LvButton").onClick.AddListener(lv.OnClickLv10);
+            Add<Button>(lv.transform, "100LvButton").onClick.AddListener(lv.OnClickLv100);
+            hide.Add(lv.gameObject);
+        }
+        if (GameSceneClass._gUIItemInfoPopup == null)
+        {
+            UIItemInfoPopup ip = new GameObject("UIItemInfoPopup").AddComponent<UIItemInfoPopup>();
+            Transform t = ip.transform;
+            ip._enhanceBtn.AddComponent<Button>();
+            ip._imgList = Comps<Image>(t, "Img", 3);
+            ip._txtName = Comps<Text>(t, "Name", 2);
+            ip._ratingStarList = Comps<Text>(t, "Star", 5);
+            ip._txtOptionList = Comps<Text>(t, "Option", 5);
+            ip._txtGemOptionList = Comps<Text>(t, "GemOption", 5);
+            ip._layout = Objs(t, "Layout", 3);
+            ip._cell = Add<UIItemCell>(t, "Cell");
+            ip._particle = Comps<ParticlePlay>(t, "Particle", 2);
+            ip._identifyParicle = Add<ParticlePlay>(t, "IdentifyParticle");
+            hide.Add(ip.gameObject);
+        }
+        if (GameSceneClass._gUIItemRemovePopup == null)
+        {
+            UIItemRemovePopup rp = new GameObject("UIItemRemovePopup").AddComponent<UIItemRemovePopup>();
+            rp._itemImgList = Comps<Image>(rp.transform, "Img", 3);
+            hide.Add(rp.gameObject);
+        }
+        if (GameSceneClass._gUIKeyPopup == null)
+        {
+            UIKeyPopup kp = new GameObject("UIKeyPopup").AddComponent<UIKeyPopup>();
+            kp._txtPriceList = Comps<Text>(kp.transform, "Price", 3);
+            kp._txtDescList = Comps<Text>(kp.transform, "Desc", 3);
+            hide.Add(kp.gameObject);
+        }
+
+        Transform c = new GameObject("Canvas").transform;
+        UIRoot root = Add<UIRoot>(c, "UIRoot");
+        root._simpleAlertClone = Add<UISimpleAlert>(root.transform, "UISimpleAlert", false);
+
+        UIRootLobby lobby = Add<UIRootLobby>(c, "UIRootLobby");
+        Transform l = lobby.transform;
+        lobby.popupCloseScreenObj.AddComponent<Button>();
+        lobby.subPopupShadowObj.AddComponent<Button>();
+        GameObject[] tabObjs = { lobby.tabBtnBaseObj, lobby.tabBtnHeroObj, lobby.tabBtnTowerObj, lobby.tabBtnShopObj, lobby.tabBtnItemObj };
+        Toggle[] tabs = new Toggle[5];
+        for (int i = 0; i < 5; i++)
+            tabs[i] = tabObjs[i].AddComponent<Toggle>();
+        tabs[0].isOn = true;
+
+        Transform frame = lobby.mainFrameObj.transform;
+        UIBoard castle = Add<UIBoard>(frame, "CastleBoard");
+        UIBoard heroBoard = Add<UIBoard>(frame, "HeroBoard");
+        UITowerBoard towerBoard = Add<UITowerBoard>(frame, "TowerBoard");
+        UIBoard shop = Add<UIBoard>(frame, "ShopBoard");
+        lobby._lobbyBoards = new UIBoard[] { castle, heroBoard, towerBoard, shop };
+        lobby._gridHeroObj.transform.SetParent(heroBoard.transform, false);
+        lobby._gridHeroObj.AddComponent<UIBtnConHeroView>();
+        lobby._gridTowerObj.transform.SetParent(towerBoard.transform, false);
+        lobby._gridTowerObj.AddComponent<UIBtnConTowerView>();
+        towerBoard._grid = lobby._gridTowerObj.transform;
+
+        ePrefabs[] minions = { ePrefabs.MinionHumanBow, ePrefabs.MinionHumanSword, ePrefabs.MinionHumanBomb, ePrefabs.MinionCatapult };
+        lobby._minionCellList = Comps<UILobbyMinionCell>(castle.transform, "MinionCell", 4);
+        for (int i = 0; i < 4; i++)
+            lobby._minionCellList[i]._minionKind = minions[i];
+
+        Transform shadow = lobby._towerEquipShadowObj.transform;
+        lobby._towerEquipShadowObj.SetActive(false);
+        Transform[] at = { l, castle.transform, castle.transform, shadow, l, l, l, l, l, l, l, towerBoard.transform, towerBoard.transform, l, castle.transform, towerBoard.transform };
+        lobby._myButtons = new Button[at.Length];
+        for (int i = 0; i < at.Length; i++)
+        {
+            string n = ((UIRootLobby.eLobbyButtons)i).ToString();
+            lobby._myButtons[i] = Add<Button>(at[i], n, !n.StartsWith("Pick") || n == "PickGate");
+        }
+        lobby._myButtons[(int)UIRootLobby.eLobbyButtons.Return].interactable = false;
+        lobby.heroFaceImgObjs = Comps<Image>(l, "FaceCut", 5);
+
+        Transform sub = lobby.subPopupObj.transform;
+        lobby.subPopupObj.SetActive(false);
+        lobby.heroDetailPopupObj.transform.SetParent(sub, false);
+        lobby.heroDetailPopupObj.AddComponent<UIHeroDetailPopup>();
+        lobby.towerDetailPopupObj.transform.SetParent(sub, false);
+        lobby.towerDetailPopupObj.AddComponent<UITowerDetailPopup>();
+
+        lobby._towerBuildPopupObj = Add<UIPopupTowerBuild>(l, "UIPopupTowerBuild", false);
+        lobby._heroGetPopupObj = Add<UIPopupHeroGet>(l, "UIPopupHeroGet", false);
+        lobby._adsPopupObj = Add<UIPopupAds>(l, "UIPopupAds", false);
+        lobby._notifyPopupObj = Add<UIPopupNotify>(l, "UIPopupNotify", false);
+        lobby._notifyPopupObj._notifyIcons = Objs(lobby._notifyPopupObj.transform, "Icon", 2);
+        On<UIPopupFirstReward>(lobby._firstRewardPopupObj);
+        On<UIPopupReturn>(lobby._returnPopupObj);
+        lobby._towerRemovePopupObj.SetActive(false);
+        lobby._shopPopupObj = Add<UIPopupShop>(l, "UIPopupShop", false);
+        lobby._purchasedPopupObj = Add<UIPopupPurchased>(l, "UIPopupPurchased", false);
+        lobby._purchasedPopupObj._iconObjs = Objs(lobby._purchasedPopupObj.transform, "Icon", 5);
+        lobby._purchasedPopupObj._setIcon = Objs(lobby._purchasedPopupObj.transform, "SetIcon", 5);
+        lobby._nickEditPopupObj = Add<UIPopupNickEdit>(l, "UIPopupNickEdit", false);
+        lobby._waveTestObj.SetActive(false);
+        Add<UIShowVersion>(l, "UIShowVersion");
+
+        UITalents tal = Add<UITalents>(l, "UITalents", false);
+        for (int i = 0; i < DBLoader.talentsDts.Count; i++)
+        {
+            GameObject cell = Child(tal.transform, "TalentsCell" + i);
+            cell.AddComponent<Button>();
+            tal._cellList.Add(cell.AddComponent<UITalentsCell>());
+        }
+
+        UISkinShopPopup skin = Add<UISkinShopPopup>(l, "UISkinShopPopup", false);
+        skin._lobbySpineList = Comps<SkeletonGraphic>(skin.transform, "LobbySpine", 5);
+        skin._lobbyTxtNameList = Comps<Text>(skin.transform, "LobbyName", 5);
+        skin._lobbyLockList = Objs(skin.transform, "LobbyLock", 3);
+        skin._cell.SetActive(false);
+        skin._cell.AddComponent<UISkinShopCell>()._spine = Comps<SkeletonGraphic>(skin._cell.transform, "Spine", 5);
+
+        GameObject itemBoard = Child(frame, "ItemBoard");
+        UIItemBoard items = itemBoard.AddComponent<UIItemBoard>();
+        items._tab = Comps<Toggle>(itemBoard.transform, "Tab", 2);
+        items._storageTab = Comps<Toggle>(itemBoard.transform, "StorageTab", 5);
+        items._uiEquipment = Add<UIEquipment>(itemBoard.transform, "UIEquipment");
+        On<UIStorageSlotAdd>(items._goStoragePopup);
+        UIItemBoxBoard boxes = Add<UIItemBoxBoard>(itemBoard.transform, "UIItemBoxBoard");
+        for (int i = 0; i < 3; i++)
+            boxes._boxList.Add(Add<UIItemBox>(boxes.transform, "Box" + i));
+
+        UIRootTown town = Add<UIRootTown>(c, "UIRootTown");
+        town._goTownLayout.SetActive(false);
+        town._goNoti.SetActive(false);
+        town._basePopup = Comps<UITownBasePopup>(town.transform, "UITownBasePopup", 2);
+        foreach (UITownBasePopup bp in town._basePopup)
+        {
+            bp.gameObject.SetActive(false);
+            bp._sidePopup = Add<UITownSidePopup>(bp.transform, "UITownSidePopup");
+            bp._sidePopup._basePopup = bp;
+            bp._sidePopup._goCellClone.SetActive(false);
+            bp._sidePopup._goCellClone.AddComponent<UITownCell>();
+        }
+        UITownTutorial tt = Add<UITownTutorial>(town.transform, "UITownTutorial", false);
+        tt._btnList = Objs(tt.transform, "Hand", 5);
+        tt._goImgList = Objs(tt.transform, "Img", 5);
+        tt._txtSucc1.AddComponent<Text>();
+        tt._txtSucc2.AddComponent<Text>();
+        town._townTutorial = tt;
+        Add<UITownSubUi>(c, "UITownSubUi");
+
+        UIRootGame game = Add<UIRootGame>(c, "UIRootGame", false);
+        Transform g = game.transform;
+        game._uiAutoSkill = Add<UIAutoSkill>(g, "UIAutoSkill");
+        game._uiEtcAutoSkill = Add<UIEtcAutoSkillButton>(g, "UIEtcAutoSkillButton");
+        UIShowMyWP wp = Add<UIShowMyWP>(g, "UIShowMyWP");
+        wp._gageLine = Trs(wp.transform, "GageLine", 10);
+        Add<UIShowWaveTimer>(g, "UIShowWaveTimer");
+        Add<UIShowStageNumber>(g, "UIShowStageNumber");
+        Add<UIShowRemainMonster>(g, "UIShowRemainMonster");
+        Add<UIShowMonsterLevel>(g, "UIShowMonsterLevel");
+
+        UIRootTopBar top = Add<UIRootTopBar>(c, "UIRootTopBar");
+        Transform tb = top.transform;
+        top._profilePopupObj = Add<UIPopupMyProfile>(tb, "UIPopupMyProfile", false);
+        top._changeNickPopupObj = lobby._nickEditPopupObj.gameObject;
+        top._buffBarObj = Add<UIBuffBar>(tb, "UIBuffBar");
+        top._moreBtnObj.SetActive(false);
+        top._shopTabs = Comps<Toggle>(shop.transform, "ShopTab", 4);
+        UIShowPause pause = On<UIShowPause>(top._pausePopupObj);
+        pause._myButtons = Named(pause.transform, "ResumeButton", "RestartButton", "MainMenuButton");
+        UIShowOption opt = Add<UIShowOption>(tb, "UIShowOption", false);
+        opt._myButtons = Named(opt.transform, "BgmButton", "EffButton", "RateusButton", "NoticeButton", "CafeButton", "QuestionButton", "ButtonClose");
+        UIPopupQuit quit = Add<UIPopupQuit>(tb, "UIPopupQuit", false);
+        quit._myButtons = Named(quit.transform, "YesButton", "NoButton");
+        UIPopupNetConnect net = Add<UIPopupNetConnect>(tb, "UIPopupNetConnect", false);
+        net._myButtons = Named(net.transform, "ReConnectButton", "CloseButton");
+        UIPopupRateUs rate = Add<UIPopupRateUs>(tb, "UIPopupRateUs", false);
+        rate._starIconBtns = Objs(rate.transform, "StarBtn", 5);
+        foreach (GameObject s in rate._starIconBtns)
+            s.AddComponent<Button>();
+        rate.starImgs = Comps<Image>(rate.transform, "StarImg", 5);
+        UIPopupRank rank = Add<UIPopupRank>(tb, "UIPopupRank", false);
+        rank._cellClone = Add<UIRankCell>(rank.transform, "RankCell", false);
+        Add<UIPopupSetting>(tb, "UIPopupSetting", false);
+        Add<UIPopupDevNotiPopup>(tb, "UIPopupDevNotiPopup", false);
+        Add<UIServerNotiPopup>(tb, "UIServerNotiPopup");
+        Add<UIPostPopup>(tb, "UIPostPopup");
+        Add<UIShowTowerCost>(Add<UIBuildTower>(tb, "UIBuildTower").transform, "UIShowTowerCost");
+        Add<UICurrency>(c, "UICurrency");
+
+        SceneWiring w = new GameObject("SceneWiring").AddComponent<SceneWiring>();
+        w._hide = hide.ToArray();
+        w._tabs = tabs;
+        w._boards = new GameObject[] { castle.gameObject, heroBoard.gameObject, towerBoard.gameObject, shop.gameObject, itemBoard };
+    }
+
+    static GameObject Child(Transform parent, string name, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null)
+            go.transform.SetParent(parent, false);
+        go.SetActive(active);
+        return go;
+    }
+
+    static T Add<T>(Transform parent, string name, bool active = true) where T : Component
+    {
+        return Child(parent, name, active).AddComponent<T>();
+    }
+
+    static T On<T>(GameObject go) where T : Component
+    {
+        go.SetActive(false);
+        return go.AddComponent<T>();
+    }
+
+    static GameObject Path(GameObject root, string path)
+    {
+        Transform t = root.transform;
+        foreach (string n in path.Split('/'))
+            t = t.Find(n) ?? Child(t, n).transform;
+        return t.gameObject;
+    }
+
+    static GameObject[] Objs(Transform parent, string name, int n)
+    {
+        GameObject[] a = new GameObject[n];
+        for (int i = 0; i < n; i++)
+            a[i] = Child(parent, name + i);
+        return a;
+    }
+
+    static T[] Comps<T>(Transform parent, string name, int n) where T : Component
+    {
+        T[] a = new T[n];
+        for (int i = 0; i < n; i++)
+            a[i] = Add<T>(parent, name + i);
+        return a;
+    }
+
+    static Transform[] Trs(Transform parent, string name, int n)
+    {
+        Transform[] a = new Transform[n];
+        for (int i = 0; i < n; i++)
+            a[i] = Child(parent, name + i, false).transform;
+        return a;
+    }
+
+    static Button[] Named(Transform parent, params string[] names)
+    {
+        Button[] a = new Button[names.Length];
+        for (int i = 0; i < names.Length; i++)
+            a[i] = Add<Button>(parent, names[i]);
+        return a;
+    }
+}

@@ -1,0 +1,77 @@
+using GameDataEditor;
+using NiobiumStudios;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class MGScene : MonoBehaviour
+{
+    public static MGScene instance;
+
+    public Transform _uiRootTransform;
+    public Transform _subUiTs;
+    public eSceneName _curScene;
+    public bool _tutirial;
+
+    private eSceneName _nextScene;
+    private GameObject _loadingObj;
+
+    private void Awake()
+    {
+        instance = this;
+        DontDestroyOnLoad(gameObject);
+
+        //데이터 로드
+        GDEDataManager.Init("gde_data");
+        DBLoader.Init();
+        DBLoader.Load();
+        DBLoader.setPrefabDic(Resources.LoadAll("Prefabs"));
+        DBLoader.setSpriteDic(Resources.LoadAll<Sprite>("Sprites"));
+        DBLoader.setSSDataAssetDic(Resources.LoadAll<SkeletonDataAsset>("Spine/Units"));
+        DBLoader.setSpineBldgAssetDic(Resources.LoadAll<SkeletonDataAsset>("Spine/Buildings"));
+
+        UserData.LoadData();
+
+        //상주 매니저
+        addManager<MGSound>();
+        addManager<MGRes>();
+        addManager<NetworkManager>();
+        addManager<AdNetworkManager>();
+        addManager<TimedRewards>();
+        MGGameStatistics._instance = new MGGameStatistics();
+    }
+
+    private void Start()
+    {
+        changeSceneWithLoading(eSceneName.Lobby);
+    }
+
+    private T addManager<T>() where T : Component
+    {
+        GameObject go = new GameObject(typeof(T).Name);
+        go.transform.SetParent(transform, false);
+        return go.AddComponent<T>();
+    }
+
+    public void changeSceneWithLoading(eSceneName scene)
+    {
+        _nextScene = scene;
+        SceneManager.LoadScene("Loading");
+
+        //로딩 화면은 MainScene 로드 후에도 유지
+        Transform ts = FindObjectOfType<UIRootLoading>().transform;
+        while (ts.parent != null)
+        {
+            ts = ts.parent;
+        }
+        _loadingObj = ts.gameObject;
+        DontDestroyOnLoad(_loadingObj);
+    }
+
+    public void changeSceneToMain()
+    {
+        _curScene = _nextScene;
+        Destroy(_loadingObj);
+        new GameObject("MGGame").AddComponent<MGGame>();
+    }
+}

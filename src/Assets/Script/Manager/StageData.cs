@@ -1,0 +1,6 @@
+public class StageData
+{
+    public int _idx;
+    public bool _clear;
+    public bool _rewarded;
+}

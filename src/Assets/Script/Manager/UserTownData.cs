@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+
+public static class UserTownData
+{
+    public static int _uiActive;
+    static int _outTime;
+    static Dictionary<string, int> _upgradeDic = new Dictionary<string, int>();
+
+    public static void LoadData()
+    {
+        _uiActive = PlayerPrefEx.getInt("_uiActive");
+        _outTime = PlayerPrefEx.getInt("_outTime");
+        _upgradeDic = PlayerPrefEx.getDic<string, int>("_townUpgrade");
+    }
+
+    public static void SaveData()
+    {
+        PlayerPrefEx.setInt("_uiActive", _uiActive);
+        PlayerPrefEx.setInt("_outTime", _outTime);
+        PlayerPrefEx.setDic("_townUpgrade", _upgradeDic);
+    }
+
+    public static int GetUpgradeCnt(string indexName)
+    {
+        int cnt;
+        _upgradeDic.TryGetValue(indexName, out cnt);
+        return cnt;
+    }
+
+    public static void SetUpgradeCnt(string indexName, int cnt)
+    {
+        _upgradeDic[indexName] = cnt;
+        SaveData();
+    }
+
+    public static void SetHeroAttackMaxCnt(string indexName, int cnt)
+    {
+        SetUpgradeCnt(indexName, cnt);
+    }
+
+    public static int GetRetunStonePlusUpgradeCnt()
+    {
+        return GetUpgradeCnt("bldg_lab_01");
+    }
+
+    public static int GetManaHaveUpgradeCnt()
+    {
+        return GetUpgradeCnt("bldg_manatree_01");
+    }
+
+    // bldg_barrack_01/02/03 hire the footmen, bombmen and catapults
+    public static bool GetBarrackUnitCheck(ePrefabs kind)
+    {
+        return GetUpgradeCnt("bldg_barrack_0" + (kind - ePrefabs.MinionHumanSword + 1)) > 0;
+    }
+
+    public static void SetOutTime(int unixTime)
+    {
+        _outTime = unixTime;
+        SaveData();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UIBoard : MonoBehaviour
+{
+    public virtual void RefreshTextColor()
+    {
+    }
+}

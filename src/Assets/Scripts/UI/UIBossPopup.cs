@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIBossPopup : MonoBehaviour
+{
+    void Awake()
+    {
+        GameSceneClass._gUIBossPopup = this;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIEquipment : MonoBehaviour
+{
+    public void UpdateEquipment()
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UIHeroBtnBattle : MonoBehaviour
+{
+    public ePrefabs _myKind;
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIItemBoard : MonoBehaviour
+{
+    public int _tabIdx = 0;//0:장비, 1:보석
+    public int _storageTabIdx = 0;
+    public Toggle[] _tab;
+    public Toggle[] _storageTab;
+    public UIEquipment _uiEquipment;
+    public GameObject _goStoragePopup;
+
+    void Awake()
+    {
+        GameSceneClass._gUIItemBoard = this;
+    }
+
+    //확장된 보관함 탭만 사용 가능
+    public void StorageTabEnableSetting()
+    {
+        int cnt = _tabIdx == 0 ? UserItemData._itemStorageCnt : UserItemData._gemStorageCnt;
+        for (int i = 0; i < _storageTab.Length; i++)
+        {
+            _storageTab[i].interactable = i < cnt;
+        }
+    }
+
+    public void StoragePopupActive(bool active)
+    {
+        _goStoragePopup.SetActive(active);
+    }
+
+    public void Tutorial()
+    {
+        _tab[0].isOn = true;
+    }
+
+    public void CallBackRemoveItem(Item item)
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIMap : MonoBehaviour
+{
+    void Awake()
+    {
+        GameSceneClass._gUIMap = this;
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIServerNotiPopup : MonoBehaviour
+{
+    public Text _txtNoti;
+
+    void Awake()
+    {
+        GameSceneClass._gUIServerNotiPopup = this;
+        gameObject.SetActive(false);
+    }
+
+    public void Init(bool init)
+    {
+        if (init)
+            _txtNoti.text = Global.getText("UI_Battle_Notice");
+        gameObject.SetActive(true);
+        transform.SetAsLastSibling();
+    }
+}

@@ -1,0 +1,7 @@
+public class CONMinionHumanSword : CONCharacter
+{
+    public void StartMoveStatus()
+    {
+        changeAnimationWithBase("Move");
+    }
+}
