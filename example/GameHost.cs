@@ -22,6 +22,7 @@ public static class GameHost
         RegisterPrefabs();
         RegisterScenes();
         new GameObject("MGScene").AddComponent<MGScene>();
+        NiobiumStudios.TimedRewards.instance.rewards.Add(new NiobiumStudios.Reward { unit = "Wood&Ore", reward = 100 });
         for (int i = 0; GameSceneClass._gMGGame == null; i++)
         {
             if (i > 900)
@@ -91,7 +92,7 @@ public static class GameHost
                     Path(go, "Frame/IMG_Icon/Tower").AddComponent<SkeletonGraphic>();
                     break;
                 case ePrefabs.UIMap:
-                    go.AddComponent<UIMap>();
+                    go.AddComponent<UIMap>()._stageBtns = Comps<Button>(go.transform, "Stage", 50);
                     break;
                 case ePrefabs.UIMapTutorial:
                     go.AddComponent<UIMapTutorial>()._goPages = Objs(go.transform, "Page", 2);
@@ -100,12 +101,18 @@ public static class GameHost
                     UIItemTutorial it = go.AddComponent<UIItemTutorial>();
                     it._imgList = Objs(go.transform, "Img", 6);
                     it._btnList = Objs(go.transform, "Hand", 6);
+                    foreach (GameObject hand in it._btnList)
+                        hand.AddComponent<Button>();
+                    it._panel.AddComponent<Button>();
+                    it._panel.SetActive(false);
+                    it._pnGemDrag.SetActive(false);
+                    go.AddComponent<ItemTutorialWiring>();
                     break;
                 case ePrefabs.UIInfinityPopup:
                     go.AddComponent<UIInfinityPopup>();
                     break;
                 case ePrefabs.UIBossPopup:
-                    go.AddComponent<UIBossPopup>();
+                    go.AddComponent<UIBossPopup>()._champBtns = Comps<Button>(go.transform, "Champ", 5);
                     break;
             }
         }
@@ -147,7 +154,7 @@ public static class GameHost
             Transform t = ip.transform;
             ip._enhanceBtn.AddComponent<Button>();
             ip._imgList = Comps<Image>(t, "Img", 3);
-            ip._txtName = Comps<Text>(t, "Name", 2);
+            ip._txtName = Comps<Text>(t, "Name", 3);
             ip._ratingStarList = Comps<Text>(t, "Star", 5);
             ip._txtOptionList = Comps<Text>(t, "Option", 5);
             ip._txtGemOptionList = Comps<Text>(t, "GemOption", 5);
@@ -155,12 +162,16 @@ public static class GameHost
             ip._cell = Add<UIItemCell>(t, "Cell");
             ip._particle = Comps<ParticlePlay>(t, "Particle", 2);
             ip._identifyParicle = Add<ParticlePlay>(t, "IdentifyParticle");
+            Add<Button>(t, "IdentifyButton").onClick.AddListener(ip.OnClickUnknown);
+            Add<Button>(t, "RemoveButton").onClick.AddListener(ip.OnClickRemoveItem);
             hide.Add(ip.gameObject);
         }
         if (GameSceneClass._gUIItemRemovePopup == null)
         {
             UIItemRemovePopup rp = new GameObject("UIItemRemovePopup").AddComponent<UIItemRemovePopup>();
             rp._itemImgList = Comps<Image>(rp.transform, "Img", 3);
+            Add<Button>(rp.transform, "RemoveButton").onClick.AddListener(rp.OnClickRemove);
+            Add<Button>(rp.transform, "CloseButton").onClick.AddListener(rp.OnClose);
             hide.Add(rp.gameObject);
         }
         if (GameSceneClass._gUIKeyPopup == null)
@@ -168,12 +179,19 @@ public static class GameHost
             UIKeyPopup kp = new GameObject("UIKeyPopup").AddComponent<UIKeyPopup>();
             kp._txtPriceList = Comps<Text>(kp.transform, "Price", 3);
             kp._txtDescList = Comps<Text>(kp.transform, "Desc", 3);
+            kp._btnShop.onClick.AddListener(kp.OnClickKeyBuy);
+            for (int i = 0; i < 3; i++)
+            {
+                int k = i;
+                Add<Button>(kp.transform, "Pack" + i).onClick.AddListener(() => kp.OnClickKeyBuy(k));
+            }
             hide.Add(kp.gameObject);
         }
 
         Transform c = new GameObject("Canvas").transform;
         UIRoot root = Add<UIRoot>(c, "UIRoot");
         root._simpleAlertClone = Add<UISimpleAlert>(root.transform, "UISimpleAlert", false);
+        root._simpleAlertClone.gameObject.AddComponent<CanvasGroup>();
 
         UIRootLobby lobby = Add<UIRootLobby>(c, "UIRootLobby");
         Transform l = lobby.transform;
@@ -233,8 +251,19 @@ public static class GameHost
         lobby._purchasedPopupObj = Add<UIPopupPurchased>(l, "UIPopupPurchased", false);
         lobby._purchasedPopupObj._iconObjs = Objs(lobby._purchasedPopupObj.transform, "Icon", 5);
         lobby._purchasedPopupObj._setIcon = Objs(lobby._purchasedPopupObj.transform, "SetIcon", 5);
+        Add<Button>(lobby._purchasedPopupObj.transform, "OkButton").onClick.AddListener(lobby._purchasedPopupObj.OnClickBtn);
         lobby._nickEditPopupObj = Add<UIPopupNickEdit>(l, "UIPopupNickEdit", false);
         lobby._waveTestObj.SetActive(false);
+        lobby._testCntInput.transform.SetParent(lobby._waveTestObj.transform, false);
+        Button[] tools = Named(lobby._waveTestObj.transform, "GoldButton", "ResButton", "StoneButton", "KeyButton", "StaminaButton", "DeleteSaveButton");
+        tools[0].onClick.AddListener(lobby.btnClickGold);
+        tools[1].onClick.AddListener(lobby.btnClickRes);
+        tools[2].onClick.AddListener(lobby.btnClickStone);
+        tools[3].onClick.AddListener(lobby.btnClickKey);
+        tools[4].onClick.AddListener(lobby.btnClickStamina);
+        tools[5].onClick.AddListener(lobby.DeleteSaveData);
+        lobby._btnIf.AddComponent<Button>().onClick.AddListener(lobby.OnClickIfStart);
+        lobby._btnBoss.AddComponent<Button>().onClick.AddListener(lobby.OnClickBoss);
         Add<UIShowVersion>(l, "UIShowVersion");
 
         UITalents tal = Add<UITalents>(l, "UITalents", false);
@@ -243,12 +272,32 @@ public static class GameHost
             GameObject cell = Child(tal.transform, "TalentsCell" + i);
             cell.AddComponent<Button>();
             tal._cellList.Add(cell.AddComponent<UITalentsCell>());
+            tal._cellList[i]._goLock.SetActive(false);
         }
+        Add<Button>(l, "TalentsButton").onClick.AddListener(() => tal.gameObject.SetActive(true));
+        tal._btnReset.transform.SetParent(tal._resetPopup.transform, false);
+        tal._resetPopup.SetActive(false);
+        Button resetOpen = Add<Button>(tal.transform, "ResetOpenButton");
+        resetOpen.onClick.AddListener(() => tal._resetPopup.SetActive(true));
+        resetOpen.onClick.AddListener(tal.SetResetUI);
+        Add<Button>(tal.transform, "AddExpButton").onClick.AddListener(tal.AddExp);
 
-        UISkinShopPopup skin = Add<UISkinShopPopup>(l, "UISkinShopPopup", false);
-        skin._lobbySpineList = Comps<SkeletonGraphic>(skin.transform, "LobbySpine", 5);
-        skin._lobbyTxtNameList = Comps<Text>(skin.transform, "LobbyName", 5);
-        skin._lobbyLockList = Objs(skin.transform, "LobbyLock", 3);
+        UISkinShopPopup skin = Add<UISkinShopPopup>(c, "UISkinShopPopup", false);
+        skin._lobbySpineList = new SkeletonGraphic[5];
+        skin._lobbyTxtNameList = new Text[5];
+        skin._lobbyLockList = new GameObject[3];
+        for (int i = 0; i < 5; i++)
+        {
+            int k = i;
+            Button slot = Add<Button>(castle.transform, "SkinSlot" + i);
+            slot.onClick.AddListener(() => skin.OnClickSkin(k));
+            skin._lobbySpineList[i] = Add<SkeletonGraphic>(slot.transform, "Spine");
+            skin._lobbyTxtNameList[i] = Add<Text>(slot.transform, "Name");
+            if (i >= 2)
+                skin._lobbyLockList[i - 2] = Child(slot.transform, "Lock");
+        }
+        skin._imgLobbyBase.transform.SetParent(skin._lobbySpineList[0].transform.parent, false);
+        Add<Button>(skin.transform, "CloseButton").onClick.AddListener(skin.OnClickClose);
         skin._cell.SetActive(false);
         skin._cell.AddComponent<UISkinShopCell>()._spine = Comps<SkeletonGraphic>(skin._cell.transform, "Spine", 5);
 
@@ -257,10 +306,19 @@ public static class GameHost
         items._tab = Comps<Toggle>(itemBoard.transform, "Tab", 2);
         items._storageTab = Comps<Toggle>(itemBoard.transform, "StorageTab", 5);
         items._uiEquipment = Add<UIEquipment>(itemBoard.transform, "UIEquipment");
-        On<UIStorageSlotAdd>(items._goStoragePopup);
+        for (int i = 0; i < 5; i++)
+        {
+            int k = i;
+            if (k < 2)
+                items._tab[k].onValueChanged.AddListener(v => { if (v) items.OnClickTab(k); });
+            items._storageTab[k].onValueChanged.AddListener(v => { if (v) items.OnClickStorageTab(k); });
+        }
+        UIStorageSlotAdd slotAdd = On<UIStorageSlotAdd>(items._goStoragePopup);
+        Add<Button>(slotAdd.transform, "ExtensionButton").onClick.AddListener(slotAdd.OnClickExtension);
         UIItemBoxBoard boxes = Add<UIItemBoxBoard>(itemBoard.transform, "UIItemBoxBoard");
         for (int i = 0; i < 3; i++)
             boxes._boxList.Add(Add<UIItemBox>(boxes.transform, "Box" + i));
+        Add<Button>(boxes.transform, "KeyButton").onClick.AddListener(() => GameSceneClass._gUIKeyPopup.Init());
 
         UIRootTown town = Add<UIRootTown>(c, "UIRootTown");
         town._goTownLayout.SetActive(false);
@@ -273,17 +331,46 @@ public static class GameHost
             bp._sidePopup._basePopup = bp;
             bp._sidePopup._goCellClone.SetActive(false);
             bp._sidePopup._goCellClone.AddComponent<UITownCell>();
+            bp._sidePopup._tabObj1.AddComponent<Button>();
+            bp._sidePopup._tabObj2.AddComponent<Button>();
+            Add<Button>(bp.transform, "BuyButton").onClick.AddListener(bp.OnClickBuy);
+            Add<Button>(bp.transform, "CloseButton").onClick.AddListener(bp.OnClose);
+        }
+        town._goBuildList.SetActive(false);
+        town._goWorker.SetActive(false);
+        Add<Button>(town._goTownLayout.transform, "BuildButton").onClick.AddListener(town.OnClickBuild);
+        foreach (GameDataEditor.GDEBldgData d in DBLoader.bldgDts)
+        {
+            string n = d.IndexName;
+            if (d.Type == "bldg" && d.Index != 0)
+                Add<Button>(town._goBuildList.transform, n).onClick.AddListener(() => town.OnShowBldgInfo(n, false));
+        }
+        town._slots = new UITownSlot[8];
+        town._buildings = new Building[8];
+        for (int i = 0; i < 8; i++)
+        {
+            GameObject slot = Child(town.transform, "TownSlot" + i);
+            slot.AddComponent<Button>();
+            town._slots[i] = slot.AddComponent<UITownSlot>();
+            town._slots[i]._slotNo = i;
+            town._buildings[i] = Add<Building>(slot.transform, "Building", false);
         }
         UITownTutorial tt = Add<UITownTutorial>(town.transform, "UITownTutorial", false);
         tt._btnList = Objs(tt.transform, "Hand", 5);
         tt._goImgList = Objs(tt.transform, "Img", 5);
         tt._txtSucc1.AddComponent<Text>();
         tt._txtSucc2.AddComponent<Text>();
+        foreach (GameObject h in tt._btnList)
+            h.AddComponent<Button>().onClick.AddListener(tt.OnClickBtn);
+        tt._goBuildBtn.AddComponent<Button>().onClick.AddListener(tt.OnClickBuild);
+        tt._goBackGround.AddComponent<Button>().onClick.AddListener(tt.OnClickBackGround);
         town._townTutorial = tt;
-        Add<UITownSubUi>(c, "UITownSubUi");
+        UITownSubUi townSub = Add<UITownSubUi>(c, "UITownSubUi");
+        townSub.gameObject.AddComponent<Button>().onClick.AddListener(townSub.changeTown);
 
         UIRootGame game = Add<UIRootGame>(c, "UIRootGame", false);
         Transform g = game.transform;
+        game._resultObj.SetActive(false);
         game._uiAutoSkill = Add<UIAutoSkill>(g, "UIAutoSkill");
         game._uiEtcAutoSkill = Add<UIEtcAutoSkillButton>(g, "UIEtcAutoSkillButton");
         UIShowMyWP wp = Add<UIShowMyWP>(g, "UIShowMyWP");
@@ -296,13 +383,16 @@ public static class GameHost
         UIRootTopBar top = Add<UIRootTopBar>(c, "UIRootTopBar");
         Transform tb = top.transform;
         top._profilePopupObj = Add<UIPopupMyProfile>(tb, "UIPopupMyProfile", false);
+        Add<Button>(tb, "ProfileButton").onClick.AddListener(() => top._profilePopupObj.gameObject.SetActive(true));
         top._changeNickPopupObj = lobby._nickEditPopupObj.gameObject;
         top._buffBarObj = Add<UIBuffBar>(tb, "UIBuffBar");
         top._moreBtnObj.SetActive(false);
         top._shopTabs = Comps<Toggle>(shop.transform, "ShopTab", 4);
         UIShowPause pause = On<UIShowPause>(top._pausePopupObj);
+        Add<Button>(tb, "PauseButton").onClick.AddListener(top.setGameStatus);
         pause._myButtons = Named(pause.transform, "ResumeButton", "RestartButton", "MainMenuButton");
         UIShowOption opt = Add<UIShowOption>(tb, "UIShowOption", false);
+        Add<Button>(tb, "OptionButton").onClick.AddListener(() => opt.gameObject.SetActive(true));
         opt._myButtons = Named(opt.transform, "BgmButton", "EffButton", "RateusButton", "NoticeButton", "CafeButton", "QuestionButton", "ButtonClose");
         UIPopupQuit quit = Add<UIPopupQuit>(tb, "UIPopupQuit", false);
         quit._myButtons = Named(quit.transform, "YesButton", "NoButton");
@@ -315,12 +405,20 @@ public static class GameHost
         rate.starImgs = Comps<Image>(rate.transform, "StarImg", 5);
         UIPopupRank rank = Add<UIPopupRank>(tb, "UIPopupRank", false);
         rank._cellClone = Add<UIRankCell>(rank.transform, "RankCell", false);
-        Add<UIPopupSetting>(tb, "UIPopupSetting", false);
-        Add<UIPopupDevNotiPopup>(tb, "UIPopupDevNotiPopup", false);
+        rank._btnGetMyRank.onClick.AddListener(() => rank.OnClickGetMyRank(true));
+        rank._btnGetWorldRank.onClick.AddListener(() => rank.OnClickGetWorldRank(true));
+        Add<Button>(tb, "RankButton").onClick.AddListener(() => rank.OnClickGetMyRank(true));
+        Add<Button>(rank.transform, "CloseButton").onClick.AddListener(() => rank.gameObject.SetActive(false));
+        Add<UIPopupSetting>(tb, "UIPopupSetting", false)._closeBtnObj.AddComponent<Button>();
+        Add<UIPopupDevNotiPopup>(tb, "UIPopupDevNotiPopup", false)._closeBtnObj.AddComponent<Button>();
         Add<UIServerNotiPopup>(tb, "UIServerNotiPopup");
         Add<UIPostPopup>(tb, "UIPostPopup");
         Add<UIShowTowerCost>(Add<UIBuildTower>(tb, "UIBuildTower").transform, "UIShowTowerCost");
         Add<UICurrency>(c, "UICurrency");
+
+        skin.transform.SetAsLastSibling();
+        skin.gameObject.SetActive(true);
+        hide.Add(skin.gameObject);
 
         SceneWiring w = new GameObject("SceneWiring").AddComponent<SceneWiring>();
         w._hide = hide.ToArray();

@@ -10,6 +10,7 @@ public class MGHeroManager
         CONEntity hero = GameSceneClass._gMGGame._gTeamManager.createTeamCharacter(kind, eTeam.Team1);
         hero._myTransform.position = new Vector3(Environments._genPos1 + 13f + (1.2f * slotIdx), 4.5f - (0.6f * (slotIdx % 2)), 10f);
         hero.initChar(UserData._myHeroData[kind]._myLv, UserData._myHeroData[kind]._enhanceLv);
+        UserData._myHeroData[kind]._myDeckNum = slotIdx + 1;
         return hero;
     }
 

@@ -74,4 +74,14 @@ public class MGScene : MonoBehaviour
         Destroy(_loadingObj);
         new GameObject("MGGame").AddComponent<MGGame>();
     }
+
+    //로비 -> 전투 UI (같은 MainScene)
+    public void changeSceneToGame()
+    {
+        _curScene = eSceneName.Game;
+        UserData._myAutoBalData.playCount++;
+        Transform lobby = GameSceneClass._gLobbyUiRoot.transform;
+        lobby.gameObject.SetActive(false);
+        lobby.parent.Find("UIRootGame").gameObject.SetActive(true);
+    }
 }

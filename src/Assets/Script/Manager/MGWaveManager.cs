@@ -29,6 +29,7 @@ public class MGWaveManager
         monMaxNumInWave = UserData._myWaveData.groupMaxCount * _autoWaveDt.MonCount;
         remainWaveMaxTime = monMaxNumInWave * Environments._WAVE_DELAY_TIME;
         remainWaveTime = remainWaveMaxTime;
+        UserData._myWaveData.monLevel = GameSceneClass._gMGGame._gStageManager._monAverageLevel;
         MGGameStatistics._instance._killMonsterCnt = 0;
     }
 }

@@ -106,6 +106,7 @@ public static class UserData
             Bldg hall = new Bldg();
             hall.CopyData(DBLoader.bldgDts[0]);
             hall._upgradeCnt = 1;
+            hall._slotNo = 0;
             _myBldgData.Add(0, hall);
         }
 

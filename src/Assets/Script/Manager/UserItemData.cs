@@ -4,6 +4,7 @@ public static class UserItemData
 {
     public static ItemBaseData _itemBaseData = new ItemBaseData();
     public static List<Item> _myItemBoxList = new List<Item>();
+    public static List<Item> _myItemList = new List<Item>();
     public static List<Item> _waveGetItem = new List<Item>();
     public static int _itemStorageCnt;
     public static int _gemStorageCnt;
@@ -18,8 +19,9 @@ public static class UserItemData
     public static void LoadData()
     {
         _myItemBoxList = PlayerPrefEx.getList<Item>("_myItemBoxList");
-        _itemStorageCnt = PlayerPrefEx.getInt("_itemStorageCnt");
-        _gemStorageCnt = PlayerPrefEx.getInt("_gemStorageCnt");
+        _myItemList = PlayerPrefEx.getList<Item>("_myItemList");
+        _itemStorageCnt = PlayerPrefEx.getInt("_itemStorageCnt", 1);
+        _gemStorageCnt = PlayerPrefEx.getInt("_gemStorageCnt", 1);
         _keyMaxUpgradeCnt = PlayerPrefEx.getInt("_keyMaxUpgradeCnt");
         _keyCnt = PlayerPrefEx.getInt("_keyCnt", GetKeyMaxCnt());
         _keyEndTime = PlayerPrefEx.getInt("_keyEndTime");
@@ -32,6 +34,7 @@ public static class UserItemData
     public static void SaveData()
     {
         PlayerPrefEx.setList("_myItemBoxList", _myItemBoxList);
+        PlayerPrefEx.setList("_myItemList", _myItemList);
         PlayerPrefEx.setInt("_itemStorageCnt", _itemStorageCnt);
         PlayerPrefEx.setInt("_gemStorageCnt", _gemStorageCnt);
         PlayerPrefEx.setInt("_keyMaxUpgradeCnt", _keyMaxUpgradeCnt);

@@ -6,10 +6,12 @@ public class UIBuildTower : MonoBehaviour
 {
     public Text _txtWood;
     public Text _txtJewel;
+    public Button _btnBuild;
 
     void Awake()
     {
         GameSceneClass._gUIBuildTower = this;
+        _btnBuild.onClick.AddListener(OnClickBuild);
         gameObject.SetActive(false);
     }
 
@@ -36,5 +38,28 @@ public class UIBuildTower : MonoBehaviour
         _txtJewel.color = UserData._myJewel < cost ? Color.red : Color.white;
         gameObject.SetActive(true);
         transform.SetAsLastSibling();
+    }
+
+    //아직 없는 타워 중 첫 번째를 건설
+    public void OnClickBuild()
+    {
+        if (!NewTowerCheck())
+            return;
+        int cost = DBLoader.upgradeDts[7].CostFirst;
+        GameSceneClass._gUiCurrency.UpdateWood(-cost);
+        GameSceneClass._gUiCurrency.UpdateJewel(-cost);
+        for (int i = (int)ePrefabs.Castle + 1; i < (int)ePrefabs.towerMax; i++)
+        {
+            TowerData td;
+            if (UserData._myTowerData.TryGetValue((ePrefabs)i, out td) && !td._bOwned)
+            {
+                GameSceneClass._gLobbyUiRoot.buildTower((ePrefabs)i);
+                break;
+            }
+        }
+        UserData.SaveAllData();
+        MGSound._instance.playEff("effect_tower_build");
+        GameSceneClass._gLobbyUiRoot.NewTowerCheck();
+        gameObject.SetActive(false);
     }
 }

@@ -15,14 +15,32 @@ public class UIItemBoard : MonoBehaviour
         GameSceneClass._gUIItemBoard = this;
     }
 
-    //확장된 보관함 탭만 사용 가능
+    void OnEnable()
+    {
+        StorageTabEnableSetting();
+    }
+
+    //확장된 보관함 탭과 다음 확장할 탭만 사용 가능
     public void StorageTabEnableSetting()
     {
         int cnt = _tabIdx == 0 ? UserItemData._itemStorageCnt : UserItemData._gemStorageCnt;
         for (int i = 0; i < _storageTab.Length; i++)
         {
-            _storageTab[i].interactable = i < cnt;
+            _storageTab[i].interactable = i <= cnt;
         }
+    }
+
+    public void OnClickTab(int idx)
+    {
+        _tabIdx = idx;
+        StorageTabEnableSetting();
+    }
+
+    //잠긴 탭을 누르면 확장 팝업
+    public void OnClickStorageTab(int idx)
+    {
+        _storageTabIdx = idx;
+        _goStoragePopup.GetComponent<UIStorageSlotAdd>().Init();
     }
 
     public void StoragePopupActive(bool active)
@@ -37,6 +55,7 @@ public class UIItemBoard : MonoBehaviour
 
     public void CallBackRemoveItem(Item item)
     {
-        throw new System.NotImplementedException();
+        UserItemData._myItemList.Remove(item);
+        UserItemData.SaveData();
     }
 }

@@ -1,31 +1,114 @@
 using UnityEngine;
+using GameDataEditor;
 
 public class UIRootTown : MonoBehaviour
 {
     public GameObject _goTownLayout;
     public GameObject _goNotiLayout;
     public GameObject _goNoti;
+    public GameObject _goBuildList;
+    public GameObject _goWorker;
     public UITownBasePopup[] _basePopup;
     public UITownTutorial _townTutorial;
+    public UITownSlot[] _slots;
+    public Building[] _buildings;
 
     void Awake()
     {
         GameSceneClass._gTownUiRoot = this;
     }
 
+    void Start()
+    {
+        foreach (Bldg bldg in UserData._myBldgData.Values)
+        {
+            if (bldg._slotNo != -1)
+                SetBuilding(bldg);
+        }
+        for (int i = 0; i < DBLoader.bldgDts.Count; i++)
+        {
+            if (DBLoader.bldgDts[i].BldgType == "workerhut" && DBLoader.bldgDts[i].Type == "upgrade")
+            {
+                for (int j = 0; j < UserTownData.GetUpgradeCnt(DBLoader.bldgDts[i].IndexName); j++)
+                    MakeWorkerObj(DBLoader.bldgDts[i].IndexName, j);
+            }
+        }
+    }
+
+    //공사 완료
+    void Update()
+    {
+        int now = Util.GetUnixTime();
+        foreach (Bldg bldg in UserData._myBldgData.Values)
+        {
+            bldg._startTime = now;
+            if (bldg._endTime > 0 && bldg._endTime <= now)
+            {
+                bldg._endTime = 0;
+                bldg._upgradeCnt++;
+                UserData.SaveAllData();
+                if (bldg._slotNo != -1)
+                    _buildings[bldg._slotNo].UpdateLevelText();
+            }
+        }
+    }
+
+    public void SetBuilding(Bldg bldg)
+    {
+        _slots[bldg._slotNo]._bldg = bldg;
+        Building building = _buildings[bldg._slotNo];
+        if (!building.gameObject.activeSelf)
+            building.gameObject.SetActive(true);
+        building.Init(bldg);
+    }
+
     public void OnClickSlot(int slotNo)
     {
-        throw new System.NotImplementedException();
+        Bldg bldg = _slots[slotNo]._bldg;
+        if (bldg != null)
+        {
+            OnShowBldgInfo(bldg.GetBldgData().IndexName, false);
+            return;
+        }
+        foreach (Bldg b in UserData._myBldgData.Values)
+        {
+            if (b._slotNo == -1 && b._bldgNo != 0)
+            {
+                b._slotNo = slotNo;
+                UserData.SaveAllData();
+                SetBuilding(b);
+                return;
+            }
+        }
+        OnClickBuild();
     }
 
     public void OnClickBuild()
     {
-        throw new System.NotImplementedException();
+        _goBuildList.SetActive(true);
     }
 
     public void OnShowBldgInfo(string indexName, bool isLoading)
     {
-        throw new System.NotImplementedException();
+        GDEBldgData data = DBLoader.GetBldgData(indexName);
+        Bldg bldg;
+        if (!UserData._myBldgData.TryGetValue(data.Index, out bldg))
+        {
+            bldg = new Bldg();
+            bldg.CopyData(data);
+        }
+        _goBuildList.SetActive(false);
+
+        UITownBasePopup popup = _basePopup[data.Index == 0 ? 0 : 1];
+        popup._bldg = bldg;
+        popup._sidePopup._bldg = bldg;
+        popup.gameObject.SetActive(true);
+        popup.TextSetting();
+        popup.NeedTextSetting();
+        popup.CheckTextColor();
+        popup._sidePopup.Init(popup);
+        if (isLoading)
+            popup.UIActScale(eUIAct.ScaleIn);
     }
 
     public void ShowNoti()
@@ -36,7 +119,10 @@ public class UIRootTown : MonoBehaviour
 
     public void MakeWorkerObj(string indexName, int idx)
     {
-        throw new System.NotImplementedException();
+        GameObject worker = Instantiate(_goWorker);
+        worker.name = string.Format("{0}_{1}", indexName, idx);
+        worker.transform.SetParent(_goWorker.transform.parent, false);
+        worker.SetActive(true);
     }
 
     public void InitTutorial(int step)

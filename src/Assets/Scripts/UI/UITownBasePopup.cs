@@ -13,7 +13,25 @@ public class UITownBasePopup : UIPopup
 
     public void OnClickBuy()
     {
-        throw new System.NotImplementedException();
+        int maxCnt = _bldg.GetBldgData().UpgradeCnt;
+        if ((maxCnt != -1 && _bldg._upgradeCnt >= maxCnt) || (_bldg._endTime != 0 && _bldg._endTime != -1))
+            return;
+        if (UserData._myRealGold < _bldg.GetNeedGold() || UserData._myWood < _bldg.GetNeedWood() || UserData._myJewel < _bldg.GetNeedJewel() || UserData._myRealEnhanceStone < _bldg.GetNeedStone())
+        {
+            CheckTextColor();
+            return;
+        }
+
+        GameSceneClass._gUiCurrency.UpdateEnhanceStone(-_bldg.GetNeedStone());
+        _bldg.UpdateUserData();
+        _bldg._startTime = Util.GetUnixTime();
+        _bldg._endTime = _bldg._startTime + _bldg.GetNeedTime();
+        UserData._myBldgData[_bldg._bldgNo] = _bldg;
+        UserData.SaveAllData();
+
+        if (_bldg._slotNo != -1)
+            GameSceneClass._gTownUiRoot.SetBuilding(_bldg);
+        OnClose();
     }
 
     public void NeedTextSetting()

@@ -13,7 +13,15 @@ namespace GameDataEditor
         }
 
         public string GameVer { get { return _GameVer; } }
-        public string BuildType { get { return _BuildType; } }
+        public string BuildType
+        {
+            get { return _BuildType; }
+            set
+            {
+                _BuildType = value;
+                GDEDataManager.SetString(_key, "BuildType", _BuildType);
+            }
+        }
 
         public override Dictionary<string, object> SaveToDict()
         {
