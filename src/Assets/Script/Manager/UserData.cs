@@ -227,17 +227,20 @@ public static class UserData
 
     public static int GetMinionLevel(ePrefabs kind)
     {
+        return GetMinionData(kind).lv;
+    }
+
+    public static MinionData GetMinionData(ePrefabs kind)
+    {
         switch (kind)
         {
-            case ePrefabs.MinionHumanBow:
-                return _BowManData.lv;
             case ePrefabs.MinionHumanSword:
-                return _FootManData.lv;
+                return _FootManData;
             case ePrefabs.MinionHumanBomb:
-                return _BombManData.lv;
+                return _BombManData;
             case ePrefabs.MinionCatapult:
-                return _CatapultData.lv;
+                return _CatapultData;
         }
-        return 0;
+        return _BowManData;
     }
 }

@@ -37,20 +37,6 @@ public class UILobbyMinionCell : MonoBehaviour
         return dt.CostFirst + dt.CostIncrease * (UserData.GetMinionLevel(_minionKind) - 1);
     }
 
-    MinionData GetData()
-    {
-        switch (_minionKind)
-        {
-            case ePrefabs.MinionHumanSword:
-                return UserData._FootManData;
-            case ePrefabs.MinionHumanBomb:
-                return UserData._BombManData;
-            case ePrefabs.MinionCatapult:
-                return UserData._CatapultData;
-        }
-        return UserData._BowManData;
-    }
-
     public void OnClickLevelUp()
     {
         int price = GetPrice();
@@ -68,7 +54,7 @@ public class UILobbyMinionCell : MonoBehaviour
 
     void LevelUp(int plusLv)
     {
-        GetData().lv += plusLv;
+        UserData.GetMinionData(_minionKind).lv += plusLv;
         GameSceneClass._gMGGame._gStageManager.LevelUpMinion(_minionKind);
         UserData.SaveAllData();
         GameSceneClass._gLobbyUiRoot.CheckMinon();
