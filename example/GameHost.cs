@@ -306,6 +306,9 @@ public static class GameHost
         items._tab = Comps<Toggle>(itemBoard.transform, "Tab", 2);
         items._storageTab = Comps<Toggle>(itemBoard.transform, "StorageTab", 5);
         items._uiEquipment = Add<UIEquipment>(itemBoard.transform, "UIEquipment");
+        items._rows = Comps<UIItemRow>(itemBoard.transform, "Row", 2);
+        foreach (UIItemRow row in items._rows)
+            row._slotList = Comps<UIItemCell>(row.transform, "Cell", 5);
         for (int i = 0; i < 5; i++)
         {
             int k = i;

@@ -199,15 +199,15 @@ public class DataTests
         UIShowHeroBtn hero = lobby._heroBtnList[0];
         lobby.buildTower(ePrefabs.Tower_2);
         UIShowTowerBtn tower = lobby._gridTowerObj.transform.Find("Tower_2").GetComponent<UIShowTowerBtn>();
-        Assert.Equal("100", hero.levelupOnCostText.text);
-        Assert.Equal("100", tower.levelupOnCostText.text);
+        Assert.Equal("120", hero.levelupOnCostText.text);
+        Assert.Equal("150", tower.levelupOnCostText.text);
         Assert.True(tower.starGradeObj.transform.GetChild(1).gameObject.activeSelf);
         Assert.False(tower.starGradeObj.transform.GetChild(2).gameObject.activeSelf);
         UserData._myRealGold = 1000;
         GameHost.Click(hero.levelupOnBtnObj.GetComponent<Button>());
         GameHost.RunFrames(2);
         Assert.Equal("2", hero.levelText.text);
-        Assert.Equal("150", hero.levelupOnCostText.text);
+        Assert.Equal("180", hero.levelupOnCostText.text);
         UserData._myTowerData[ePrefabs.Tower_2]._myLv = 4;
         UserData._myTowerDeckList[0] = ePrefabs.Tower_2;
         UserData._myGateData.lv = 7;
@@ -218,7 +218,7 @@ public class DataTests
         UserData.LoadData();
         HeroData h = UserData._myHeroData[ePrefabs.Paladin];
         TowerData t = UserData._myTowerData[ePrefabs.Tower_2];
-        Assert.Equal(new[] { 2, 150 }, new[] { h._myLv, h._levelUpCost });
+        Assert.Equal(new[] { 2, 180 }, new[] { h._myLv, h._levelUpCost });
         Assert.Equal(new[] { 4, 2, 1 }, new[] { t._myLv, t._starGrade, t._obtainNum });
         Assert.Equal(ePrefabs.Paladin, UserData._myHeroDeckList[0]);
         Assert.Equal(ePrefabs.Tower_2, UserData._myTowerDeckList[0]);

@@ -15,7 +15,14 @@ public class ItemsTests
         if (!unknown)
             p.SetOption(item);
         UserItemData._myItemList.Add(item);
-        p.ShowItemPopup(item, new GameObject("Cell").AddComponent<UIItemCell>());
+        GameSceneClass._gLobbyUiRoot.tglItem.isOn = true;
+        Toggle tab = GameSceneClass._gUIItemBoard._tab[item.GetEquipmentType() == eEquipment.Gem ? 1 : 0];
+        tab.isOn = false;
+        tab.isOn = true;
+        foreach (UIItemRow row in GameSceneClass._gUIItemBoard._rows)
+            foreach (UIItemCell cell in row._slotList)
+                if (cell._item == item && cell.gameObject.activeInHierarchy)
+                    GameHost.Click(cell._btnCell);
         return p;
     }
 

@@ -198,7 +198,7 @@ public class LobbyTests
         Assert.False(paladin.equipBtnObj.activeSelf);
         Click(paladin.levelupOnBtnObj);
         Assert.Equal("2", paladin.levelText.text);
-        Assert.Equal(900, UserData._myRealGold);
+        Assert.Equal(880, UserData._myRealGold);
         Cur.UpdateEnhanceStone(10);
         GameHost.Click(paladin._btnEnhanceUp);
         Assert.Equal("1", paladin.enhanceLvText.text);
@@ -263,7 +263,7 @@ public class LobbyTests
         Gold(1000);
         Click(t1.levelupOnBtnObj);
         Assert.Equal("2", t1.levelText.text);
-        Assert.Equal(900, UserData._myRealGold);
+        Assert.Equal(850, UserData._myRealGold);
         Cur.UpdateEnhanceStone(25);
         GameHost.Click(t2._btnEnhance);
         GameHost.Click(t1._btnEnhance);

@@ -9,6 +9,7 @@ public class UIItemBoard : MonoBehaviour
     public Toggle[] _storageTab;
     public UIEquipment _uiEquipment;
     public GameObject _goStoragePopup;
+    public UIItemRow[] _rows;
 
     void Awake()
     {
@@ -18,6 +19,24 @@ public class UIItemBoard : MonoBehaviour
     void OnEnable()
     {
         StorageTabEnableSetting();
+        RefreshList();
+    }
+
+    //보유 아이템을 현재 탭(장비/보석)의 칸에 채운다
+    public void RefreshList()
+    {
+        int n = 0;
+        foreach (UIItemRow row in _rows)
+        {
+            foreach (UIItemCell cell in row._slotList)
+            {
+                while (n < UserItemData._myItemList.Count && (UserItemData._myItemList[n].GetEquipmentType() == eEquipment.Gem) != (_tabIdx == 1))
+                    n++;
+                cell.gameObject.SetActive(n < UserItemData._myItemList.Count);
+                if (n < UserItemData._myItemList.Count)
+                    cell.SetItem(UserItemData._myItemList[n++]);
+            }
+        }
     }
 
     //확장된 보관함 탭과 다음 확장할 탭만 사용 가능
@@ -34,6 +53,7 @@ public class UIItemBoard : MonoBehaviour
     {
         _tabIdx = idx;
         StorageTabEnableSetting();
+        RefreshList();
     }
 
     //잠긴 탭을 누르면 확장 팝업
@@ -57,5 +77,6 @@ public class UIItemBoard : MonoBehaviour
     {
         UserItemData._myItemList.Remove(item);
         UserItemData.SaveData();
+        RefreshList();
     }
 }

@@ -6,6 +6,12 @@ public class UIItemCell : MonoBehaviour
     public Item _item;
     public Image _imgIcon;
     public Text _txtUpgrade;
+    public Button _btnCell;
+
+    void Awake()
+    {
+        _btnCell.onClick.AddListener(() => GameSceneClass._gUIItemInfoPopup.ShowItemPopup(_item, this));
+    }
 
     public void SetItem(Item item)
     {
