@@ -13,6 +13,8 @@ public static class Program
         foreach (UIShowHeroBtn h in lobby._heroBtnList)
             Console.WriteLine("Hero " + h.name + ": lv " + h.levelText.text + (h.lockObj.activeSelf ? " (locked)" : ""));
         Transform grid = lobby._gridTowerObj.transform;
+        if (grid.childCount == 0)
+            Console.WriteLine("Towers: none owned");
         for (int i = 0; i < grid.childCount; i++)
         {
             UIShowTowerBtn t = grid.GetChild(i).GetComponent<UIShowTowerBtn>();

@@ -1,3 +1,4 @@
+using DarkTonic.MasterAudio;
 using GameServer;
 using UIRootGames;
 using UnityEngine;
@@ -86,7 +87,7 @@ public class BattleTests
 
         Assert.False(GameSceneClass._gLobbyUiRoot.gameObject.activeSelf);
         Assert.Equal(eSceneName.Game, MGScene.instance._curScene);
-        Assert.Equal("BGM_Infinity", MGSound.instance._curBgm);
+        Assert.Equal("BGM_Infinity", MasterAudio.currentPlaylist);
         Assert.Equal(11, UserData._myWaveData.idx);
         Assert.Equal(46, Stage._monAverageLevel);
         MGWaveManager w = GameSceneClass._gMGGame._gWaveManager;
@@ -126,7 +127,7 @@ public class BattleTests
         GameHost.Start();
         GameSceneClass._gLobbyUiRoot.OnClickBoss();
         GameHost.Click(GameSceneClass._gUIBossPopup._champBtns[1]);
-        Assert.Equal("BGM_Champ", MGSound.instance._curBgm);
+        Assert.Equal("BGM_Champ", MasterAudio.currentPlaylist);
         Assert.Same(UserData._selectChampData, GameSceneClass._gMGGame._gBossWaveManager._champWaveDt);
         Assert.Equal(1, GameSceneClass._gMGGame._gWaveManager.monMaxNumInWave);
         Assert.True(GameSceneClass._gMGChampAi._bAiOn);

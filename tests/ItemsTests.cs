@@ -1,3 +1,4 @@
+using DarkTonic.MasterAudio;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -193,7 +194,7 @@ public class ItemsTests
         Assert.Equal("Weapon 1", rp._itemName.text);
         GameHost.Click(Btn(rp, "CloseButton"));
         Assert.False(rp.gameObject.activeSelf);
-        Assert.Equal("fx_click_02", MGSound._instance._playedEff[MGSound._instance._playedEff.Count - 1]);
+        Assert.Equal("fx_click_02", MasterAudio.played[MasterAudio.played.Count - 1]);
         Assert.Single(UserItemData._myItemList);
 
         p.ShowItemPopup(UserItemData._myItemList[0]);

@@ -1,3 +1,4 @@
+using DarkTonic.MasterAudio;
 using GameServer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -36,19 +37,19 @@ public class OptionsTests
         UIShowOption opt = Popup<UIShowOption>();
         Click("OptionButton");
         Assert.Equal("ver. " + DBLoader.gameVersionDts[0].GameVer, opt._GameVersionText.text);
-        Assert.Equal("BGM_Lobby", MGSound.instance._curBgm);
+        Assert.Equal("BGM_Lobby", MasterAudio.currentPlaylist);
         Click("UIShowOption/BgmButton");
-        Assert.Equal(string.Empty, MGSound.instance._curBgm);
+        Assert.Equal(string.Empty, MasterAudio.currentPlaylist);
         Assert.True(opt._bgmImg.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("BgmOn"));
         Click("UIShowOption/BgmButton");
-        Assert.Equal("BGM_Lobby", MGSound.instance._curBgm);
+        Assert.Equal("BGM_Lobby", MasterAudio.currentPlaylist);
         Assert.Equal(1, PlayerPrefs.GetInt("BgmOn"));
         Click("UIShowOption/EffButton");
         Assert.True(opt.effImg.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("EffOn"));
         Click("UIShowOption/EffButton");
-        Assert.Equal("effect_etc_summon", MGSound.instance._playedEff[MGSound.instance._playedEff.Count - 1]);
+        Assert.Equal("effect_etc_summon", MasterAudio.played[MasterAudio.played.Count - 1]);
         Assert.Equal(1, PlayerPrefs.GetInt("EffOn"));
         Click("UIShowOption/NoticeButton");
         Assert.True(GameSceneClass._gUIServerNotiPopup.gameObject.activeSelf);
@@ -75,7 +76,7 @@ public class OptionsTests
         WinInfinityWave();
         Click("OptionButton");
         Click("UIShowOption/BgmButton");
-        Assert.Equal("BGM_Battle", MGSound.instance._curBgm);
+        Assert.Equal("BGM_Battle", MasterAudio.currentPlaylist);
         Click("PauseButton");
         Assert.Equal(0f, Time.timeScale);
         Popup<UIPopupQuit>().gameObject.SetActive(true);
@@ -225,10 +226,10 @@ public class OptionsTests
         foreach (string p in new string[] { "UIPopupSetting", "UIPopupDevNotiPopup" })
         {
             Top.Find(p).gameObject.SetActive(true);
-            MGSound.instance._playedEff.Clear();
+            MasterAudio.played.Clear();
             Click(p + "/_closeBtnObj");
             Assert.False(Top.Find(p).gameObject.activeSelf);
-            Assert.Equal("fx_click_02", MGSound.instance._playedEff[0]);
+            Assert.Equal("fx_click_02", MasterAudio.played[0]);
         }
 
         GameSceneClass._gUiRoot.ShowSimpleAlert("Hi");

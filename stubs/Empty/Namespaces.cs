@@ -1,12 +1,5 @@
-// Stand-in for plug-in namespaces that the scripts import but never use (Unity IAP, MasterAudio, JsonFx, Facebook SDK, Stores).
+// Stand-in for plug-in namespaces that the scripts import but never use (Unity IAP, JsonFx, Facebook SDK, Stores).
 namespace UnityEngine.Purchasing
-{
-    internal static class Placeholder
-    {
-    }
-}
-
-namespace DarkTonic.MasterAudio
 {
     internal static class Placeholder
     {

@@ -96,10 +96,6 @@ namespace UnityEngine
         {
             _prefs.Clear();
         }
-
-        public static void Save()
-        {
-        }
     }
 
     public class Camera : Behaviour
@@ -119,11 +115,6 @@ namespace UnityEngine
         public void Play()
         {
             _stopAt = Time.time + Duration;
-        }
-
-        public void Stop()
-        {
-            _stopAt = -1f;
         }
     }
 

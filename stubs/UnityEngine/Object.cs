@@ -167,6 +167,13 @@ namespace UnityEngine
                     n.Add(CopyValue(e, map));
                 return n;
             }
+            if (v != null && !(v is Delegate) && v.GetType().IsClass && v.GetType().IsSerializable && v.GetType().Assembly != typeof(object).Assembly)
+            {
+                object c = RuntimeHelpers.GetUninitializedObject(v.GetType());
+                foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    f.SetValue(c, CopyValue(f.GetValue(v), map));
+                return c;
+            }
             return v;
         }
     }

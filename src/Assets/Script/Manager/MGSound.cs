@@ -1,13 +1,10 @@
-using System.Collections.Generic;
+using DarkTonic.MasterAudio;
 using UnityEngine;
 
 public class MGSound : MonoBehaviour
 {
     public static MGSound _instance;
     public static MGSound instance { get { return _instance; } }
-
-    public string _curBgm = string.Empty;
-    public List<string> _playedEff = new List<string>();
 
     private void Awake()
     {
@@ -18,17 +15,20 @@ public class MGSound : MonoBehaviour
     {
         if (Environments._effOn == 1)
         {
-            _playedEff.Add(name);
+            MasterAudio.PlaySoundAndForget(name, volume);
         }
     }
 
     public void playBgm(string name)
     {
-        _curBgm = Environments._bgmOn == 1 ? name : string.Empty;
+        if (Environments._bgmOn == 1)
+            MasterAudio.StartPlaylist(name);
+        else
+            MasterAudio.StopPlaylist();
     }
 
     public void stopBgm()
     {
-        _curBgm = string.Empty;
+        MasterAudio.StopPlaylist();
     }
 }
