@@ -45,6 +45,8 @@ public static class GameHost
 
     public static void Click(Button b)
     {
+        if (!b.gameObject.activeInHierarchy || !b.interactable)
+            throw new InvalidOperationException("a player can't click " + b.name);
         EventSystem.current.SetSelectedGameObject(b.gameObject);
         b.onClick.Invoke();
     }

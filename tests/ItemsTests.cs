@@ -16,7 +16,7 @@ public class ItemsTests
         if (!unknown)
             p.SetOption(item);
         UserItemData._myItemList.Add(item);
-        GameSceneClass._gLobbyUiRoot.tglItem.isOn = true;
+        OpenItemTab();
         Toggle tab = GameSceneClass._gUIItemBoard._tab[item.GetEquipmentType() == eEquipment.Gem ? 1 : 0];
         tab.isOn = false;
         tab.isOn = true;
@@ -25,6 +25,21 @@ public class ItemsTests
                 if (cell._item == item && cell.gameObject.activeInHierarchy)
                     GameHost.Click(cell._btnCell);
         return p;
+    }
+
+    static void OpenItemTab()
+    {
+        if (!GameSceneClass._gLobbyUiRoot.tglItem.interactable)
+        {
+            UserItemData._tutorialStep = 1;
+            UserData.SaveData();
+            MGGame old = GameSceneClass._gMGGame;
+            MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
+            while (GameSceneClass._gMGGame == old || GameSceneClass._gMGGame == null)
+                GameHost.RunFrames(1);
+            GameHost.RunFrames(2);
+        }
+        GameSceneClass._gLobbyUiRoot.tglItem.isOn = true;
     }
 
     static string Alert()
@@ -208,6 +223,7 @@ public class ItemsTests
     public void KeyMaximumUpgradeForStonesRefusedWhenShortOrAtTheCap()
     {
         GameHost.Start();
+        OpenItemTab();
         Button open = Btn(GameSceneClass._gUIItemBoxBoard, "KeyButton");
         UIKeyPopup kp = GameSceneClass._gUIKeyPopup;
         GameHost.Click(open);

@@ -41,6 +41,12 @@ public class LobbyTests
 
     static UIShowTowerBtn BuildTower()
     {
+        if (!L.tglTower.interactable)
+        {
+            UserStageData._stageDataList[2]._clear = true;
+            Reload();
+        }
+        L.tglTower.isOn = true;
         Click(B.TowerBuild);
         GameHost.Click(_gUIBuildTower._btnBuild);
         Transform grid = L._gridTowerObj.transform;
@@ -177,6 +183,7 @@ public class LobbyTests
         Assert.Equal("MAX", bow._txtPrice.text);
 
         UIShowHeroBtn paladin = L._heroBtnList[0];
+        L.tglHero.isOn = true;
         Click(paladin.levelupOnBtnObj);
         Click(up.transform.Find("10LvButton").gameObject);
         Assert.Equal(12, UserData._myHeroData[ePrefabs.Paladin]._myLv);
@@ -194,6 +201,7 @@ public class LobbyTests
     public void HeroCardLevelsEnhancesEquipsAndRemoves()
     {
         GameHost.Start();
+        L.tglHero.isOn = true;
         UIShowHeroBtn paladin = L._heroBtnList[0];
         Assert.False(paladin.equipBtnObj.activeSelf);
         Click(paladin.levelupOnBtnObj);
@@ -206,6 +214,7 @@ public class LobbyTests
 
         UserStageData._stageDataList[4]._clear = true;
         Reload();
+        L.tglHero.isOn = true;
         UIShowHeroBtn hunter = L._heroBtnList[1];
         Click(hunter.removeBtnObj);
         Assert.Equal(new[] { ePrefabs.Paladin }, UserData._myHeroDeckList.ToArray());
@@ -223,6 +232,7 @@ public class LobbyTests
     public void HeroCardRefusesShortGoldOrStonesOpensGuildWhenTownIsOpenAndDeckHoldsFive()
     {
         GameHost.Start();
+        L.tglHero.isOn = true;
         UIShowHeroBtn paladin = L._heroBtnList[0];
         Gold(50);
         Click(paladin.levelupOnBtnObj);
@@ -240,8 +250,11 @@ public class LobbyTests
         Assert.True(town._basePopup[1].gameObject.activeSelf);
         Assert.Equal("bldg_guild", town._basePopup[1]._bldg.GetBldgData().IndexName);
 
+        Click(_gTownSubUi.gameObject);
         foreach (UIShowHeroBtn h in L._heroBtnList)
             UserData._myHeroData[(ePrefabs)System.Enum.Parse(typeof(ePrefabs), h.name)]._bOwned = true;
+        L.tglHero.isOn = false;
+        L.tglHero.isOn = true;
         for (int i = 1; i < 6; i++)
             Click(L._heroBtnList[i].equipBtnObj);
         Assert.Equal(5, UserData._myHeroDeckList.Count);
@@ -285,6 +298,7 @@ public class LobbyTests
         Assert.True(t1.equipBtnObj.activeSelf);
 
         Gold(0);
+        L.tglTower.isOn = false;
         L.tglTower.isOn = true;
         Assert.Equal(Color.red, t1.levelupOnCostText.color);
     }
@@ -300,6 +314,10 @@ public class LobbyTests
         GameHost.RunFrames(5);
         Assert.Equal(-5f, L.mainFrameObj.transform.localPosition.x);
 
+        UserStageData._stageDataList[2]._clear = true;
+        UserData._myWaveData.idx = DBLoader.extraValDts[0].ReturnWave;
+        Reload();
+        L.tglTower.isOn = true;
         for (int i = 1; i <= 3; i++)
         {
             Click(B.TowerSort);

@@ -116,6 +116,7 @@ public class OptionsTests
         GameHost.Start();
         WinInfinityWave();
         Assert.Equal(2, UserStageData._ifIdx);
+        UserData._myWaveData.idx = DBLoader.extraValDts[0].ReturnWave;
         Click("PauseButton");
         Click("_pausePopupObj/MainMenuButton");
         GameHost.RunSeconds(3f);

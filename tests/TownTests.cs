@@ -80,7 +80,8 @@ public class TownTests
         Assert.InRange(UserData._myBldgData[2]._endTime - Util.GetUnixTime(), 71, 72);
         Assert.False(p.gameObject.activeSelf);
 
-        GameHost.Click(Btn(Town._goBuildList, "bldg_storage"));
+        GameHost.Click(Town._slots[2].GetComponent<Button>());
+        GameHost.Click(Town._slots[2].GetComponent<Button>());
         GameHost.Click(Btn(p, "BuyButton"));
         Assert.Equal(99000, UserData._myRealGold);
     }
@@ -172,6 +173,7 @@ public class TownTests
         Assert.Equal(1, UserTownData.GetUpgradeCnt("bldg_lab_01"));
         Assert.Equal("1/10", Cell(0)._txtUpCnt.text);
         Assert.Equal(gold - 1000, UserData._myRealGold);
+        Assert.Equal(UserData._myRealGold, PlayerPrefEx.getClass("_myRealGold", 0.0));
         Assert.Equal("1,500", Cell(0)._txtNeedGold.text);
 
         UserData._myRealGold = 0;

@@ -67,6 +67,7 @@ public class UITownCell : MonoBehaviour
     public void Buy()
     {
         GetCost().UpdateUserData();
+        UserData.SaveAllData();
         _upgradeCnt = UserTownData.GetUpgradeCnt(_upgradeData.IndexName);
     }
 }
