@@ -32,6 +32,17 @@ public static class GameHost
         RunFrames(2);
     }
 
+    // back to the lobby through the Loading scene, from the saved state
+    public static void Reload()
+    {
+        MGGame old = GameSceneClass._gMGGame;
+        UserData.SaveData();
+        MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
+        for (int i = 0; i < 300 && (GameSceneClass._gMGGame == old || GameSceneClass._gMGGame == null); i++)
+            EngineLoop.RunFrame(FrameTime);
+        RunFrames(2);
+    }
+
     public static void RunFrames(int n)
     {
         for (int i = 0; i < n; i++)
@@ -376,6 +387,7 @@ public static class GameHost
         UIRootGame game = Add<UIRootGame>(c, "UIRootGame", false);
         Transform g = game.transform;
         game._resultObj.SetActive(false);
+        Add<Button>(game._resultObj.transform, "LobbyButton").onClick.AddListener(() => MGScene.instance.changeSceneWithLoading(eSceneName.Lobby));
         game._uiAutoSkill = Add<UIAutoSkill>(g, "UIAutoSkill");
         game._uiEtcAutoSkill = Add<UIEtcAutoSkillButton>(g, "UIEtcAutoSkillButton");
         UIShowMyWP wp = Add<UIShowMyWP>(g, "UIShowMyWP");

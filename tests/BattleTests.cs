@@ -10,17 +10,6 @@ public class BattleTests
     static MGStage Stage { get { return GameSceneClass._gMGGame._gStageManager; } }
     static UIRootGame Game { get { return GameSceneClass._gGameUiRoot; } }
 
-    // through the Loading scene: a new MGStage from the saved state
-    static void Reload()
-    {
-        MGGame old = GameSceneClass._gMGGame;
-        UserData.SaveData();
-        MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
-        for (int i = 0; i < 300 && ReferenceEquals(GameSceneClass._gMGGame, old); i++)
-            GameHost.RunFrames(1);
-        GameHost.RunFrames(2);
-    }
-
     static void StartStage(int idx)
     {
         GameHost.Click(GameSceneClass._gLobbyUiRoot._myButtons[(int)UIRootLobby.eLobbyButtons.Battle]);
@@ -57,7 +46,7 @@ public class BattleTests
         UserData._myTowerDeckList[3] = ePrefabs.Tower_2;
         UserData._myTowerData[ePrefabs.Tower_2]._myLv = 4;
         UserData._myHeroDeckList.Add(ePrefabs.Hunter);
-        Reload();
+        GameHost.Reload();
 
         Assert.Equal("Base_45", Stage.getBaseDecoEntity()._mySpine.AnimationName);
         Assert.Equal(Util.GetNumberByKMBT(5900), GameSceneClass._gLobbyUiRoot._gateHpText.text);
@@ -167,7 +156,7 @@ public class BattleTests
         Assert.False(Game._resultObj.activeSelf);
         Assert.Equal(1, PlayerPrefEx.getClass<AutoBalanceData>("_myAutoBalData", null).winCount);
 
-        Reload();
+        GameHost.Reload();
         gold = UserData._myRealGold;
         StartStage(1);
         Stage.defeatMessage(eTeam.Team2);
@@ -191,6 +180,10 @@ public class BattleTests
         Assert.False(GameSceneClass._gTopBarUiRoot.gameObject.activeSelf);
         Assert.Equal(1, UserData._myAutoBalData.lossCount);
         Assert.Equal(0, UserData._myAutoBalData.winCount);
+        GameHost.Click(Game._resultObj.transform.Find("LobbyButton").GetComponent<Button>());
+        GameHost.RunSeconds(3f);
+        Assert.Equal(eSceneName.Lobby, MGScene.instance._curScene);
+        Assert.True(GameSceneClass._gTopBarUiRoot.gameObject.activeSelf);
     }
 
     [Fact]
@@ -223,7 +216,7 @@ public class BattleTests
         Assert.Equal(2, Stage._footManEn[1]._myLv);
 
         UserTownData.SetUpgradeCnt("bldg_barrack_02", 1);
-        Reload();
+        GameHost.Reload();
         Assert.Equal(1, Count(Stage._bombmanEn));
         UserData._BombManData.lv = 2;
         Stage.LevelUpMinion(ePrefabs.MinionHumanBomb);
@@ -249,7 +242,7 @@ public class BattleTests
     {
         GameHost.Start();
         UserData._myHeroDeckList.Add(ePrefabs.Hunter);
-        Reload();
+        GameHost.Reload();
         StartStage(1);
         Transform slots = Game._heroSlotObj.transform;
         Assert.Equal(2, slots.childCount);

@@ -32,12 +32,7 @@ public class ItemsTests
         if (!GameSceneClass._gLobbyUiRoot.tglItem.interactable)
         {
             UserItemData._tutorialStep = 1;
-            UserData.SaveData();
-            MGGame old = GameSceneClass._gMGGame;
-            MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
-            while (GameSceneClass._gMGGame == old || GameSceneClass._gMGGame == null)
-                GameHost.RunFrames(1);
-            GameHost.RunFrames(2);
+            GameHost.Reload();
         }
         GameSceneClass._gLobbyUiRoot.tglItem.isOn = true;
     }

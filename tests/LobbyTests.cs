@@ -24,16 +24,6 @@ public class LobbyTests
         GameHost.Click(go.GetComponent<Button>());
     }
 
-    static void Reload()
-    {
-        UserData.SaveData();
-        MGGame old = _gMGGame;
-        MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
-        while (_gMGGame == old || _gMGGame == null)
-            GameHost.RunFrames(1);
-        GameHost.RunFrames(2);
-    }
-
     static void Gold(double g)
     {
         Cur.UpdateGold(g - UserData._myRealGold);
@@ -44,7 +34,7 @@ public class LobbyTests
         if (!L.tglTower.interactable)
         {
             UserStageData._stageDataList[2]._clear = true;
-            Reload();
+            GameHost.Reload();
         }
         L.tglTower.isOn = true;
         Click(B.TowerBuild);
@@ -68,7 +58,7 @@ public class LobbyTests
         Assert.Equal(1, PlayerPrefEx.getInt("_FirstReward"));
         Assert.True(_gUIMapTutorial._goPages[(int)eMapTutorial.First].activeSelf);
 
-        Reload();
+        GameHost.Reload();
         Assert.Equal(1000, UserData._myRealGold);
         Assert.True(_gUIMapTutorial._goPages[(int)eMapTutorial.BowMan].activeSelf);
     }
@@ -79,14 +69,14 @@ public class LobbyTests
         GameHost.Start();
         UserStageData._stageDataList[2]._clear = true;
         UserStageData._stageDataList[9]._clear = true;
-        Reload();
+        GameHost.Reload();
         Assert.False(L._tabLockTowerObj.activeSelf);
         Assert.True(L._heroGetPopupObj.gameObject.activeSelf);
         Assert.Equal("Warrior", L._heroGetPopupObj._heroNameText.text);
         Assert.Contains(ePrefabs.Warrior, UserData._myHeroDeckList);
         Assert.True(L.heroFaceImgObjs[1].gameObject.activeSelf);
 
-        Reload();
+        GameHost.Reload();
         Assert.False(L._heroGetPopupObj.gameObject.activeSelf);
         Assert.Equal(2, UserData._myHeroDeckList.Count);
     }
@@ -213,7 +203,7 @@ public class LobbyTests
         Assert.Equal(0, UserData._myRealEnhanceStone);
 
         UserStageData._stageDataList[4]._clear = true;
-        Reload();
+        GameHost.Reload();
         L.tglHero.isOn = true;
         UIShowHeroBtn hunter = L._heroBtnList[1];
         Click(hunter.removeBtnObj);
@@ -316,7 +306,7 @@ public class LobbyTests
 
         UserStageData._stageDataList[2]._clear = true;
         UserData._myWaveData.idx = DBLoader.extraValDts[0].ReturnWave;
-        Reload();
+        GameHost.Reload();
         L.tglTower.isOn = true;
         for (int i = 1; i <= 3; i++)
         {
@@ -331,7 +321,7 @@ public class LobbyTests
         Assert.True(L._returnPopupObj.activeSelf);
 
         UserData._FirstReturn = 1;
-        Reload();
+        GameHost.Reload();
         Assert.True(L._btnIfNew.activeSelf);
         Click(L._btnIf);
         Assert.True(_gUIInfinityPopup.gameObject.activeSelf);
@@ -374,7 +364,7 @@ public class LobbyTests
     {
         GameHost.Start();
         DBLoader.gameVersionDts[0].BuildType = "TEST";
-        Reload();
+        GameHost.Reload();
         Assert.True(L._waveTestObj.activeSelf);
         Transform t = L._waveTestObj.transform;
         L._testCntInput.text = "3";
