@@ -42,7 +42,7 @@ public class MGTeamManager
             {
                 _entityList.RemoveAt(i);
             }
-            else if (en._myTeam == team && en._myKind != ePrefabs.BaseBlank && (!bMinionOnly || getSkinSlot(en._myKind) > 0))
+            else if (en._myTeam == team && en._myKind != ePrefabs.BaseBlank && (!bMinionOnly || UserSkinData.GetSlot(en._myKind) > 0))
             {
                 en.setActive(false);
                 _entityList.RemoveAt(i);
@@ -66,7 +66,7 @@ public class MGTeamManager
         for (int i = 0; i < _entityList.Count; i++)
         {
             CONCharacter ch = _entityList[i] as CONCharacter;
-            int slot = ch == null ? -1 : getSkinSlot(ch._myKind);
+            int slot = ch == null ? -1 : UserSkinData.GetSlot(ch._myKind);
             if (ch != null && ch._myTeam == eTeam.Team1 && slot >= 0)
             {
                 ch.changeSkin(DBLoader.GetSkinData(UserSkinData._eqDataList[slot]).SkinName);
@@ -77,19 +77,5 @@ public class MGTeamManager
     public void InitMyTeamItemData()
     {
         _myItemData = UserItemData._itemBaseData;
-    }
-
-    //UserSkinData._eqDataList 슬롯: 0 기지, 1 활잡이, 2 민병대, 3 투사, 4 투석기
-    private int getSkinSlot(ePrefabs kind)
-    {
-        if (kind == ePrefabs.BaseBlank)
-        {
-            return 0;
-        }
-        if (kind >= ePrefabs.MinionHumanBow && kind <= ePrefabs.MinionCatapult)
-        {
-            return kind - ePrefabs.MinionHumanBow + 1;
-        }
-        return -1;
     }
 }

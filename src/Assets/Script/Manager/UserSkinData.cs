@@ -34,6 +34,12 @@ public static class UserSkinData
         PlayerPrefEx.setList("_skinOwnList", _ownList);
     }
 
+    //_eqDataList 슬롯: 0 기지, 1 활잡이, 2 민병대, 3 투사, 4 투석기 (그 외 -1)
+    public static int GetSlot(ePrefabs kind)
+    {
+        return System.Array.IndexOf(_types, kind.ToString());
+    }
+
     public static int GetUpgradeCnt(int skinIndex)
     {
         return _ownList.Contains(skinIndex) ? 1 : 0;
