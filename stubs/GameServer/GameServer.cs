@@ -45,17 +45,11 @@ namespace GameServer
         {
             RankRow row = Find(uid);
             if (row == null)
-            {
                 row = new RankRow { uid = uid };
-            }
-            else
-            {
-                row.nickname = nickname;
-                if (wave < row.wave)
-                    return;
-                _ranks.Remove(row);
-            }
             row.nickname = nickname;
+            if (wave < row.wave)
+                return;
+            _ranks.Remove(row);
             row.wave = wave;
             row.lvEnhanceAvg = lvEnhanceAvg;
             int i = 0;
