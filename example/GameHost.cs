@@ -56,10 +56,38 @@ public static class GameHost
 
     public static void Click(Button b)
     {
-        if (!b.gameObject.activeInHierarchy || !b.interactable)
-            throw new InvalidOperationException("a player can't click " + b.name);
+        Reachable(b);
         EventSystem.current.SetSelectedGameObject(b.gameObject);
         b.onClick.Invoke();
+    }
+
+    // a tap on a toggle flips it, as Unity's does (its group may keep it on)
+    public static void Tap(Toggle t)
+    {
+        Reachable(t);
+        EventSystem.current.SetSelectedGameObject(t.gameObject);
+        t.isOn = !t.isOn;
+    }
+
+    // a player taps only what is there, shown, interactable and not under a lock
+    static void Reachable(Selectable s)
+    {
+        if (s == null || !s.gameObject.activeInHierarchy || !s.interactable || Covered(s.transform))
+            throw new InvalidOperationException("a player can't tap " + (s == null ? "a destroyed object" : s.name));
+    }
+
+    static bool Covered(Transform t)
+    {
+        for (Transform from = null; t != null; from = t, t = t.parent)
+        {
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform c = t.GetChild(i);
+                if (c != from && c.gameObject.activeSelf && c.GetComponent<LockCover>() != null)
+                    return true;
+            }
+        }
+        return false;
     }
 
     public static void RegisterScenes()
@@ -96,12 +124,16 @@ public static class GameHost
                 case ePrefabs.NewHeroUx:
                     UIShowHeroBtn h = go.AddComponent<UIShowHeroBtn>();
                     CardButtons(h.levelupOnBtnObj, h.equipBtnObj, h.removeBtnObj);
+                    Lock(h.lockObj, go.transform);
+                    h.lockHeroBtn.transform.SetParent(h.lockObj.transform, false);
+                    Lock(h._goStoneLock, h._btnEnhanceUp.transform);
                     Path(go, "Frame/IMG_Icon/Hero").AddComponent<SkeletonGraphic>();
                     break;
                 case ePrefabs.NewTowerUx:
                     UIShowTowerBtn t = go.AddComponent<UIShowTowerBtn>();
                     CardButtons(t.levelupOnBtnObj, t.equipBtnObj, t.removeBtnObj);
                     Objs(t.starGradeObj.transform, "Star", 3);
+                    Lock(t._goStoneLock, t._btnEnhance.transform);
                     Path(go, "Frame/IMG_Icon/Tower").AddComponent<SkeletonGraphic>();
                     break;
                 case ePrefabs.UIMap:
@@ -115,7 +147,9 @@ public static class GameHost
                     it._imgList = Objs(go.transform, "Img", 6);
                     it._btnList = Objs(go.transform, "Hand", 6);
                     foreach (GameObject hand in it._btnList)
-                        hand.AddComponent<Button>();
+                        hand.AddComponent<Button>().gameObject.SetActive(false);
+                    foreach (GameObject img in it._imgList)
+                        img.SetActive(false);
                     it._panel.AddComponent<Button>();
                     it._panel.SetActive(false);
                     it._pnGemDrag.SetActive(false);
@@ -123,6 +157,7 @@ public static class GameHost
                     break;
                 case ePrefabs.UIInfinityPopup:
                     go.AddComponent<UIInfinityPopup>();
+                    Add<Button>(go.transform, "CloseButton").gameObject.AddComponent<CloseButtonWiring>();
                     break;
                 case ePrefabs.UIBossPopup:
                     go.AddComponent<UIBossPopup>()._champBtns = Comps<Button>(go.transform, "Champ", 5);
@@ -177,6 +212,7 @@ public static class GameHost
             ip._identifyParicle = Add<ParticlePlay>(t, "IdentifyParticle");
             Add<Button>(t, "IdentifyButton").onClick.AddListener(ip.OnClickUnknown);
             Add<Button>(t, "RemoveButton").onClick.AddListener(ip.OnClickRemoveItem);
+            Add<Button>(t, "CloseButton").onClick.AddListener(ip.OnClose);
             hide.Add(ip.gameObject);
         }
         if (GameSceneClass._gUIItemRemovePopup == null)
@@ -198,6 +234,7 @@ public static class GameHost
                 int k = i;
                 Add<Button>(kp.transform, "Pack" + i).onClick.AddListener(() => kp.OnClickKeyBuy(k));
             }
+            Add<Button>(kp.transform, "CloseButton").onClick.AddListener(kp.OnClose);
             hide.Add(kp.gameObject);
         }
 
@@ -211,10 +248,15 @@ public static class GameHost
         lobby.popupCloseScreenObj.AddComponent<Button>();
         lobby.subPopupShadowObj.AddComponent<Button>();
         GameObject[] tabObjs = { lobby.tabBtnBaseObj, lobby.tabBtnHeroObj, lobby.tabBtnTowerObj, lobby.tabBtnShopObj, lobby.tabBtnItemObj };
+        GameObject[] tabLocks = { null, lobby._tabLockHeroObj, lobby._tabLockTowerObj, lobby._tabLockShopObj, lobby._tabLockItemObj };
         Toggle[] tabs = new Toggle[5];
         for (int i = 0; i < 5; i++)
+        {
             tabs[i] = tabObjs[i].AddComponent<Toggle>();
-        tabs[0].isOn = true;
+            if (i > 0)
+                Lock(tabLocks[i], tabObjs[i].transform);
+        }
+        Group(l, "TabGroup", tabs);
 
         Transform frame = lobby.mainFrameObj.transform;
         UIBoard castle = Add<UIBoard>(frame, "CastleBoard");
@@ -258,7 +300,8 @@ public static class GameHost
         lobby._notifyPopupObj = Add<UIPopupNotify>(l, "UIPopupNotify", false);
         lobby._notifyPopupObj._notifyIcons = Objs(lobby._notifyPopupObj.transform, "Icon", 2);
         On<UIPopupFirstReward>(lobby._firstRewardPopupObj);
-        On<UIPopupReturn>(lobby._returnPopupObj);
+        UIPopupReturn ret = On<UIPopupReturn>(lobby._returnPopupObj);
+        Add<Button>(ret.transform, "CloseButton").onClick.AddListener(ret.OnClose);
         lobby._towerRemovePopupObj.SetActive(false);
         lobby._shopPopupObj = Add<UIPopupShop>(l, "UIPopupShop", false);
         lobby._purchasedPopupObj = Add<UIPopupPurchased>(l, "UIPopupPurchased", false);
@@ -266,6 +309,7 @@ public static class GameHost
         lobby._purchasedPopupObj._setIcon = Objs(lobby._purchasedPopupObj.transform, "SetIcon", 5);
         Add<Button>(lobby._purchasedPopupObj.transform, "OkButton").onClick.AddListener(lobby._purchasedPopupObj.OnClickBtn);
         lobby._nickEditPopupObj = Add<UIPopupNickEdit>(l, "UIPopupNickEdit", false);
+        Add<Button>(lobby._nickEditPopupObj.transform, "CloseButton").onClick.AddListener(lobby._nickEditPopupObj.OnClose);
         lobby._waveTestObj.SetActive(false);
         lobby._testCntInput.transform.SetParent(lobby._waveTestObj.transform, false);
         Button[] tools = Named(lobby._waveTestObj.transform, "GoldButton", "ResButton", "StoneButton", "KeyButton", "StaminaButton", "DeleteSaveButton");
@@ -277,6 +321,8 @@ public static class GameHost
         tools[5].onClick.AddListener(lobby.DeleteSaveData);
         lobby._btnIf.AddComponent<Button>().onClick.AddListener(lobby.OnClickIfStart);
         lobby._btnBoss.AddComponent<Button>().onClick.AddListener(lobby.OnClickBoss);
+        Lock(lobby._btnIfLock, lobby._btnIf.transform);
+        Lock(lobby._btnChampLock, lobby._btnBoss.transform);
         Add<UIShowVersion>(l, "UIShowVersion");
 
         UITalents tal = Add<UITalents>(l, "UITalents", false);
@@ -288,6 +334,8 @@ public static class GameHost
             tal._cellList[i]._goLock.SetActive(false);
         }
         Add<Button>(l, "TalentsButton").onClick.AddListener(() => tal.gameObject.SetActive(true));
+        Add<Button>(tal.transform, "CloseButton").onClick.AddListener(() => tal.gameObject.SetActive(false));
+        Add<Button>(tal._resetPopup.transform, "CloseButton").onClick.AddListener(() => tal._resetPopup.SetActive(false));
         tal._btnReset.transform.SetParent(tal._resetPopup.transform, false);
         tal._resetPopup.SetActive(false);
         Button resetOpen = Add<Button>(tal.transform, "ResetOpenButton");
@@ -307,7 +355,7 @@ public static class GameHost
             skin._lobbySpineList[i] = Add<SkeletonGraphic>(slot.transform, "Spine");
             skin._lobbyTxtNameList[i] = Add<Text>(slot.transform, "Name");
             if (i >= 2)
-                skin._lobbyLockList[i - 2] = Child(slot.transform, "Lock");
+                skin._lobbyLockList[i - 2] = Lock(Child(slot.transform, "Lock"), slot.transform);
         }
         skin._imgLobbyBase.transform.SetParent(skin._lobbySpineList[0].transform.parent, false);
         Add<Button>(skin.transform, "CloseButton").onClick.AddListener(skin.OnClickClose);
@@ -318,6 +366,8 @@ public static class GameHost
         UIItemBoard items = itemBoard.AddComponent<UIItemBoard>();
         items._tab = Comps<Toggle>(itemBoard.transform, "Tab", 2);
         items._storageTab = Comps<Toggle>(itemBoard.transform, "StorageTab", 5);
+        Group(itemBoard.transform, "TabGroup", items._tab);
+        Group(itemBoard.transform, "StorageTabGroup", items._storageTab);
         items._uiEquipment = Add<UIEquipment>(itemBoard.transform, "UIEquipment");
         items._rows = Comps<UIItemRow>(itemBoard.transform, "Row", 2);
         foreach (UIItemRow row in items._rows)
@@ -337,7 +387,6 @@ public static class GameHost
         Add<Button>(boxes.transform, "KeyButton").onClick.AddListener(() => GameSceneClass._gUIKeyPopup.Init());
 
         UIRootTown town = Add<UIRootTown>(c, "UIRootTown");
-        town._goTownLayout.SetActive(false);
         town._goNoti.SetActive(false);
         town._basePopup = Comps<UITownBasePopup>(town.transform, "UITownBasePopup", 2);
         foreach (UITownBasePopup bp in town._basePopup)
@@ -365,7 +414,7 @@ public static class GameHost
         town._buildings = new Building[8];
         for (int i = 0; i < 8; i++)
         {
-            GameObject slot = Child(town.transform, "TownSlot" + i);
+            GameObject slot = Child(town._goTownLayout.transform, "TownSlot" + i);
             slot.AddComponent<Button>();
             town._slots[i] = slot.AddComponent<UITownSlot>();
             town._slots[i]._slotNo = i;
@@ -377,12 +426,19 @@ public static class GameHost
         tt._txtSucc1.AddComponent<Text>();
         tt._txtSucc2.AddComponent<Text>();
         foreach (GameObject h in tt._btnList)
+        {
             h.AddComponent<Button>().onClick.AddListener(tt.OnClickBtn);
+            h.SetActive(false);
+        }
         tt._goBuildBtn.AddComponent<Button>().onClick.AddListener(tt.OnClickBuild);
+        tt._goBuildBtn.SetActive(false);
+        tt._txtSucc1.SetActive(false);
+        tt._txtSucc2.SetActive(false);
         tt._goBackGround.AddComponent<Button>().onClick.AddListener(tt.OnClickBackGround);
         town._townTutorial = tt;
         UITownSubUi townSub = Add<UITownSubUi>(c, "UITownSubUi");
         townSub.gameObject.AddComponent<Button>().onClick.AddListener(townSub.changeTown);
+        Lock(townSub._townLock, townSub.transform);
 
         UIRootGame game = Add<UIRootGame>(c, "UIRootGame", false);
         Transform g = game.transform;
@@ -401,6 +457,7 @@ public static class GameHost
         Transform tb = top.transform;
         top._profilePopupObj = Add<UIPopupMyProfile>(tb, "UIPopupMyProfile", false);
         Add<Button>(tb, "ProfileButton").onClick.AddListener(() => top._profilePopupObj.gameObject.SetActive(true));
+        Add<Button>(top._profilePopupObj.transform, "CloseButton").onClick.AddListener(top._profilePopupObj.OnClose);
         top._changeNickPopupObj = lobby._nickEditPopupObj.gameObject;
         top._buffBarObj = Add<UIBuffBar>(tb, "UIBuffBar");
         top._moreBtnObj.SetActive(false);
@@ -440,6 +497,7 @@ public static class GameHost
         SceneWiring w = new GameObject("SceneWiring").AddComponent<SceneWiring>();
         w._hide = hide.ToArray();
         w._tabs = tabs;
+        w._townMap = town._goTownLayout;
         w._boards = new GameObject[] { castle.gameObject, heroBoard.gameObject, towerBoard.gameObject, shop.gameObject, itemBoard };
     }
 
@@ -455,6 +513,23 @@ public static class GameHost
     static T Add<T>(Transform parent, string name, bool active = true) where T : Component
     {
         return Child(parent, name, active).AddComponent<T>();
+    }
+
+    // a lock image lying over all that `over` holds
+    static GameObject Lock(GameObject lockObj, Transform over)
+    {
+        lockObj.transform.SetParent(over, false);
+        lockObj.AddComponent<LockCover>();
+        return lockObj;
+    }
+
+    // tabs of one toggle group, the first on
+    static void Group(Transform parent, string name, Toggle[] toggles)
+    {
+        ToggleGroup g = Add<ToggleGroup>(parent, name);
+        foreach (Toggle t in toggles)
+            t.group = g;
+        toggles[0].isOn = true;
     }
 
     static T On<T>(GameObject go) where T : Component

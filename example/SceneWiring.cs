@@ -1,12 +1,14 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-// The scene's inspector wiring: hides what only had to wake, and the lobby tabs switch their boards (a toggle group).
+// The scene's inspector wiring: hides what only had to wake, and each lobby tab shows its board.
+// The town map is shown while the scene starts, so that its slots and buildings are awake when the town sets them up.
 public class SceneWiring : MonoBehaviour
 {
     public GameObject[] _hide;
     public Toggle[] _tabs;
     public GameObject[] _boards;
+    public GameObject _townMap;
 
     void Awake()
     {
@@ -16,15 +18,12 @@ public class SceneWiring : MonoBehaviour
         {
             int k = i;
             _boards[i].SetActive(_tabs[i].isOn);
-            _tabs[i].onValueChanged.AddListener(v =>
-            {
-                _boards[k].SetActive(v);
-                for (int j = 0; v && j < _tabs.Length; j++)
-                {
-                    if (j != k)
-                        _tabs[j].isOn = false;
-                }
-            });
+            _tabs[i].onValueChanged.AddListener(v => _boards[k].SetActive(v));
         }
+    }
+
+    void Start()
+    {
+        _townMap.SetActive(false);
     }
 }

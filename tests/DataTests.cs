@@ -204,7 +204,7 @@ public class DataTests
         Assert.True(tower.starGradeObj.transform.GetChild(1).gameObject.activeSelf);
         Assert.False(tower.starGradeObj.transform.GetChild(2).gameObject.activeSelf);
         UserData._myRealGold = 1000;
-        lobby.tglHero.isOn = true;
+        GameHost.Tap(lobby.tglHero);
         GameHost.Click(hero.levelupOnBtnObj.GetComponent<Button>());
         GameHost.RunFrames(2);
         Assert.Equal("2", hero.levelText.text);

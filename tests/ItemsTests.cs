@@ -18,8 +18,7 @@ public class ItemsTests
         UserItemData._myItemList.Add(item);
         OpenItemTab();
         Toggle tab = GameSceneClass._gUIItemBoard._tab[item.GetEquipmentType() == eEquipment.Gem ? 1 : 0];
-        tab.isOn = false;
-        tab.isOn = true;
+        GameHost.Tap(tab);
         foreach (UIItemRow row in GameSceneClass._gUIItemBoard._rows)
             foreach (UIItemCell cell in row._slotList)
                 if (cell._item == item && cell.gameObject.activeInHierarchy)
@@ -34,7 +33,8 @@ public class ItemsTests
             UserItemData._tutorialStep = 1;
             GameHost.Reload();
         }
-        GameSceneClass._gLobbyUiRoot.tglItem.isOn = true;
+        if (!GameSceneClass._gLobbyUiRoot.tglItem.isOn)
+            GameHost.Tap(GameSceneClass._gLobbyUiRoot.tglItem);
     }
 
     static string Alert()
@@ -248,8 +248,8 @@ public class ItemsTests
     public void KeyAdsUpToTheDailyMaximumPacksAndTimeText()
     {
         GameHost.Start();
+        OpenItemTab();
         UserItemData._keyCnt = 3;
-        GameSceneClass._gLobbyUiRoot.tglItem.isOn = true;
         GameHost.Click(Btn(GameSceneClass._gUIItemBoxBoard, "KeyButton"));
         UIKeyPopup kp = GameSceneClass._gUIKeyPopup;
         GameHost.Click(kp._btnAds);
@@ -278,10 +278,10 @@ public class ItemsTests
     public void StorageExtensionPaysOrShowsRedPricesAndAnAlert()
     {
         GameHost.Start();
+        OpenItemTab();
         UIItemBoard b = GameSceneClass._gUIItemBoard;
-        GameSceneClass._gLobbyUiRoot.tglItem.isOn = true;
         Assert.False(b._storageTab[2].interactable);
-        b._storageTab[1].isOn = true;
+        GameHost.Tap(b._storageTab[1]);
         UIStorageSlotAdd s = b._goStoragePopup.GetComponent<UIStorageSlotAdd>();
         Assert.True(s.gameObject.activeSelf);
         Assert.Equal("1,000", s._txtGold.text);
@@ -293,9 +293,8 @@ public class ItemsTests
         Assert.Equal(2, PlayerPrefEx.getInt("_itemStorageCnt"));
         Assert.True(b._storageTab[2].interactable);
 
-        b._storageTab[1].isOn = false;
-        b._tab[1].isOn = true;
-        b._storageTab[1].isOn = true;
+        GameHost.Tap(b._tab[1]);
+        GameHost.Tap(b._storageTab[1]);
         Assert.Equal(Color.red, s._txtGold.color);
         Assert.Equal(Color.red, s._txtJewel.color);
         GameHost.Click(Btn(s, "ExtensionButton"));

@@ -29,6 +29,14 @@ public class LobbyTests
         Cur.UpdateGold(g - UserData._myRealGold);
     }
 
+    // enhancing opens once the last stage is cleared
+    static void StartWithLastStageCleared()
+    {
+        GameHost.Start();
+        UserStageData._stageDataList[49]._clear = true;
+        GameHost.Reload();
+    }
+
     static UIShowTowerBtn BuildTower()
     {
         if (!L.tglTower.interactable)
@@ -36,7 +44,8 @@ public class LobbyTests
             UserStageData._stageDataList[2]._clear = true;
             GameHost.Reload();
         }
-        L.tglTower.isOn = true;
+        if (!L.tglTower.isOn)
+            GameHost.Tap(L.tglTower);
         Click(B.TowerBuild);
         GameHost.Click(_gUIBuildTower._btnBuild);
         Transform grid = L._gridTowerObj.transform;
@@ -173,7 +182,7 @@ public class LobbyTests
         Assert.Equal("MAX", bow._txtPrice.text);
 
         UIShowHeroBtn paladin = L._heroBtnList[0];
-        L.tglHero.isOn = true;
+        GameHost.Tap(L.tglHero);
         Click(paladin.levelupOnBtnObj);
         Click(up.transform.Find("10LvButton").gameObject);
         Assert.Equal(12, UserData._myHeroData[ePrefabs.Paladin]._myLv);
@@ -190,8 +199,8 @@ public class LobbyTests
     [Fact]
     public void HeroCardLevelsEnhancesEquipsAndRemoves()
     {
-        GameHost.Start();
-        L.tglHero.isOn = true;
+        StartWithLastStageCleared();
+        GameHost.Tap(L.tglHero);
         UIShowHeroBtn paladin = L._heroBtnList[0];
         Assert.False(paladin.equipBtnObj.activeSelf);
         Click(paladin.levelupOnBtnObj);
@@ -204,7 +213,7 @@ public class LobbyTests
 
         UserStageData._stageDataList[4]._clear = true;
         GameHost.Reload();
-        L.tglHero.isOn = true;
+        GameHost.Tap(L.tglHero);
         UIShowHeroBtn hunter = L._heroBtnList[1];
         Click(hunter.removeBtnObj);
         Assert.Equal(new[] { ePrefabs.Paladin }, UserData._myHeroDeckList.ToArray());
@@ -221,8 +230,8 @@ public class LobbyTests
     [Fact]
     public void HeroCardRefusesShortGoldOrStonesOpensGuildWhenTownIsOpenAndDeckHoldsFive()
     {
-        GameHost.Start();
-        L.tglHero.isOn = true;
+        StartWithLastStageCleared();
+        GameHost.Tap(L.tglHero);
         UIShowHeroBtn paladin = L._heroBtnList[0];
         Gold(50);
         Click(paladin.levelupOnBtnObj);
@@ -230,12 +239,14 @@ public class LobbyTests
         Assert.Equal(1, UserData._myHeroData[ePrefabs.Paladin]._myLv);
         Assert.Equal(0, UserData._myHeroData[ePrefabs.Paladin]._enhanceLv);
 
+        GameHost.Click(L._heroBtnList[1].lockHeroBtn);
+        Assert.False(_gTownUiRoot._goTownLayout.activeSelf);
+        UserStageData._stageDataList[14]._clear = true;
+        UserData._TownOpen = 2;
+        GameHost.Reload();
+        GameHost.Tap(L.tglHero);
+        GameHost.Click(L._heroBtnList[1].lockHeroBtn);
         UIRootTown town = _gTownUiRoot;
-        GameHost.Click(L._heroBtnList[1].lockHeroBtn);
-        Assert.False(town._goTownLayout.activeSelf);
-        UserData._TownOpen = 1;
-        GameHost.RunSeconds(0.5f);
-        GameHost.Click(L._heroBtnList[1].lockHeroBtn);
         Assert.True(town._goTownLayout.activeSelf);
         Assert.True(town._basePopup[1].gameObject.activeSelf);
         Assert.Equal("bldg_guild", town._basePopup[1]._bldg.GetBldgData().IndexName);
@@ -243,8 +254,8 @@ public class LobbyTests
         Click(_gTownSubUi.gameObject);
         foreach (UIShowHeroBtn h in L._heroBtnList)
             UserData._myHeroData[(ePrefabs)System.Enum.Parse(typeof(ePrefabs), h.name)]._bOwned = true;
-        L.tglHero.isOn = false;
-        L.tglHero.isOn = true;
+        GameHost.Tap(L.tglBase);
+        GameHost.Tap(L.tglHero);
         for (int i = 1; i < 6; i++)
             Click(L._heroBtnList[i].equipBtnObj);
         Assert.Equal(5, UserData._myHeroDeckList.Count);
@@ -252,9 +263,20 @@ public class LobbyTests
     }
 
     [Fact]
-    public void TowerCardLevelsEnhancesByStarEquipsIntoASlotAndRemoves()
+    public void ALockedHerosCardCantBeEquipped()
     {
         GameHost.Start();
+        GameHost.Tap(L.tglHero);
+        UIShowHeroBtn warrior = L._heroBtnList.Find(h => h.name == "Warrior");
+        Assert.True(warrior.equipBtnObj.activeInHierarchy);
+        Assert.Throws<System.InvalidOperationException>(() => Click(warrior.equipBtnObj));
+        Assert.DoesNotContain(ePrefabs.Warrior, UserData._myHeroDeckList);
+    }
+
+    [Fact]
+    public void TowerCardLevelsEnhancesByStarEquipsIntoASlotAndRemoves()
+    {
+        StartWithLastStageCleared();
         Click(B.UpgradeGate);
         Cur.UpdateWood(1000);
         Cur.UpdateJewel(1000);
@@ -288,8 +310,8 @@ public class LobbyTests
         Assert.True(t1.equipBtnObj.activeSelf);
 
         Gold(0);
-        L.tglTower.isOn = false;
-        L.tglTower.isOn = true;
+        GameHost.Tap(L.tglBase);
+        GameHost.Tap(L.tglTower);
         Assert.Equal(Color.red, t1.levelupOnCostText.color);
     }
 
@@ -300,14 +322,14 @@ public class LobbyTests
         Click(L.popupCloseScreenObj);
         GameHost.RunFrames(5);
         Assert.Equal(490f, L.mainFrameObj.transform.localPosition.x);
-        L.tglHero.isOn = true;
+        GameHost.Tap(L.tglHero);
         GameHost.RunFrames(5);
         Assert.Equal(-5f, L.mainFrameObj.transform.localPosition.x);
 
         UserStageData._stageDataList[2]._clear = true;
         UserData._myWaveData.idx = DBLoader.extraValDts[0].ReturnWave;
         GameHost.Reload();
-        L.tglTower.isOn = true;
+        GameHost.Tap(L.tglTower);
         for (int i = 1; i <= 3; i++)
         {
             Click(B.TowerSort);

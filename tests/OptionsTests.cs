@@ -23,6 +23,8 @@ public class OptionsTests
 
     static void WinInfinityWave()
     {
+        UserStageData._stageDataList[21]._clear = true;
+        GameHost.Reload();
         GameHost.Click(GameSceneClass._gLobbyUiRoot._btnIf.GetComponent<Button>());
         GameHost.Click(GameSceneClass._gUIInfinityPopup._btnStart);
         GameHost.RunFrames(2);
@@ -170,6 +172,7 @@ public class OptionsTests
         Click("UIPopupRank/CloseButton");
         WinInfinityWave();
         Click("RankButton");
+        content = Popup<UIPopupRank>()._scrollRt.content;
         Assert.Equal(7, content.childCount);
         UIRankCell first = content.GetChild(0).GetComponent<UIRankCell>();
         UIRankCell mine = content.GetChild(5).GetComponent<UIRankCell>();

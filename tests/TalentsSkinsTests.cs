@@ -233,6 +233,8 @@ public class TalentsSkinsTests
         Assert.Equal(0, UserData._myRealGold);
         Assert.Equal("Base_2", skin._imgLobbyBase.sprite.name);
 
+        UserTownData.SetUpgradeCnt("bldg_barrack_01", 1);
+        GameHost.Reload();
         UserData._myWood = 1000;
         UserData._myJewel = 999;
         skin = OpenSkins(2);

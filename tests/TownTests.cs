@@ -23,6 +23,16 @@ public class TownTests
         GameSceneClass._gUiCurrency.UpdateJewel(10000);
     }
 
+    // a player who cleared stage 15 and the town tutorial, in the town
+    static void StartInTown()
+    {
+        GameHost.Start();
+        UserStageData._stageDataList[14]._clear = true;
+        UserData._TownOpen = 2;
+        GameHost.Reload();
+        GameHost.Click(GameSceneClass._gTownSubUi.GetComponent<Button>());
+    }
+
     // the construction time passes
     static void Elapse()
     {
@@ -58,8 +68,7 @@ public class TownTests
     [Fact]
     public void BuildingCostsShowInTheInfoPopupAndArePaidOnBuy()
     {
-        GameHost.Start();
-        GameHost.Click(GameSceneClass._gTownSubUi.GetComponent<Button>());
+        StartInTown();
         GameHost.Click(Town._slots[2].GetComponent<Button>());
         GameHost.Click(Btn(Town._goBuildList, "bldg_storage"));
         UITownBasePopup p = Town._basePopup[1];
@@ -107,10 +116,9 @@ public class TownTests
     [Fact]
     public void ABuildingOnTheMapCountsDownAndThenShowsItsLevel()
     {
-        GameHost.Start();
+        StartInTown();
         Rich();
         UserData._bldgLocalPush = 2;
-        GameHost.Click(GameSceneClass._gTownSubUi.GetComponent<Button>());
         GameHost.Click(Town._slots[3].GetComponent<Button>());
         GameHost.Click(Btn(Town._goBuildList, "bldg_storage"));
         GameHost.Click(Btn(Town._basePopup[1], "BuyButton"));
@@ -136,7 +144,7 @@ public class TownTests
     [Fact]
     public void ASlotClickOpensItsBuildingOrTheBuildList()
     {
-        GameHost.Start();
+        StartInTown();
         Rich();
         Bldg lab = Build("bldg_lab", 4, 1);
         Town._basePopup[1].OnClose();
@@ -157,7 +165,7 @@ public class TownTests
     [Fact]
     public void UpgradeCellsAreLockedByLevelAndBuyingRaisesTheCount()
     {
-        GameHost.Start();
+        StartInTown();
         Rich();
         Build("bldg_lab", 1, 1);
         GameHost.Click(Town._slots[1].GetComponent<Button>());
@@ -185,7 +193,7 @@ public class TownTests
     [Fact]
     public void TheGuildHiresTheFrostMageAndShowsComingSoon()
     {
-        GameHost.Start();
+        StartInTown();
         Rich();
         Build("bldg_guild", 2, 1);
         GameHost.Click(Town._slots[2].GetComponent<Button>());
@@ -203,7 +211,7 @@ public class TownTests
     [Fact]
     public void BarrackTabTwoNeedsLevelTwoAndBarrack02NeedsGateLevel3()
     {
-        GameHost.Start();
+        StartInTown();
         Rich();
         Build("bldg_barrack", 6, 1);
         GameHost.Click(Town._slots[6].GetComponent<Button>());
@@ -219,6 +227,15 @@ public class TownTests
         UserData._GateLevel = 3;
         GameHost.Click(Cell(1)._btnBuy);
         Assert.Equal(1, UserTownData.GetUpgradeCnt("bldg_barrack_02"));
+    }
+
+    [Fact]
+    public void TheTownCantBeOpenedBeforeItIsUnlocked()
+    {
+        GameHost.Start();
+        Assert.Throws<System.InvalidOperationException>(() => GameHost.Click(GameSceneClass._gTownSubUi.GetComponent<Button>()));
+        Assert.Throws<System.InvalidOperationException>(() => GameHost.Click(Town._slots[0].GetComponent<Button>()));
+        Assert.False(Town._goTownLayout.activeSelf);
     }
 
     [Fact]

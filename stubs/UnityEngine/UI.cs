@@ -56,7 +56,23 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
         bool _isOn;
+        ToggleGroup _group;
 
+        public ToggleGroup group
+        {
+            get { return _group; }
+            set
+            {
+                if (_group != null)
+                    _group._toggles.Remove(this);
+                _group = value;
+                if (value != null)
+                    value._toggles.Add(this);
+            }
+        }
+
+        // as Unity's: in an active group an on toggle stays on unless the group allows switching off,
+        // and the event is sent even then
         public bool isOn
         {
             get { return _isOn; }
@@ -65,13 +81,34 @@ namespace UnityEngine.UI
                 if (_isOn == value)
                     return;
                 _isOn = value;
-                onValueChanged.Invoke(value);
+                if (_group != null && _group.gameObject.activeInHierarchy && (_isOn || (!_group.AnyTogglesOn() && !_group.allowSwitchOff)))
+                {
+                    _isOn = true;
+                    _group.NotifyToggleOn(this);
+                }
+                onValueChanged.Invoke(_isOn);
             }
         }
     }
 
     public class ToggleGroup : UIBehaviour
     {
+        public bool allowSwitchOff;
+        internal readonly System.Collections.Generic.List<Toggle> _toggles = new System.Collections.Generic.List<Toggle>();
+
+        public bool AnyTogglesOn()
+        {
+            return _toggles.Exists(t => t.isOn);
+        }
+
+        public void NotifyToggleOn(Toggle toggle)
+        {
+            foreach (Toggle t in _toggles.ToArray())
+            {
+                if (t != toggle)
+                    t.isOn = false;
+            }
+        }
     }
 
     public class Slider : Selectable
