@@ -187,6 +187,43 @@ public class LobbyTests
         Assert.False(up.gameObject.activeSelf);
     }
 
+    static int OnField(ePrefabs kind)
+    {
+        int n = 0;
+        foreach (CONEntity e in _gMGGame._gTeamManager._entityList)
+            n += e != null && e.gameObject.activeSelf && e._myKind == kind ? 1 : 0;
+        return n;
+    }
+
+    [Fact]
+    public void MinionLevelUpsPlaceTheirNewUnitsAsAReloadWould()
+    {
+        GameHost.Start();
+        UserTownData.SetUpgradeCnt("bldg_barrack_01", 1);
+        GameHost.Reload();
+        UserStageData._bestStageIdx = 5;
+        Gold(1000000);
+        GameHost.Click(L._minionCellList[0]._btnLevelUp);
+        GameHost.Click(L._minionCellList[0]._btnLevelUp);
+        GameHost.Click(L._minionCellList[1]._btnLevelUp);
+        GameHost.RunFrames(2);
+        Click(_gLevelUpBtn.transform.Find("10LvButton").gameObject);
+        Assert.Equal(12, UserData._FootManData.lv);
+        int bows = OnField(ePrefabs.MinionHumanBow);
+        int foots = OnField(ePrefabs.MinionHumanSword);
+        Vector3 bow3 = Stage._bowmanEn[2]._myTransform.position;
+        Vector3 foot5 = Stage._footManEn[4]._myTransform.position;
+
+        GameHost.Reload();
+        Assert.Equal(3, bows);
+        Assert.Equal(5, foots);
+        Assert.Equal(bows, OnField(ePrefabs.MinionHumanBow));
+        Assert.Equal(foots, OnField(ePrefabs.MinionHumanSword));
+        Assert.Equal(bow3.x, Stage._bowmanEn[2]._myTransform.position.x);
+        Assert.Equal(bow3.y, Stage._bowmanEn[2]._myTransform.position.y);
+        Assert.Equal(foot5, Stage._footManEn[4]._myTransform.position);
+    }
+
     [Fact]
     public void HeroCardLevelsEnhancesEquipsAndRemoves()
     {

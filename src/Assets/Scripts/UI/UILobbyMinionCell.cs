@@ -54,8 +54,15 @@ public class UILobbyMinionCell : MonoBehaviour
 
     void LevelUp(int plusLv)
     {
-        UserData.GetMinionData(_minionKind).lv += plusLv;
-        GameSceneClass._gMGGame._gStageManager.LevelUpMinion(_minionKind);
+        MGStage stage = GameSceneClass._gMGGame._gStageManager;
+        //한 레벨씩 올려야 레벨마다 새 유닛이 대열에 합류함
+        for (int i = 0; i < plusLv; i++)
+        {
+            UserData.GetMinionData(_minionKind).lv++;
+            if (_minionKind == ePrefabs.MinionHumanBow)
+                stage.createOneBowMan(UserData._BowManData.lv);
+            stage.LevelUpMinion(_minionKind);
+        }
         UserData.SaveAllData();
         GameSceneClass._gLobbyUiRoot.CheckMinon();
     }
