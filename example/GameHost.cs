@@ -428,7 +428,8 @@ public static class GameHost
         Add<Button>(rank.transform, "CloseButton").onClick.AddListener(() => rank.gameObject.SetActive(false));
         Add<UIPopupSetting>(tb, "UIPopupSetting", false)._closeBtnObj.AddComponent<Button>();
         Add<UIPopupDevNotiPopup>(tb, "UIPopupDevNotiPopup", false)._closeBtnObj.AddComponent<Button>();
-        Add<UIServerNotiPopup>(tb, "UIServerNotiPopup");
+        UIServerNotiPopup noti = Add<UIServerNotiPopup>(tb, "UIServerNotiPopup");
+        Add<Button>(noti.transform, "CloseButton").onClick.AddListener(noti.OnClickClose);
         Add<UIPostPopup>(tb, "UIPostPopup");
         Add<UIShowTowerCost>(Add<UIBuildTower>(tb, "UIBuildTower").transform, "UIShowTowerCost");
         Add<UICurrency>(c, "UICurrency");

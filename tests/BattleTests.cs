@@ -347,7 +347,7 @@ public class BattleTests
         m.GetItem(3, 12);
 
         Assert.Equal("+12", m._txtCnt.text);
-        Assert.Same(MGRes.instance.GetItemSprite(3), m._itemSpr.sprite);
+        Assert.Equal("Item_3", m._itemSpr.sprite.name);
         GameHost.RunSeconds(1.4f);
         Assert.False(m._itemTs.gameObject.activeSelf);
         Assert.Equal(Vector3.zero, m._itemTs.localPosition);

@@ -53,7 +53,9 @@ public class OptionsTests
         Assert.Equal(1, PlayerPrefs.GetInt("EffOn"));
         Click("UIShowOption/NoticeButton");
         Assert.True(GameSceneClass._gUIServerNotiPopup.gameObject.activeSelf);
-        Assert.Equal(Global.getText("UI_Battle_Notice"), GameSceneClass._gUIServerNotiPopup._txtNoti.text);
+        Assert.Equal("Welcome! News and events will be posted here.", GameSceneClass._gUIServerNotiPopup._txtNoti.text);
+        Click("UIServerNotiPopup/CloseButton");
+        Assert.False(GameSceneClass._gUIServerNotiPopup.gameObject.activeSelf);
         string[] links = { "RateusButton", "CafeButton", "QuestionButton" };
         foreach (string b in links)
         {

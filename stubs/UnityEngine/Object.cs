@@ -184,6 +184,9 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
+        private Sprite()
+        {
+        }
     }
 
     public class Material : Object

@@ -25,12 +25,7 @@ public class MGRes : MonoBehaviour
     public Sprite GetBaseSprite(string spineName)
     {
         Sprite spr;
-        if (!Global._sprDic.TryGetValue(spineName, out spr))
-        {
-            spr = new Sprite();
-            spr.name = spineName;
-            Global._sprDic.Add(spineName, spr);
-        }
+        Global._sprDic.TryGetValue(spineName, out spr);
         return spr;
     }
 

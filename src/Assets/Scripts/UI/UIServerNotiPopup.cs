@@ -14,8 +14,13 @@ public class UIServerNotiPopup : MonoBehaviour
     public void Init(bool init)
     {
         if (init)
-            _txtNoti.text = Global.getText("UI_Battle_Notice");
+            _txtNoti.text = Global.getText("UI_Server_Notice");
         gameObject.SetActive(true);
         transform.SetAsLastSibling();
+    }
+
+    public void OnClickClose()
+    {
+        gameObject.SetActive(false);
     }
 }
