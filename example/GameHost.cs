@@ -12,7 +12,15 @@ public static class GameHost
 {
     public const float FrameTime = 1f / 30f;
 
+    // a new player: nothing saved
     public static void Start()
+    {
+        PlayerPrefs.DeleteAll();
+        Reopen();
+    }
+
+    // the player opens the app again: a fresh engine world over the saved PlayerPrefs
+    public static void Reopen()
     {
         EngineLoop.Reset();
         Global._prefabDic.Clear();
@@ -32,11 +40,10 @@ public static class GameHost
         RunFrames(2);
     }
 
-    // back to the lobby through the Loading scene, from the saved state
+    // back to the lobby through the Loading scene
     public static void Reload()
     {
         MGGame old = GameSceneClass._gMGGame;
-        UserData.SaveData();
         MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
         for (int i = 0; i < 300 && (GameSceneClass._gMGGame == old || GameSceneClass._gMGGame == null); i++)
             EngineLoop.RunFrame(FrameTime);

@@ -46,6 +46,7 @@ public class BattleTests
         UserData._myTowerDeckList[3] = ePrefabs.Tower_2;
         UserData._myTowerData[ePrefabs.Tower_2]._myLv = 4;
         UserData._myHeroDeckList.Add(ePrefabs.Hunter);
+        UserData.SaveAllData();
         GameHost.Reload();
 
         Assert.Equal("Base_45", Stage.getBaseDecoEntity()._mySpine.AnimationName);
@@ -242,6 +243,7 @@ public class BattleTests
     {
         GameHost.Start();
         UserData._myHeroDeckList.Add(ePrefabs.Hunter);
+        UserData.SaveAllData();
         GameHost.Reload();
         StartStage(1);
         Transform slots = Game._heroSlotObj.transform;

@@ -5,7 +5,7 @@ using Xunit;
 
 public class ItemsTests
 {
-    static UIItemInfoPopup Show(int iNo, int rating, bool unknown, int upgrade = 0)
+    internal static UIItemInfoPopup Show(int iNo, int rating, bool unknown, int upgrade = 0)
     {
         Item item = new Item();
         item._iNo = iNo;

@@ -59,6 +59,22 @@ namespace UnityEngine
             }
         }
 
+        // the app goes to the background (or comes back), as a phone tells it
+        public static void ApplicationPause(bool pause)
+        {
+            Send("OnApplicationPause", pause);
+        }
+
+        // a device message to every live object (also OnApplicationQuit from Application.Quit)
+        internal static void Send(string name, params object[] args)
+        {
+            foreach (Component c in _all.ToArray())
+            {
+                if (c._on && !c._destroyed)
+                    Lifecycle.Call(c, name, args);
+            }
+        }
+
         public static void Reset()
         {
             foreach (Component c in _all)
@@ -73,7 +89,6 @@ namespace UnityEngine
             Lifecycle._suspend = 0;
             Resources.Clear();
             SceneManagement.SceneManager.Clear();
-            PlayerPrefs.DeleteAll();
             Time.timeScale = 1f;
             Time.deltaTime = 0f;
             Time.time = 0f;
@@ -198,7 +213,7 @@ namespace UnityEngine
             return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly;
         }
 
-        internal static object Call(Component c, string name)
+        internal static object Call(Component c, string name, params object[] args)
         {
             Type type = c.GetType();
             if (!_methods.TryGetValue(type, out Dictionary<string, MethodInfo> byName))
@@ -206,10 +221,10 @@ namespace UnityEngine
             if (!byName.TryGetValue(name, out MethodInfo m))
             {
                 for (Type t = type; m == null && t != typeof(Object); t = t.BaseType)
-                    m = t.GetMethod(name, Declared, null, Type.EmptyTypes, null);
+                    m = t.GetMethod(name, Declared, null, Type.GetTypeArray(args), null);
                 byName[name] = m;
             }
-            return m == null ? null : m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
+            return m == null ? null : m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
         }
 
         internal static void Refresh(GameObject g)

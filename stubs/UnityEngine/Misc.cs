@@ -32,6 +32,7 @@ namespace UnityEngine
         public static void Quit()
         {
             quitRequested = true;
+            EngineLoop.Send("OnApplicationQuit");
         }
     }
 

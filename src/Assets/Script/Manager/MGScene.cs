@@ -46,6 +46,18 @@ public class MGScene : MonoBehaviour
         changeSceneWithLoading(eSceneName.Lobby);
     }
 
+    //백그라운드로 갈 때, 종료할 때 저장
+    private void OnApplicationPause(bool pause)
+    {
+        if (pause)
+            UserData.SaveAllData();
+    }
+
+    private void OnApplicationQuit()
+    {
+        UserData.SaveAllData();
+    }
+
     private T addManager<T>() where T : Component
     {
         GameObject go = new GameObject(typeof(T).Name);

@@ -120,20 +120,21 @@ public static class UserData
             _myHeroData[ePrefabs.Paladin]._bOwned = true;
             _myHeroData[ePrefabs.Paladin]._myDeckNum = 1;
             _myHeroDeckList.Add(ePrefabs.Paladin);
-            SaveData();
+            SaveAllData();
         }
     }
 
-    public static void SaveData()
+    // the player's whole save: UserData's own fields and the stage, town, item and skin data
+    public static void SaveAllData()
     {
-        SaveAllData();
+        SaveData();
         UserStageData.SaveData();
         UserTownData.SaveData();
         UserItemData.SaveData();
         UserSkinData.SaveData();
     }
 
-    public static void SaveAllData()
+    public static void SaveData()
     {
         PlayerPrefEx.setClass("_myRealGold", _myRealGold);
         PlayerPrefEx.setClass("_myRealEnhanceStone", _myRealEnhanceStone);

@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SaveTests
+{
+    // identify and enhance an item, then upgrade the gate (its gold is paid without a save)
+    static void Play()
+    {
+        GameHost.Start();
+        UserData._myRealEnhanceStone = 1000;
+        UIItemInfoPopup p = ItemsTests.Show(10001, 3, true);
+        GameHost.Click(p.transform.Find("IdentifyButton").GetComponent<Button>());
+        GameHost.RunSeconds(2f);
+        while (p._item._upgradeCnt == 0)
+        {
+            GameHost.Click(p._enhanceBtn.GetComponent<Button>());
+            GameHost.RunSeconds(1.1f);
+        }
+        GameSceneClass._gLobbyUiRoot.tglBase.isOn = true;
+        GameHost.Click(GameSceneClass._gLobbyUiRoot._myButtons[(int)UIRootLobby.eLobbyButtons.UpgradeGate]);
+    }
+
+    static void CheckReopened()
+    {
+        GameHost.Reopen();
+        Item it = UserItemData._myItemList.Find(i => i._iNo == 10001);
+        Assert.False(it._unknown);
+        Assert.Equal(4, it._optionList.Count);
+        Assert.Equal(1, it._upgradeCnt);
+        Assert.Equal("800", GameSceneClass._gUiCurrency._goldText.text);
+        Assert.Equal("2", GameSceneClass._gLobbyUiRoot._gateLevelText.text);
+    }
+
+    [Fact]
+    public void QuitSavesItemGoldAndGateForTheNextOpening()
+    {
+        Play();
+        Transform quit = GameSceneClass._gTopBarUiRoot.transform.Find("UIPopupQuit");
+        quit.gameObject.SetActive(true);
+        GameHost.Click(quit.Find("YesButton").GetComponent<Button>());
+        CheckReopened();
+    }
+
+    [Fact]
+    public void GoingToTheBackgroundSavesItemGoldAndGate()
+    {
+        Play();
+        EngineLoop.ApplicationPause(true);
+        CheckReopened();
+    }
+}
