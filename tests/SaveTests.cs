@@ -32,13 +32,19 @@ public class SaveTests
         Assert.Equal("2", GameSceneClass._gLobbyUiRoot._gateLevelText.text);
     }
 
+    // the player leaves through the Quit popup's Yes
+    internal static void QuitYes()
+    {
+        Transform quit = GameSceneClass._gTopBarUiRoot.transform.Find("UIPopupQuit");
+        quit.gameObject.SetActive(true);
+        GameHost.Click(quit.Find("YesButton").GetComponent<Button>());
+    }
+
     [Fact]
     public void QuitSavesItemGoldAndGateForTheNextOpening()
     {
         Play();
-        Transform quit = GameSceneClass._gTopBarUiRoot.transform.Find("UIPopupQuit");
-        quit.gameObject.SetActive(true);
-        GameHost.Click(quit.Find("YesButton").GetComponent<Button>());
+        QuitYes();
         CheckReopened();
     }
 

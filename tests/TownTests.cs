@@ -55,6 +55,45 @@ public class TownTests
         return Town._basePopup[1]._sidePopup._cellList[i].GetComponent<UITownCell>();
     }
 
+    // the town tutorial done and two workers hired
+    static void TwoWorkers()
+    {
+        GameHost.Start();
+        UserStageData._stageDataList[14]._clear = true;
+        UserData._TownOpen = 2;
+        UserTownData.SetUpgradeCnt("bldg_workerhut_02", 2);
+        GameHost.Reload();
+    }
+
+    [Fact]
+    public void WorkersBringWoodAndOreEveryWorkerTime()
+    {
+        TwoWorkers();
+        int wood = UserData._myWood;
+        int ore = UserData._myJewel;
+        UserTownData._workerTime -= 3 * DBLoader.extraValDts[0].WorkerTime;
+        GameHost.RunFrames(1);
+        Assert.Equal(wood + 6, UserData._myWood);
+        Assert.Equal(ore + 6, PlayerPrefEx.getInt("_myJewel"));
+        Assert.Equal(Util.GetThousandCommaText(wood + 6), GameSceneClass._gUiCurrency._woodText.text);
+        GameHost.RunFrames(1);
+        Assert.Equal(wood + 6, UserData._myWood);
+    }
+
+    [Fact]
+    public void WorkersGatherWhileThePlayerIsAway()
+    {
+        TwoWorkers();
+        SaveTests.QuitYes();
+        int wood = UserData._myWood;
+        PlayerPrefEx.setInt("_outTime", PlayerPrefEx.getInt("_outTime") - 2 * DBLoader.extraValDts[0].WorkerTime);
+        GameHost.Reopen();
+        Assert.Equal(wood + 4, UserData._myWood);
+        Assert.Equal(Util.GetThousandCommaText(wood + 4), GameSceneClass._gUiCurrency._woodText.text);
+        GameHost.Click(GameSceneClass._gTownSubUi.GetComponent<Button>());
+        Assert.Equal("2", GameSceneClass._gTownSubUi._txtWorker.text);
+    }
+
     [Fact]
     public void BuildingCostsShowInTheInfoPopupAndArePaidOnBuy()
     {

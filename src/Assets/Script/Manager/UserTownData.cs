@@ -4,12 +4,16 @@ public static class UserTownData
 {
     public static int _uiActive;
     static int _outTime;
+    public static int _workerTime;  //일꾼이 마지막으로 자원을 가져온 시각
     static Dictionary<string, int> _upgradeDic = new Dictionary<string, int>();
 
     public static void LoadData()
     {
         _uiActive = PlayerPrefEx.getInt("_uiActive");
         _outTime = PlayerPrefEx.getInt("_outTime");
+        //나가 있던 시간도 일꾼이 채집 (한 번만)
+        _workerTime = _outTime > 0 ? _outTime : Util.GetUnixTime();
+        _outTime = 0;
         _upgradeDic = PlayerPrefEx.getDic<string, int>("_townUpgrade");
     }
 
@@ -31,6 +35,17 @@ public static class UserTownData
     {
         _upgradeDic[indexName] = cnt;
         SaveData();
+    }
+
+    public static int GetWorkerCnt()
+    {
+        int cnt = 0;
+        for (int i = 0; i < DBLoader.bldgDts.Count; i++)
+        {
+            if (DBLoader.bldgDts[i].BldgType == "workerhut" && DBLoader.bldgDts[i].Type == "upgrade")
+                cnt += GetUpgradeCnt(DBLoader.bldgDts[i].IndexName);
+        }
+        return cnt;
     }
 
     public static void SetHeroAttackMaxCnt(string indexName, int cnt)

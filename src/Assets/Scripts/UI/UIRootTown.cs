@@ -35,10 +35,11 @@ public class UIRootTown : MonoBehaviour
         }
     }
 
-    //공사 완료
+    //공사 완료, 일꾼 채집
     void Update()
     {
         int now = Util.GetUnixTime();
+        GatherWorkers(now);
         foreach (Bldg bldg in UserData._myBldgData.Values)
         {
             bldg._startTime = now;
@@ -51,6 +52,19 @@ public class UIRootTown : MonoBehaviour
                     _buildings[bldg._slotNo].UpdateLevelText();
             }
         }
+    }
+
+    //WorkerTime 초마다 일꾼 한 명이 WorkerGetCnt 만큼 나무와 광석을 가져온다
+    void GatherWorkers(int now)
+    {
+        GDEExtraValueData extra = DBLoader.extraValDts[0];
+        int cnt = (now - UserTownData._workerTime) / extra.WorkerTime;
+        if (cnt <= 0)
+            return;
+        UserTownData._workerTime += cnt * extra.WorkerTime;
+        int get = cnt * UserTownData.GetWorkerCnt() * extra.WorkerGetCnt;
+        GameSceneClass._gUiCurrency.UpdateWood(get);
+        GameSceneClass._gUiCurrency.UpdateJewel(get, true);
     }
 
     public void SetBuilding(Bldg bldg)

@@ -26,13 +26,7 @@ public class UITownSubUi : MonoBehaviour
 
     public void UpdateWorkerUI()
     {
-        int cnt = 0;
-        for (int i = 0; i < DBLoader.bldgDts.Count; i++)
-        {
-            if (DBLoader.bldgDts[i].BldgType == "workerhut" && DBLoader.bldgDts[i].Type == "upgrade")
-                cnt += UserTownData.GetUpgradeCnt(DBLoader.bldgDts[i].IndexName);
-        }
-        _txtWorker.text = cnt.ToString();
+        _txtWorker.text = UserTownData.GetWorkerCnt().ToString();
     }
 
     public void SoundVolum(bool on)
