@@ -17,7 +17,7 @@ public class SaveTests
             GameHost.Click(p._enhanceBtn.GetComponent<Button>());
             GameHost.RunSeconds(1.1f);
         }
-        GameSceneClass._gLobbyUiRoot.tglBase.isOn = true;
+        GameHost.Tap(GameSceneClass._gLobbyUiRoot.tglBase);
         GameHost.Click(GameSceneClass._gLobbyUiRoot._myButtons[(int)UIRootLobby.eLobbyButtons.UpgradeGate]);
     }
 
