@@ -145,6 +145,7 @@ public static class GameHost
                     break;
                 case ePrefabs.UIMap:
                     go.AddComponent<UIMap>()._stageBtns = Comps<Button>(go.transform, "Stage", 50);
+                    Add<CloseButtonWiring>(go.transform, "CloseButton");
                     break;
                 case ePrefabs.UIMapTutorial:
                     go.AddComponent<UIMapTutorial>()._goPages = Objs(go.transform, "Page", 2);
@@ -164,10 +165,11 @@ public static class GameHost
                     break;
                 case ePrefabs.UIInfinityPopup:
                     go.AddComponent<UIInfinityPopup>();
-                    Add<Button>(go.transform, "CloseButton").gameObject.AddComponent<CloseButtonWiring>();
+                    Add<CloseButtonWiring>(go.transform, "CloseButton");
                     break;
                 case ePrefabs.UIBossPopup:
                     go.AddComponent<UIBossPopup>()._champBtns = Comps<Button>(go.transform, "Champ", 5);
+                    Add<CloseButtonWiring>(go.transform, "CloseButton");
                     break;
             }
         }
@@ -304,6 +306,7 @@ public static class GameHost
         lobby._towerBuildPopupObj = Add<UIPopupTowerBuild>(l, "UIPopupTowerBuild", false);
         lobby._heroGetPopupObj = Add<UIPopupHeroGet>(l, "UIPopupHeroGet", false);
         lobby._adsPopupObj = Add<UIPopupAds>(l, "UIPopupAds", false);
+        Add<Button>(lobby._adsPopupObj.transform, "CloseButton").onClick.AddListener(lobby._adsPopupObj.OnClose);
         lobby._notifyPopupObj = Add<UIPopupNotify>(l, "UIPopupNotify", false);
         lobby._notifyPopupObj._notifyIcons = Objs(lobby._notifyPopupObj.transform, "Icon", 2);
         On<UIPopupFirstReward>(lobby._firstRewardPopupObj);
@@ -495,7 +498,9 @@ public static class GameHost
         UIServerNotiPopup noti = Add<UIServerNotiPopup>(tb, "UIServerNotiPopup");
         Add<Button>(noti.transform, "CloseButton").onClick.AddListener(noti.OnClickClose);
         Add<UIPostPopup>(tb, "UIPostPopup");
-        Add<UIShowTowerCost>(Add<UIBuildTower>(tb, "UIBuildTower").transform, "UIShowTowerCost");
+        UIBuildTower build = Add<UIBuildTower>(tb, "UIBuildTower");
+        Add<UIShowTowerCost>(build.transform, "UIShowTowerCost");
+        Add<Button>(build.transform, "CloseButton").onClick.AddListener(() => build.gameObject.SetActive(false));
         Add<UICurrency>(c, "UICurrency");
 
         skin.transform.SetAsLastSibling();
