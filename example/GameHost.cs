@@ -333,7 +333,11 @@ public static class GameHost
         Add<Button>(slotAdd.transform, "ExtensionButton").onClick.AddListener(slotAdd.OnClickExtension);
         UIItemBoxBoard boxes = Add<UIItemBoxBoard>(itemBoard.transform, "UIItemBoxBoard");
         for (int i = 0; i < 3; i++)
+        {
+            int k = i;
             boxes._boxList.Add(Add<UIItemBox>(boxes.transform, "Box" + i));
+            boxes._boxList[i]._btnOpen.onClick.AddListener(() => boxes.OnClickOpen(k));
+        }
         Add<Button>(boxes.transform, "KeyButton").onClick.AddListener(() => GameSceneClass._gUIKeyPopup.Init());
 
         UIRootTown town = Add<UIRootTown>(c, "UIRootTown");

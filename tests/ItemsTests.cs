@@ -320,8 +320,7 @@ public class ItemsTests
             GameHost.Click(t._btnList[i == 0 ? 0 : i + 1].GetComponent<Button>());
             Assert.Equal(i == 0 || i == 3, lobby.tglItem.isOn && GameSceneClass._gUIItemBoard._tabIdx == 0);
         }
-        Assert.Single(UserItemData._myItemBoxList);
-        Assert.Equal(11, UserItemData._myItemBoxList[0]._iNo);
+        Assert.Empty(UserItemData._myItemBoxList);
         Assert.Equal(1, UserItemData._tutorialStep);
         GameHost.RunSeconds(1.8f);
         Assert.True(t._panel.activeSelf);
@@ -330,7 +329,51 @@ public class ItemsTests
         Assert.True(t == null);
         lobby.checkTutorial(-1);
         GameHost.RunFrames(2);
+        Assert.Empty(UserItemData._myItemBoxList);
+    }
+
+    // the tutorial's hand presses the open button of its box 11
+    static void TutorialOpensItsBox(int keys)
+    {
+        UserItemData._keyCnt = keys;
+        UserStageData._stageDataList[6]._clear = true;
+        GameSceneClass._gLobbyUiRoot.checkTutorial(-1);
+        UIItemTutorial t = GameSceneClass._gUIItemTutorial;
+        GameHost.RunSeconds(1.8f);
+        GameHost.Click(t._btnList[0].GetComponent<Button>());
+        GameHost.RunSeconds(1.8f);
+        GameHost.Click(t._btnList[2].GetComponent<Button>());
+    }
+
+    [Fact]
+    public void TutorialBoxOpensWithAKeyIntoUnknownEquipmentAndAGem()
+    {
+        GameHost.Start();
+        TutorialOpensItsBox(10);
+        Assert.Empty(UserItemData._myItemBoxList);
+        Assert.Equal("9/10", GameSceneClass._gUIItemBoxBoard._txtKeyCnt.text);
+        Item equip = UserItemData._myItemList[0];
+        Item gem = UserItemData._myItemList[1];
+        Assert.Equal(1, DBLoader.GetEquipmentData(equip._iNo).Tier);
+        Assert.True(equip._unknown);
+        Assert.Equal(1, DBLoader.GetGemData(gem._iNo).Tier);
+        UIItemBoard b = GameSceneClass._gUIItemBoard;
+        Assert.Same(gem, b._rows[0]._slotList[0]._item);
+        Assert.False(b._rows[0]._slotList[1].gameObject.activeSelf);
+        Assert.Equal(2, PlayerPrefEx.getList<Item>("_myItemList").Count);
+        Assert.Empty(PlayerPrefEx.getList<Item>("_myItemBoxList"));
+        Assert.Equal(9, PlayerPrefEx.getInt("_keyCnt"));
+    }
+
+    [Fact]
+    public void BoxStaysShutWithoutAKey()
+    {
+        GameHost.Start();
+        TutorialOpensItsBox(0);
         Assert.Single(UserItemData._myItemBoxList);
+        Assert.Empty(UserItemData._myItemList);
+        Assert.Equal(0, UserItemData._keyCnt);
+        Assert.False(GameSceneClass._gUIItemBoxBoard._boxList[0]._btnOpen.interactable);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using GameDataEditor;
 
 public class UIItemBoxBoard : MonoBehaviour
 {
@@ -60,6 +61,32 @@ public class UIItemBoxBoard : MonoBehaviour
         {
             _boxList[i].gameObject.SetActive(i < UserItemData._myItemBoxList.Count);
             _boxList[i]._btnOpen.interactable = UserItemData._keyCnt > 0;
+        }
+    }
+
+    //열쇠 하나로 상자를 연다: 상자의 등급에서 미확인 장비와 보석을 보관함에 넣는다
+    public void OnClickOpen(int idx)
+    {
+        if (UserItemData._keyCnt <= 0)
+            return;
+
+        GDEItemBoxData boxData = DBLoader.GetItemBoxData(UserItemData._myItemBoxList[idx]._iNo);
+        UserItemData._myItemBoxList.RemoveAt(idx);
+        AddItems(DBLoader.GetItemTierList(boxData.Tier), boxData.ItemCnt, true);
+        AddItems(DBLoader.GetGemTierList(boxData.Tier), boxData.GemCnt, false);
+        AddKey(-1);
+        UpdateCell();
+        GameSceneClass._gUIItemBoard.RefreshList();
+    }
+
+    void AddItems(List<GDEItemData> list, int cnt, bool unknown)
+    {
+        for (int i = 0; i < cnt; i++)
+        {
+            Item item = new Item();
+            item._iNo = list[Random.Range(0, list.Count)].Index;
+            item._unknown = unknown;
+            UserItemData._myItemList.Add(item);
         }
     }
 }
