@@ -261,6 +261,7 @@ public static class GameHost
         On<UIPopupReturn>(lobby._returnPopupObj);
         lobby._towerRemovePopupObj.SetActive(false);
         lobby._shopPopupObj = Add<UIPopupShop>(l, "UIPopupShop", false);
+        Add<Button>(lobby._shopPopupObj.transform, "BuyButton").onClick.AddListener(lobby._shopPopupObj.OnClickBuy);
         lobby._purchasedPopupObj = Add<UIPopupPurchased>(l, "UIPopupPurchased", false);
         lobby._purchasedPopupObj._iconObjs = Objs(lobby._purchasedPopupObj.transform, "Icon", 5);
         lobby._purchasedPopupObj._setIcon = Objs(lobby._purchasedPopupObj.transform, "SetIcon", 5);

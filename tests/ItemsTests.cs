@@ -399,4 +399,44 @@ public class ItemsTests
         GameHost.Click(Btn(pp, "OkButton"));
         Assert.False(pp.gameObject.activeSelf);
     }
+
+    // the keys popup's Pack 3 opens the shop popup, and its buy asks the billing stand-in
+    static UIPopupShop BuyKeyPack3(bool paid)
+    {
+        OpenItemTab();
+        GameHost.Click(Btn(GameSceneClass._gUIItemBoxBoard, "KeyButton"));
+        GameHost.Click(Btn(GameSceneClass._gUIKeyPopup, "Pack2"));
+        Billing.SetPaid(paid);
+        UIPopupShop shop = GameSceneClass._gLobbyUiRoot._shopPopupObj;
+        GameHost.Click(Btn(shop, "BuyButton"));
+        Assert.Equal("key_3", Billing.asked);
+        return shop;
+    }
+
+    [Fact]
+    public void UnpaidKeyPackGrantsNothing()
+    {
+        GameHost.Start();
+        UIPopupShop shop = BuyKeyPack3(false);
+        Assert.Equal(10, UserItemData._keyCnt);
+        Assert.Equal(10, PlayerPrefEx.getInt("_keyCnt"));
+        Assert.True(shop.gameObject.activeSelf);
+        Assert.False(GameSceneClass._gLobbyUiRoot._purchasedPopupObj.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PaidKeyPackGrantsItsKeysAndShowsThePurchase()
+    {
+        GameHost.Start();
+        UIPopupShop shop = BuyKeyPack3(true);
+        Assert.Equal(30, UserItemData._keyCnt);
+        Assert.Equal(30, PlayerPrefEx.getInt("_keyCnt"));
+        Assert.Equal("30/10", GameSceneClass._gUIItemBoxBoard._txtKeyCnt.text);
+        Assert.False(shop.gameObject.activeSelf);
+        UIPopupPurchased pp = GameSceneClass._gLobbyUiRoot._purchasedPopupObj;
+        Assert.Equal("20 keys", pp._txtDesc.text);
+        Assert.True(pp._iconObjs[0].activeSelf);
+        GameHost.Click(Btn(pp, "OkButton"));
+        Assert.False(pp.gameObject.activeSelf);
+    }
 }
