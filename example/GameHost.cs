@@ -314,6 +314,7 @@ public static class GameHost
         Add<Button>(ret.transform, "CloseButton").onClick.AddListener(ret.OnClose);
         lobby._towerRemovePopupObj.SetActive(false);
         lobby._shopPopupObj = Add<UIPopupShop>(l, "UIPopupShop", false);
+        Add<Button>(lobby._shopPopupObj.transform, "BuyButton").onClick.AddListener(lobby._shopPopupObj.OnClickBuy);
         lobby._purchasedPopupObj = Add<UIPopupPurchased>(l, "UIPopupPurchased", false);
         lobby._purchasedPopupObj._iconObjs = Objs(lobby._purchasedPopupObj.transform, "Icon", 5);
         lobby._purchasedPopupObj._setIcon = Objs(lobby._purchasedPopupObj.transform, "SetIcon", 5);
@@ -393,7 +394,11 @@ public static class GameHost
         Add<Button>(slotAdd.transform, "ExtensionButton").onClick.AddListener(slotAdd.OnClickExtension);
         UIItemBoxBoard boxes = Add<UIItemBoxBoard>(itemBoard.transform, "UIItemBoxBoard");
         for (int i = 0; i < 3; i++)
+        {
+            int k = i;
             boxes._boxList.Add(Add<UIItemBox>(boxes.transform, "Box" + i));
+            boxes._boxList[i]._btnOpen.onClick.AddListener(() => boxes.OnClickOpen(k));
+        }
         Add<Button>(boxes.transform, "KeyButton").onClick.AddListener(() => GameSceneClass._gUIKeyPopup.Init());
 
         UIRootTown town = Add<UIRootTown>(c, "UIRootTown");

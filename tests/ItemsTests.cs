@@ -319,8 +319,7 @@ public class ItemsTests
             GameHost.Click(t._btnList[i == 0 ? 0 : i + 1].GetComponent<Button>());
             Assert.Equal(i == 0 || i == 3, lobby.tglItem.isOn && GameSceneClass._gUIItemBoard._tabIdx == 0);
         }
-        Assert.Single(UserItemData._myItemBoxList);
-        Assert.Equal(11, UserItemData._myItemBoxList[0]._iNo);
+        Assert.Empty(UserItemData._myItemBoxList);
         Assert.Equal(1, UserItemData._tutorialStep);
         GameHost.RunSeconds(1.8f);
         Assert.True(t._panel.activeSelf);
@@ -329,7 +328,51 @@ public class ItemsTests
         Assert.True(t == null);
         lobby.checkTutorial(-1);
         GameHost.RunFrames(2);
+        Assert.Empty(UserItemData._myItemBoxList);
+    }
+
+    // the tutorial's hand presses the open button of its box 11
+    static void TutorialOpensItsBox(int keys)
+    {
+        UserItemData._keyCnt = keys;
+        UserStageData._stageDataList[6]._clear = true;
+        GameSceneClass._gLobbyUiRoot.checkTutorial(-1);
+        UIItemTutorial t = GameSceneClass._gUIItemTutorial;
+        GameHost.RunSeconds(1.8f);
+        GameHost.Click(t._btnList[0].GetComponent<Button>());
+        GameHost.RunSeconds(1.8f);
+        GameHost.Click(t._btnList[2].GetComponent<Button>());
+    }
+
+    [Fact]
+    public void TutorialBoxOpensWithAKeyIntoUnknownEquipmentAndAGem()
+    {
+        GameHost.Start();
+        TutorialOpensItsBox(10);
+        Assert.Empty(UserItemData._myItemBoxList);
+        Assert.Equal("9/10", GameSceneClass._gUIItemBoxBoard._txtKeyCnt.text);
+        Item equip = UserItemData._myItemList[0];
+        Item gem = UserItemData._myItemList[1];
+        Assert.Equal(1, DBLoader.GetEquipmentData(equip._iNo).Tier);
+        Assert.True(equip._unknown);
+        Assert.Equal(1, DBLoader.GetGemData(gem._iNo).Tier);
+        UIItemBoard b = GameSceneClass._gUIItemBoard;
+        Assert.Same(gem, b._rows[0]._slotList[0]._item);
+        Assert.False(b._rows[0]._slotList[1].gameObject.activeSelf);
+        Assert.Equal(2, PlayerPrefEx.getList<Item>("_myItemList").Count);
+        Assert.Empty(PlayerPrefEx.getList<Item>("_myItemBoxList"));
+        Assert.Equal(9, PlayerPrefEx.getInt("_keyCnt"));
+    }
+
+    [Fact]
+    public void BoxStaysShutWithoutAKey()
+    {
+        GameHost.Start();
+        TutorialOpensItsBox(0);
         Assert.Single(UserItemData._myItemBoxList);
+        Assert.Empty(UserItemData._myItemList);
+        Assert.Equal(0, UserItemData._keyCnt);
+        Assert.False(GameSceneClass._gUIItemBoxBoard._boxList[0]._btnOpen.interactable);
     }
 
     [Fact]
@@ -352,6 +395,46 @@ public class ItemsTests
         Assert.True(pp._iconObjs[0].activeSelf);
         Assert.False(pp._setIcon[0].activeSelf);
         Assert.Equal(shop._txtDesc.text, pp._txtDesc.text);
+        GameHost.Click(Btn(pp, "OkButton"));
+        Assert.False(pp.gameObject.activeSelf);
+    }
+
+    // the keys popup's Pack 3 opens the shop popup, and its buy asks the billing stand-in
+    static UIPopupShop BuyKeyPack3(bool paid)
+    {
+        OpenItemTab();
+        GameHost.Click(Btn(GameSceneClass._gUIItemBoxBoard, "KeyButton"));
+        GameHost.Click(Btn(GameSceneClass._gUIKeyPopup, "Pack2"));
+        Billing.SetPaid(paid);
+        UIPopupShop shop = GameSceneClass._gLobbyUiRoot._shopPopupObj;
+        GameHost.Click(Btn(shop, "BuyButton"));
+        Assert.Equal("key_3", Billing.asked);
+        return shop;
+    }
+
+    [Fact]
+    public void UnpaidKeyPackGrantsNothing()
+    {
+        GameHost.Start();
+        UIPopupShop shop = BuyKeyPack3(false);
+        Assert.Equal(10, UserItemData._keyCnt);
+        Assert.Equal(10, PlayerPrefEx.getInt("_keyCnt"));
+        Assert.True(shop.gameObject.activeSelf);
+        Assert.False(GameSceneClass._gLobbyUiRoot._purchasedPopupObj.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PaidKeyPackGrantsItsKeysAndShowsThePurchase()
+    {
+        GameHost.Start();
+        UIPopupShop shop = BuyKeyPack3(true);
+        Assert.Equal(30, UserItemData._keyCnt);
+        Assert.Equal(30, PlayerPrefEx.getInt("_keyCnt"));
+        Assert.Equal("30/10", GameSceneClass._gUIItemBoxBoard._txtKeyCnt.text);
+        Assert.False(shop.gameObject.activeSelf);
+        UIPopupPurchased pp = GameSceneClass._gLobbyUiRoot._purchasedPopupObj;
+        Assert.Equal("20 keys", pp._txtDesc.text);
+        Assert.True(pp._iconObjs[0].activeSelf);
         GameHost.Click(Btn(pp, "OkButton"));
         Assert.False(pp.gameObject.activeSelf);
     }
