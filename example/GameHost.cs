@@ -315,6 +315,7 @@ public static class GameHost
         lobby._towerRemovePopupObj.SetActive(false);
         lobby._shopPopupObj = Add<UIPopupShop>(l, "UIPopupShop", false);
         Add<Button>(lobby._shopPopupObj.transform, "BuyButton").onClick.AddListener(lobby._shopPopupObj.OnClickBuy);
+        Add<Button>(lobby._shopPopupObj.transform, "CloseButton").onClick.AddListener(lobby._shopPopupObj.OnClose);
         lobby._purchasedPopupObj = Add<UIPopupPurchased>(l, "UIPopupPurchased", false);
         lobby._purchasedPopupObj._iconObjs = Objs(lobby._purchasedPopupObj.transform, "Icon", 5);
         lobby._purchasedPopupObj._setIcon = Objs(lobby._purchasedPopupObj.transform, "SetIcon", 5);
