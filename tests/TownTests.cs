@@ -169,7 +169,7 @@ public class TownTests
 
         b._bldg._endTime -= 30;
         GameHost.RunSeconds(0.5f);
-        Assert.Equal("00:00:42", b._txtGageTime.text);
+        Assert.Contains(b._txtGageTime.text, new[] { "00:00:42", "00:00:41" }); // the wall clock may tick once since the buy
 
         UserData._myWood = 555;
         Elapse();
