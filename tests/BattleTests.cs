@@ -17,9 +17,12 @@ public class BattleTests
         GameHost.RunFrames(2);
     }
 
+    // the infinity mode opens with stage 22 cleared
     static void StartInfinity()
     {
-        GameSceneClass._gLobbyUiRoot.OnClickIfStart();
+        UserStageData._stageDataList[21]._clear = true;
+        GameHost.Reload();
+        GameHost.Click(GameSceneClass._gLobbyUiRoot._btnIf.GetComponent<Button>());
         GameHost.Click(GameSceneClass._gUIInfinityPopup._btnStart);
         GameHost.RunFrames(2);
     }
@@ -115,7 +118,9 @@ public class BattleTests
     public void ChampModeStartsTheChampWaveAndAi()
     {
         GameHost.Start();
-        GameSceneClass._gLobbyUiRoot.OnClickBoss();
+        UserStageData._stageDataList[49]._clear = true;
+        GameHost.Reload();
+        GameHost.Click(GameSceneClass._gLobbyUiRoot._btnBoss.GetComponent<Button>());
         GameHost.Click(GameSceneClass._gUIBossPopup._champBtns[1]);
         Assert.Equal("BGM_Champ", MasterAudio.currentPlaylist);
         Assert.Same(UserData._selectChampData, GameSceneClass._gMGGame._gBossWaveManager._champWaveDt);
