@@ -101,6 +101,19 @@ namespace UnityEngine.UI
             return _toggles.Exists(t => t.isOn);
         }
 
+        // as Unity's on enabling: one toggle on (the first of those on), unless the group allows none
+        void OnEnable()
+        {
+            if (!allowSwitchOff && !AnyTogglesOn() && _toggles.Count != 0)
+                _toggles[0].isOn = true;
+            Toggle first = _toggles.Find(t => t.isOn);
+            foreach (Toggle t in _toggles.ToArray())
+            {
+                if (t != first)
+                    t.isOn = false;
+            }
+        }
+
         public void NotifyToggleOn(Toggle toggle)
         {
             foreach (Toggle t in _toggles.ToArray())
