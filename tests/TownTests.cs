@@ -23,13 +23,19 @@ public class TownTests
         GameSceneClass._gUiCurrency.UpdateJewel(10000);
     }
 
-    // a player who cleared stage 15 and the town tutorial, in the town
-    static void StartInTown()
+    // a player who cleared stage 15 and the town tutorial
+    static void UnlockTown()
     {
-        GameHost.Start();
         UserStageData._stageDataList[14]._clear = true;
         UserData._TownOpen = 2;
         GameHost.Reload();
+    }
+
+    // such a player, in the town
+    static void StartInTown()
+    {
+        GameHost.Start();
+        UnlockTown();
         GameHost.Click(GameSceneClass._gTownSubUi.GetComponent<Button>());
     }
 
@@ -69,10 +75,8 @@ public class TownTests
     static void TwoWorkers()
     {
         GameHost.Start();
-        UserStageData._stageDataList[14]._clear = true;
-        UserData._TownOpen = 2;
         UserTownData.SetUpgradeCnt("bldg_workerhut_02", 2);
-        GameHost.Reload();
+        UnlockTown();
     }
 
     [Fact]

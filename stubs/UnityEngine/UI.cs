@@ -107,11 +107,8 @@ namespace UnityEngine.UI
             if (!allowSwitchOff && !AnyTogglesOn() && _toggles.Count != 0)
                 _toggles[0].isOn = true;
             Toggle first = _toggles.Find(t => t.isOn);
-            foreach (Toggle t in _toggles.ToArray())
-            {
-                if (t != first)
-                    t.isOn = false;
-            }
+            if (first != null)
+                NotifyToggleOn(first);
         }
 
         public void NotifyToggleOn(Toggle toggle)
