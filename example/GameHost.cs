@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Spine.Unity;
 using UIRootGames;
 using UnityEngine;
@@ -19,14 +20,11 @@ public static class GameHost
         Reopen();
     }
 
-    // the player opens the app again: a fresh engine world over the saved PlayerPrefs
+    // the player opens the app again: a new process (fresh engine world, the game's statics as at start) over the saved PlayerPrefs
     public static void Reopen()
     {
         EngineLoop.Reset();
-        Global._prefabDic.Clear();
-        Global._sprDic.Clear();
-        Global._SSdDic.Clear();
-        Global._spineBldgDic.Clear();
+        ResetGameStatics();
         RegisterPrefabs();
         RegisterScenes();
         new GameObject("MGScene").AddComponent<MGScene>();
@@ -38,6 +36,23 @@ public static class GameHost
             EngineLoop.RunFrame(FrameTime);
         }
         RunFrames(2);
+    }
+
+    // every static field back to its default, then its type's static initializer run again
+    static void ResetGameStatics()
+    {
+        foreach (Type t in typeof(MGScene).Assembly.GetTypes())
+        {
+            if (t.IsGenericTypeDefinition || t.Name.Contains('<'))
+                continue;
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly)
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            }
+            if (t.TypeInitializer != null)
+                unsafe { ((delegate*<void>)t.TypeInitializer.MethodHandle.GetFunctionPointer())(); }
+        }
     }
 
     // back to the lobby through the Loading scene
@@ -372,7 +387,10 @@ public static class GameHost
         skin._imgLobbyBase.transform.SetParent(skin._lobbySpineList[0].transform.parent, false);
         Add<Button>(skin.transform, "CloseButton").onClick.AddListener(skin.OnClickClose);
         skin._cell.SetActive(false);
-        skin._cell.AddComponent<UISkinShopCell>()._spine = Comps<SkeletonGraphic>(skin._cell.transform, "Spine", 5);
+        UISkinShopCell skinCell = skin._cell.AddComponent<UISkinShopCell>();
+        skinCell._spine = Comps<SkeletonGraphic>(skin._cell.transform, "Spine", 5);
+        Lock(skinCell._btnBuy.gameObject, skinCell._btnEq.transform);
+        Lock(skinCell._btnUnEq.gameObject, skinCell._btnEq.transform);
 
         GameObject itemBoard = Child(frame, "ItemBoard");
         UIItemBoard items = itemBoard.AddComponent<UIItemBoard>();

@@ -10,7 +10,7 @@ public class BattleTests
     static MGStage Stage { get { return GameSceneClass._gMGGame._gStageManager; } }
     static UIRootGame Game { get { return GameSceneClass._gGameUiRoot; } }
 
-    static void StartStage(int idx)
+    internal static void StartStage(int idx)
     {
         GameHost.Click(GameSceneClass._gLobbyUiRoot._myButtons[(int)UIRootLobby.eLobbyButtons.Battle]);
         GameHost.Click(GameSceneClass._gUIMap._stageBtns[idx - 1]);

@@ -55,4 +55,23 @@ public class SaveTests
         EngineLoop.ApplicationPause(true);
         CheckReopened();
     }
+
+    [Fact]
+    public void ReopenedAfterAWonBattleTheGameComesUpOnTheLobbyWithTheClearedStage()
+    {
+        GameHost.Start();
+        BattleTests.StartStage(1);
+        GameSceneClass._gMGGame._gStageManager.defeatMessage(eTeam.Team2);
+        GameHost.RunSeconds(1f);
+        UIRootTopBar top = GameSceneClass._gTopBarUiRoot;
+        GameHost.Click(top.transform.Find("PauseButton").GetComponent<Button>());
+        GameHost.Click(top._pausePopupObj.GetComponent<UIShowPause>()._myButtons[2]);
+        GameHost.RunSeconds(2f);
+        UserStageData._stageDataList[0]._clear = false;
+
+        GameHost.Reopen();
+        Assert.True(GameSceneClass._gLobbyUiRoot.gameObject.activeInHierarchy);
+        Assert.False(GameSceneClass._gUIMap != null && GameSceneClass._gUIMap.gameObject.activeInHierarchy);
+        Assert.True(UserStageData._stageDataList[0]._clear);
+    }
 }

@@ -185,11 +185,12 @@ public class TalentsSkinsTests
     }
 
     [Fact]
-    public void BuyingWithStonesThenEquippingSavesTheSlotAndReskinsTheLobbyAndTeam()
+    public void BuyingWithStonesUncoversEquipWhichSavesTheSlotAndReskinsTheLobbyAndTeam()
     {
         StartGame();
         UserData._myRealEnhanceStone = 1000;
         UISkinShopPopup skin = OpenSkins(1);
+        Assert.Throws<System.InvalidOperationException>(() => GameHost.Click(skin._cellList[1]._btnEq));
         GameHost.Click(skin._cellList[1]._btnBuy);
         Assert.Equal(0, UserData._myRealEnhanceStone);
         Assert.Equal(1, UserSkinData.GetUpgradeCnt(6));
