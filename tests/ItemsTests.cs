@@ -275,9 +275,11 @@ public class ItemsTests
     }
 
     [Fact]
-    public void StorageExtensionPaysOrShowsRedPricesAndAnAlert()
+    public void StorageExtensionPaysOrShowsRedPricesAndAnAlertAndItsPageShowsTheItemsPastTheFirst()
     {
         GameHost.Start();
+        for (int i = 0; i < 13; i++)
+            UserItemData._myItemList.Add(new Item { _iNo = i == 0 ? 50001 : 10000 + i });
         OpenItemTab();
         UIItemBoard b = GameSceneClass._gUIItemBoard;
         Assert.False(b._storageTab[2].interactable);
@@ -292,6 +294,13 @@ public class ItemsTests
         Assert.Equal(0, UserData._myJewel);
         Assert.Equal(2, PlayerPrefEx.getInt("_itemStorageCnt"));
         Assert.True(b._storageTab[2].interactable);
+        GameHost.Tap(b._storageTab[1]);
+        Assert.Equal(10011, b._rows[0]._slotList[0]._item._iNo);
+        Assert.Equal(10012, b._rows[0]._slotList[1]._item._iNo);
+        Assert.False(b._rows[0]._slotList[2].gameObject.activeSelf);
+        GameHost.Tap(b._storageTab[0]);
+        Assert.Equal(10001, b._rows[0]._slotList[0]._item._iNo);
+        Assert.Equal(10010, b._rows[1]._slotList[4]._item._iNo);
 
         GameHost.Tap(b._tab[1]);
         GameHost.Tap(b._storageTab[1]);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -22,19 +23,22 @@ public class UIItemBoard : MonoBehaviour
         RefreshList();
     }
 
-    //보유 아이템을 현재 탭(장비/보석)의 칸에 채운다
+    //보유 아이템 중 현재 탭(장비/보석)의 것을 현재 보관함 페이지의 칸에 채운다
     public void RefreshList()
     {
+        List<Item> items = UserItemData._myItemList.FindAll(it => (it.GetEquipmentType() == eEquipment.Gem) == (_tabIdx == 1));
         int n = 0;
+        foreach (UIItemRow row in _rows)
+            n += row._slotList.Length;
+        n *= _storageTabIdx;
         foreach (UIItemRow row in _rows)
         {
             foreach (UIItemCell cell in row._slotList)
             {
-                while (n < UserItemData._myItemList.Count && (UserItemData._myItemList[n].GetEquipmentType() == eEquipment.Gem) != (_tabIdx == 1))
-                    n++;
-                cell.gameObject.SetActive(n < UserItemData._myItemList.Count);
-                if (n < UserItemData._myItemList.Count)
-                    cell.SetItem(UserItemData._myItemList[n++]);
+                cell.gameObject.SetActive(n < items.Count);
+                if (n < items.Count)
+                    cell.SetItem(items[n]);
+                n++;
             }
         }
     }
@@ -56,11 +60,13 @@ public class UIItemBoard : MonoBehaviour
         RefreshList();
     }
 
-    //잠긴 탭을 누르면 확장 팝업
+    //잠긴 탭을 누르면 확장 팝업, 보유한 탭은 그 페이지를 보여준다
     public void OnClickStorageTab(int idx)
     {
         _storageTabIdx = idx;
         _goStoragePopup.GetComponent<UIStorageSlotAdd>().Init();
+        if (!_goStoragePopup.activeSelf)
+            RefreshList();
     }
 
     public void StoragePopupActive(bool active)
