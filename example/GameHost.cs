@@ -91,6 +91,13 @@ public static class GameHost
         t.isOn = !t.isOn;
     }
 
+    // the phone's back key, down for one frame
+    public static void BackKey()
+    {
+        EngineLoop.PressKey(KeyCode.Escape);
+        EngineLoop.RunFrame(FrameTime);
+    }
+
     // a player taps only what is there, shown, interactable and not under a lock
     static void Reachable(Selectable s)
     {
@@ -503,6 +510,7 @@ public static class GameHost
         Add<Button>(tb, "OptionButton").onClick.AddListener(() => opt.gameObject.SetActive(true));
         opt._myButtons = Named(opt.transform, "BgmButton", "EffButton", "RateusButton", "NoticeButton", "CafeButton", "QuestionButton", "ButtonClose");
         UIPopupQuit quit = Add<UIPopupQuit>(tb, "UIPopupQuit", false);
+        top._quitPopupObj = quit.gameObject;
         quit._myButtons = Named(quit.transform, "YesButton", "NoButton");
         UIPopupNetConnect net = Add<UIPopupNetConnect>(tb, "UIPopupNetConnect", false);
         net._myButtons = Named(net.transform, "ReConnectButton", "CloseButton");

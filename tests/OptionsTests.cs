@@ -73,7 +73,7 @@ public class OptionsTests
     }
 
     [Fact]
-    public void InBattleBgmOnPlaysBattleMusicAndQuitNoResumesThePause()
+    public void InBattleBgmOnPlaysBattleMusicAndTheBackKeyStopsTimeTillQuitNo()
     {
         GameHost.Start();
         Environments._bgmOn = 0;
@@ -81,9 +81,9 @@ public class OptionsTests
         Click("OptionButton");
         Click("UIShowOption/BgmButton");
         Assert.Equal("BGM_Battle", MasterAudio.currentPlaylist);
-        Click("PauseButton");
+        GameHost.BackKey();
         Assert.Equal(0f, Time.timeScale);
-        Popup<UIPopupQuit>().gameObject.SetActive(true);
+        Assert.True(Popup<UIPopupQuit>().gameObject.activeSelf);
         Click("UIPopupQuit/NoButton");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(eGameStatus.Playing, Global._gameStat);
@@ -91,10 +91,14 @@ public class OptionsTests
     }
 
     [Fact]
-    public void QuitYesSavesTheLeavingTimeAndQuits()
+    public void BackKeyOpensQuitWhoseNoClosesAndYesSavesTheLeavingTimeAndQuits()
     {
         GameHost.Start();
-        Popup<UIPopupQuit>().gameObject.SetActive(true);
+        GameHost.BackKey();
+        Click("UIPopupQuit/NoButton");
+        Assert.False(Popup<UIPopupQuit>().gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        GameHost.BackKey();
         int now = Util.GetUnixTime();
         Click("UIPopupQuit/YesButton");
         Assert.True(Application.quitRequested);

@@ -35,9 +35,8 @@ public class SaveTests
     // the player leaves through the Quit popup's Yes
     internal static void QuitYes()
     {
-        Transform quit = GameSceneClass._gTopBarUiRoot.transform.Find("UIPopupQuit");
-        quit.gameObject.SetActive(true);
-        GameHost.Click(quit.Find("YesButton").GetComponent<Button>());
+        GameHost.BackKey();
+        GameHost.Click(GameSceneClass._gTopBarUiRoot.transform.Find("UIPopupQuit/YesButton").GetComponent<Button>());
     }
 
     [Fact]

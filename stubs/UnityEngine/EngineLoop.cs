@@ -57,6 +57,13 @@ namespace UnityEngine
                 foreach (Object o in list)
                     DestroyNow(o);
             }
+            Input._down.Clear();
+        }
+
+        // a key of the device goes down: Input.GetKeyDown reads it in the next frame only
+        public static void PressKey(KeyCode key)
+        {
+            Input._down.Add(key);
         }
 
         // the app goes to the background (or comes back), as a phone tells it
@@ -93,6 +100,7 @@ namespace UnityEngine
             Time.deltaTime = 0f;
             Time.time = 0f;
             Time.frameCount = 0;
+            Input._down.Clear();
             Application.openedUrls.Clear();
             Application.quitRequested = false;
             EventSystems.EventSystem.current = null;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's device and small engine classes: Debug, Application, SystemInfo, PlayerPrefs, Camera, ParticleSystem, SpriteRenderer, TextMesh, CanvasGroup (engine not available here).
+// Stand-in for Unity's device and small engine classes: Debug, Application, Input (keys), SystemInfo, PlayerPrefs, Camera, ParticleSystem, SpriteRenderer, TextMesh, CanvasGroup (engine not available here).
 using System;
 using System.Collections.Generic;
 
@@ -33,6 +33,21 @@ namespace UnityEngine
         {
             quitRequested = true;
             EngineLoop.Send("OnApplicationQuit");
+        }
+    }
+
+    public enum KeyCode
+    {
+        Escape = 27
+    }
+
+    public class Input
+    {
+        internal static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return _down.Contains(key);
         }
     }
 

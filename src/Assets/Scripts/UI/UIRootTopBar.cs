@@ -9,6 +9,7 @@ public class UIRootTopBar : MonoBehaviour
     public GameObject _topSubOption;
     public UIBuffBar _buffBarObj;
     public GameObject _pausePopupObj;
+    public GameObject _quitPopupObj;
     public GameObject _moreBtnObj;
     public Toggle[] _shopTabs;
 
@@ -17,6 +18,17 @@ public class UIRootTopBar : MonoBehaviour
     void Awake()
     {
         GameSceneClass._gTopBarUiRoot = this;
+    }
+
+    //뒤로 가기 키: 종료 팝업 (전투 중에는 시간을 멈춘다)
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            if (Global._nowGameMode == eNowGameMode.BattleGround)
+                Time.timeScale = 0f;
+            _quitPopupObj.SetActive(true);
+        }
     }
 
     //일시정지 <-> 재개
