@@ -161,6 +161,7 @@ public class BattleTests
         Assert.Equal(2, UserData._myWaveData.idx);
         Assert.False(Game._resultObj.activeSelf);
         Assert.Equal(1, PlayerPrefEx.getClass<AutoBalanceData>("_myAutoBalData", null).winCount);
+        Assert.Equal(1f, PlayerPrefEx.getClass<AutoBalanceData>("_myAutoBalData", null).monAvgLevel);
 
         GameHost.Reload();
         gold = UserData._myRealGold;
@@ -329,8 +330,9 @@ public class BattleTests
         MGGame old = GameSceneClass._gMGGame;
         int tip = Environments._tooltipCount;
         MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
-        UIRootLoading l = UnityEngine.Object.FindObjectOfType<UIRootLoading>();
+        Assert.Null(UnityEngine.Object.FindObjectOfType<UIRootLoading>()); // the scene loads in the next frame
         GameHost.RunFrames(1);
+        UIRootLoading l = UnityEngine.Object.FindObjectOfType<UIRootLoading>();
         Assert.True(l._loadingTooltipObj[tip].activeSelf);
         GameHost.RunFrames(3);
         Assert.Equal(eLoadingStatus.GotoScene, l._myStat);

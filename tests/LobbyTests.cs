@@ -194,6 +194,9 @@ public class LobbyTests
         EventSystem.current.SetSelectedGameObject(L.gameObject);
         GameHost.RunFrames(10);
         Assert.False(up.gameObject.activeSelf);
+        Click(tower.levelupOnBtnObj);
+        GameHost.RunFrames(10);
+        Assert.True(up.gameObject.activeSelf); // one close per tap away, none left over
     }
 
     static int OnField(ePrefabs kind)
@@ -247,6 +250,7 @@ public class LobbyTests
         GameHost.Click(paladin._btnEnhanceUp);
         Assert.Equal("1", paladin.enhanceLvText.text);
         Assert.Equal(0, UserData._myRealEnhanceStone);
+        Assert.Equal(1, PlayerPrefEx.getDic<ePrefabs, HeroData>("_myHeroData")[ePrefabs.Paladin]._enhanceLv);
 
         UserStageData._stageDataList[4]._clear = true;
         GameHost.Reload();

@@ -14,7 +14,13 @@ namespace UnityEngine.SceneManagement
             _builders[name] = build;
         }
 
+        // as Unity's, the scene loads in the next frame
         public static void LoadScene(string sceneName)
+        {
+            LoadSceneAsync(sceneName);
+        }
+
+        static void Build(string sceneName)
         {
             if (!_builders.TryGetValue(sceneName, out Action build))
                 throw new ArgumentException("Scene '" + sceneName + "' is not registered");
@@ -49,7 +55,7 @@ namespace UnityEngine.SceneManagement
             _pending.Clear();
             foreach (KeyValuePair<string, AsyncOperation> kv in list)
             {
-                LoadScene(kv.Key);
+                Build(kv.Key);
                 kv.Value.isDone = true;
             }
         }

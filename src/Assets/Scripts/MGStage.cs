@@ -169,6 +169,7 @@ public class MGStage
             UserData._myWaveData.groupMaxCount = maxCnt;
             GameSceneClass._gMGGame._gWaveManager.InitAutoWaveData();
         }
+        _monAvgTemp = _monAverageLevel;
 
         //스테이지 관련 데이터 세팅
         setBattleReadyData();

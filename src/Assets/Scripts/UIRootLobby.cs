@@ -835,7 +835,7 @@ public class UIRootLobby : MonoBehaviour
             case eLobbyButtons.PickGate:
                 tglBase.isOn = true;
                 if (GameSceneClass._gLobbyUiRoot.bMainFrameHide)
-                    GameSceneClass._gLobbyUiRoot.tglShopFunc(true);
+                    GameSceneClass._gLobbyUiRoot.tglBaseFunc(true);
                 break;
             default:
                 break;
@@ -1429,11 +1429,11 @@ public class UIRootLobby : MonoBehaviour
         {
             int total = System.Convert.ToInt32(_testCntInput.text);
             UserItemData._keyCnt = total;
-            UserItemData.SaveData();
             if (UserItemData._keyCnt < UserItemData.GetKeyMaxCnt())
             {
                 UserItemData._keyEndTime = Util.GetUnixTime() + DBLoader.itemEtcDts[0].KeyCoolTime;
             }
+            UserItemData.SaveData();
         }
     }
     public void btnClickStamina()
@@ -1442,11 +1442,11 @@ public class UIRootLobby : MonoBehaviour
         {
             int total = System.Convert.ToInt32(_testCntInput.text);
             UserStageData._staminaCnt = total;
-            UserStageData.SaveData();
             if (UserStageData._staminaCnt < UserStageData._staminaMax)
             {
                 UserStageData._staminaEndTime = Util.GetUnixTime() + UserStageData._staminaReloadTime;
             }
+            UserStageData.SaveData();
         }
     }
     public void DeleteSaveData()

@@ -1,3 +1,4 @@
+using System.Collections;
 using GameDataEditor;
 using NiobiumStudios;
 using Spine.Unity;
@@ -69,8 +70,13 @@ public class MGScene : MonoBehaviour
     {
         _nextScene = scene;
         SceneManager.LoadScene("Loading");
+        StartCoroutine(keepLoadingObj());
+    }
 
-        //로딩 화면은 MainScene 로드 후에도 유지
+    //로딩 화면은 MainScene 로드 후에도 유지 (LoadScene 은 다음 프레임에 로드됨)
+    private IEnumerator keepLoadingObj()
+    {
+        yield return null;
         Transform ts = FindObjectOfType<UIRootLoading>().transform;
         while (ts.parent != null)
         {

@@ -206,7 +206,7 @@ public class UIItemInfoPopup : UIPopup
                 int needStone = (int)Math.Ceiling(DBLoader.GetEquipmentData(_item._iNo).NeedPrice * (_item._upgradeCnt+ 1) * (1 + (UserTownData.GetUpgradeCnt("bldg_lab_05") * DBLoader.GetBldgData("bldg_lab_05").UpgradeVal)));
                 _txtNeedStone.text = string.Format("{0}", needStone);
 
-                if (DBLoader.GetEquipmentData(_item._iNo).NeedPrice * (_item._upgradeCnt + 1) > UserData._myRealEnhanceStone)
+                if (needStone > UserData._myRealEnhanceStone)
                 {
                     _txtNeedStone.color = Color.red;
                 }
@@ -290,7 +290,7 @@ public class UIItemInfoPopup : UIPopup
             _txtName[_typeIdx].text = string.Format(Global.getText("UI_Item_20"), _txtName[_typeIdx].text);
         }
 
-        if (_item._optionList.Count > 2 && _item._optionList[1]._etcIdx != -1)
+        if (_item._optionList.Count > 1 && _item._optionList[1]._etcIdx != -1)
         {
             GameDataEditor.GDEPrefixData _prefixData = DBLoader.GetPrefixData(_item._optionList[1]._etcIdx);
 
@@ -527,9 +527,9 @@ public class UIItemInfoPopup : UIPopup
         if (needStone <= UserData._myRealEnhanceStone)
         {
             GameSceneClass._gUiCurrency.UpdateEnhanceStone(-needStone, true);
-            _txtNeedStone.text = string.Format("{0}", DBLoader.GetEquipmentData(_item._iNo).NeedPrice * (_item._upgradeCnt + 1));
+            _txtNeedStone.text = string.Format("{0}", needStone);
 
-            if (DBLoader.GetEquipmentData(_item._iNo).NeedPrice * (_item._upgradeCnt + 1) > UserData._myRealEnhanceStone)
+            if (needStone > UserData._myRealEnhanceStone)
                 _txtNeedStone.color = Color.red;
             else
                 _txtNeedStone.color = Color.white;

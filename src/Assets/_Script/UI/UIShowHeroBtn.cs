@@ -181,7 +181,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		{
 			equipBtnObj.SetActive(false);
 			removeBtnObj.SetActive(false);
-			fixedBtnObj.SetActive(false);
+			fixedBtnObj.SetActive(true);
 		}
 		refreshStatText();
 		SetEnhanceUI();
@@ -383,6 +383,7 @@ public class UIShowHeroBtn : MonoBehaviour
 			UICursorData._pickHeroName = eHeroName;
 			GameSceneClass._gUiCurrency.UpdateEnhanceStone(0.0 - num);
 			UserData._myHeroData[eHeroName]._enhanceLv++;
+			PlayerPrefEx.setDic("_myHeroData", UserData._myHeroData);
 			updateHeroData();
 			detailPopupObj.refreshHeroPopupData();
 			GameSceneClass._gLobbyUiRoot.RefreshBoardTextColor();

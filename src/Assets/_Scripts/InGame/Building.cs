@@ -248,7 +248,7 @@ public class Building : MonoBehaviour
             }
         }
         
-        if (_bldg._upgradeCnt >= _bldg.GetBldgData().UpgradeCnt)
+        if (_bldg.GetBldgData().UpgradeCnt != -1 && _bldg._upgradeCnt >= _bldg.GetBldgData().UpgradeCnt)
         {
             _bldg._upgradeCnt = _bldg.GetBldgData().UpgradeCnt;
         }
@@ -382,7 +382,7 @@ public class Building : MonoBehaviour
                     }
                 }
 
-                if (_bldg._bldgNo == 0 && UserData._bldgLocalPush != 0)
+                if (_bldg._bldgNo == 0 && UserData._hallLocalPush != 0)
                 {
                     UserData._hallLocalPush = 0;
                     PlayerPrefEx.setInt("_hallLocalPush", UserData._hallLocalPush);

@@ -32,6 +32,8 @@ public class UILevelUp : MonoBehaviour
     private Vector3 _pos;
 
     private string _btnName = "";
+
+    private bool _bClosing = false;
     
     void Awake()
     {
@@ -47,6 +49,7 @@ public class UILevelUp : MonoBehaviour
 
     void OnEnable()
     {
+        _bClosing = false;
         _cg.alpha = 0f;
         DOTween.To(() => _cg.alpha, x => _cg.alpha = x, 1f, 0.2f);
 
@@ -251,6 +254,9 @@ public class UILevelUp : MonoBehaviour
 
     public void OnClose()
     {
+        if (_bClosing)
+            return;
+        _bClosing = true;
         DOTween.To(() => _cg.alpha, x => _cg.alpha = x, 0f, 0.2f).OnComplete(() =>
         {
             if (_onEnd != null)

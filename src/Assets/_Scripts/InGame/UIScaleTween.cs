@@ -19,6 +19,11 @@ public class UIScaleTween : MonoBehaviour
         ActScale();
     }
 
+    void OnDisable()
+    {
+        _seq.Kill();
+    }
+
     void ActScale()
     {
         _seq = DOTween.Sequence();

@@ -44,6 +44,9 @@ public class Item
         _idx = item._idx;
         _slotIdx = item._slotIdx;
         _newIcon = item._newIcon;
+        _open = item._open;
+        _optionList = new List<sItemOption>(item._optionList);
+        _upgradeCnt = item._upgradeCnt;
     }
 
     public eRating GetRating()

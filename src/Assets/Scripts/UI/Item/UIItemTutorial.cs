@@ -151,7 +151,7 @@ public class UIItemTutorial : MonoBehaviour
                 break;
             case 5:
                 Destroy(this.gameObject);
-                break;
+                return;
         }
         MoveOn();
     }
