@@ -134,7 +134,7 @@ public class LobbyTests
         Assert.Equal(91, UserData._myRealEnhanceStone);
         Assert.Equal("1", L._baseEnhanceLvText.text);
 
-        UserData._myGateData.enhanceLv = Util.GetStageRimitIdx(false);
+        UserData._myGateData.enhanceLv = Util.GetStageLimitIdx(false);
         L.refreshUpgradePrice();
         Click(B.GateEnhance);
         Assert.Equal("MAX", L._baseEnhanceNeedNumText.text);

@@ -616,15 +616,15 @@ public class MGStage
         //투석기
         else if (minionType == ePrefabs.MinionCatapult)
         {
-            CONEntity catpultHuman = GameSceneClass._gMGGame._gTeamManager.createTeamCharacter(ePrefabs.MinionCatapult, eTeam.Team1);
+            CONEntity catapultHuman = GameSceneClass._gMGGame._gTeamManager.createTeamCharacter(ePrefabs.MinionCatapult, eTeam.Team1);
             
             if (idx == 0)
             {
-                catpultHuman.transform.position = new Vector2(-10.98f, 4.75f);
+                catapultHuman.transform.position = new Vector2(-10.98f, 4.75f);
             }
             else
             {
-                catpultHuman.transform.position = new Vector2(-10.98f, 2.79f);
+                catapultHuman.transform.position = new Vector2(-10.98f, 2.79f);
             }
 
             double skinLv_double = UserData._CatapultData.lv / 2f;
@@ -637,10 +637,10 @@ public class MGStage
             }
             skinIdx = 6 >= skinIdx ? skinIdx : 6;
 
-            ((CONCharacter)catpultHuman).changeSkin(DBLoader.GetSkinData(UserSkinData._eqDataList[4]).SkinName);
-            ((CONCharacter)catpultHuman).initChar(UserData._CatapultData.lv, UserData._CatapultData.enhanceLv);
+            ((CONCharacter)catapultHuman).changeSkin(DBLoader.GetSkinData(UserSkinData._eqDataList[4]).SkinName);
+            ((CONCharacter)catapultHuman).initChar(UserData._CatapultData.lv, UserData._CatapultData.enhanceLv);
 
-            return catpultHuman;
+            return catapultHuman;
         }
         return null;
     }
@@ -746,10 +746,10 @@ public class MGStage
             num = 9;
         }
 
-        int equilNum = UserData._BowManData.lv % 9;
-        if (equilNum == 0 || UserData._BowManData.lv >= 162)
+        int equipNum = UserData._BowManData.lv % 9;
+        if (equipNum == 0 || UserData._BowManData.lv >= 162)
         {
-            equilNum = 9;
+            equipNum = 9;
         }
         
         int skinLv = getBowmanSkinLevel(UserData._BowManData.lv);
@@ -776,7 +776,7 @@ public class MGStage
 
             _sb.Remove(0, _sb.Length);
 
-            if (i < equilNum)
+            if (i < equipNum)
             {
                 _sb.AppendFormat("Level{0}", skinLv);
             }
@@ -806,44 +806,44 @@ public class MGStage
         float oriZ = _baseEn[0]._myTransform.position.z;
         
         int skinLv = getBowmanSkinLevel(bowLv);
-        int equilNum = bowLv % 9;
-        if (equilNum == 0)
+        int equipNum = bowLv % 9;
+        if (equipNum == 0)
         {
-            equilNum = 9;
+            equipNum = 9;
         }
        
 
-        if (equilNum >= 1 && equilNum <= 3)
+        if (equipNum >= 1 && equipNum <= 3)
         {
             xOffset = 0f;
-            yOffset = -0.57f * (equilNum - 1);
+            yOffset = -0.57f * (equipNum - 1);
         }
-        else if (equilNum >= 4 && equilNum <= 6)
+        else if (equipNum >= 4 && equipNum <= 6)
         {
             xOffset = -0.65f;
-            yOffset = -0.57f * (equilNum - 4);
+            yOffset = -0.57f * (equipNum - 4);
         }
-        else if (equilNum >= 7 && equilNum <= 9)
+        else if (equipNum >= 7 && equipNum <= 9)
         {
             xOffset = -1.3f;
-            yOffset = -0.57f * (equilNum - 7);
+            yOffset = -0.57f * (equipNum - 7);
         }
 
         if (skinLv == 1)
         {
             bowman = GameSceneClass._gMGGame._gTeamManager.createTeamCharacter(ePrefabs.MinionHumanBow, eTeam.Team1);
-            bowman._myTransform.position = new Vector3(xPos + xOffset, yPos + yOffset, oriZ - (thickness * (equilNum + 1)));
+            bowman._myTransform.position = new Vector3(xPos + xOffset, yPos + yOffset, oriZ - (thickness * (equipNum + 1)));
             
             ((CONCharacter)bowman).changeSkin(DBLoader.GetSkinData(UserSkinData._eqDataList[1]).SkinName);
             ((CONCharacter)bowman).initChar(bowLv, UserData._BowManData.enhanceLv);
-            _bowmanEn[equilNum - 1] = bowman;
+            _bowmanEn[equipNum - 1] = bowman;
         }
         if (skinLv > 1)
         {
             _sb.Remove(0, _sb.Length);
             _sb.AppendFormat("Level{0}", skinLv);
-            ((CONCharacter)_bowmanEn[equilNum - 1]).changeSkin(DBLoader.GetSkinData(UserSkinData._eqDataList[1]).SkinName);
-            ((CONCharacter)_bowmanEn[equilNum - 1]).initChar(bowLv, UserData._BowManData.enhanceLv);
+            ((CONCharacter)_bowmanEn[equipNum - 1]).changeSkin(DBLoader.GetSkinData(UserSkinData._eqDataList[1]).SkinName);
+            ((CONCharacter)_bowmanEn[equipNum - 1]).initChar(bowLv, UserData._BowManData.enhanceLv);
         }
 
         updateBowmanPowerUiInLobby();
@@ -1190,7 +1190,7 @@ public class MGStage
         _gold = (int)((float)_gold * (1.0f + UserItemData._itemBaseData._itemVictoryAddGoldPercent));
 
         //연구소 추가 강화석
-        _stone += DBLoader.GetBldgData("bldg_lab_01").UpgradeVal * UserTownData.GetRetunStonePlusUpgradeCnt();
+        _stone += DBLoader.GetBldgData("bldg_lab_01").UpgradeVal * UserTownData.GetReturnStonePlusUpgradeCnt();
 
         //무한의 숲 보상은 0
         if (UserStageData._selectStage == null && !Global._bDuringChampMode)

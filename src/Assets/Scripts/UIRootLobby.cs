@@ -721,7 +721,7 @@ public class UIRootLobby : MonoBehaviour
                 _returnPopupObj.SetActive(true);
                 break;
             case eLobbyButtons.UpgradeGate:
-                if (UserData._GateLevel >= Util.GetStageRimitIdx(true))
+                if (UserData._GateLevel >= Util.GetStageLimitIdx(true))
                     return;
                 _towerUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
                 if (UserData._myRealGold >= (double)_towerUpgradeGold)
@@ -729,11 +729,11 @@ public class UIRootLobby : MonoBehaviour
                     _castleBtnCnt++;
                     GameSceneClass._gUiCurrency.UpdateGold(-_towerUpgradeGold);
                     UserData._GateLevel++;
-                    if (UserData._GateLevel < Util.GetStageRimitIdx(true))
+                    if (UserData._GateLevel < Util.GetStageLimitIdx(true))
                     {
                         ShowCastleLvUp();
                     }
-                    if (UserData._GateLevel >= Util.GetStageRimitIdx(true))
+                    if (UserData._GateLevel >= Util.GetStageLimitIdx(true))
                     {
                         GameSceneClass._gLevelUpBtn.OnClose();
                     }
@@ -764,7 +764,7 @@ public class UIRootLobby : MonoBehaviour
                 break;
             case eLobbyButtons.GateEnhance:
                 {
-                    if (UserData._myGateData.enhanceLv >= Util.GetStageRimitIdx(false))
+                    if (UserData._myGateData.enhanceLv >= Util.GetStageLimitIdx(false))
                         return;
                     double baseCnt = DBLoader.GetNeedStoneData(UserData._myGateData.enhanceLv).NeedStoneCnt;
                     double changeCnt = System.Math.Ceiling(baseCnt * (1 + (UserTownData.GetUpgradeCnt(eBldgID.bldg_lab_05) * DBLoader.GetBldgData(eBldgID.bldg_lab_05).UpgradeVal)));
@@ -1247,7 +1247,7 @@ public class UIRootLobby : MonoBehaviour
     {
         _towerUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
         _upgradeGateText.text = Util.GetThousandCommaText(_towerUpgradeGold);
-        if (UserData._myRealGold >= _towerUpgradeGold && UserData._GateLevel < Util.GetStageRimitIdx(true))
+        if (UserData._myRealGold >= _towerUpgradeGold && UserData._GateLevel < Util.GetStageLimitIdx(true))
         {
             _myButtons[(int)eLobbyButtons.UpgradeGate].image.sprite = MGRes.instance._greenBtn;
             _upgradeGateText.color = Color.white;
@@ -1256,7 +1256,7 @@ public class UIRootLobby : MonoBehaviour
         {
             _myButtons[(int)eLobbyButtons.UpgradeGate].image.sprite = MGRes.instance._grayBtn;
             _upgradeGateText.color = Color.red;
-            if (UserData._GateLevel >= Util.GetStageRimitIdx(true))
+            if (UserData._GateLevel >= Util.GetStageLimitIdx(true))
             {
                 _upgradeGateText.text = "MAX";
             }
@@ -1341,7 +1341,7 @@ public class UIRootLobby : MonoBehaviour
         double changeCnt = System.Math.Ceiling(baseCnt * (1 + (UserTownData.GetUpgradeCnt(eBldgID.bldg_lab_05) * DBLoader.GetBldgData(eBldgID.bldg_lab_05).UpgradeVal)));
 
         _baseEnhanceNeedNumText.text = Util.GetNumberByKMBT(changeCnt);
-        if (UserData._myGateData.enhanceLv >= Util.GetStageRimitIdx(false))
+        if (UserData._myGateData.enhanceLv >= Util.GetStageLimitIdx(false))
         {
             _myButtons[(int)eLobbyButtons.GateEnhance].GetComponent<Image>().sprite = MGRes.instance._grayBtn;
             _baseEnhanceNeedNumText.color = Color.red;

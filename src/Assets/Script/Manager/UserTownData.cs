@@ -53,7 +53,7 @@ public static class UserTownData
         SetUpgradeCnt(indexName, cnt);
     }
 
-    public static int GetRetunStonePlusUpgradeCnt()
+    public static int GetReturnStonePlusUpgradeCnt()
     {
         return GetUpgradeCnt("bldg_lab_01");
     }

@@ -60,7 +60,7 @@ public static class Util
     }
 
     // true: level cap (grows with the best cleared stage), false: enhance cap (last NeedStone level)
-    public static int GetStageRimitIdx(bool isHero)
+    public static int GetStageLimitIdx(bool isHero)
     {
         if (isHero)
             return (UserStageData._bestStageIdx + 1) * 10;

@@ -208,11 +208,11 @@ namespace UIRootGames
         {
             if (_myHeroButtons != null)
             {
-                foreach (UIHeroSlotButton inSlotBnt in _myHeroButtons)
+                foreach (UIHeroSlotButton inSlotBtn in _myHeroButtons)
                 {
-                    if (inGo == inSlotBnt._btnObj)
+                    if (inGo == inSlotBtn._btnObj)
                     {
-                        GameSceneClass._gMGGame._gHeroManager.pushedHero(inSlotBnt._myKind, eTeam.Team1);
+                        GameSceneClass._gMGGame._gHeroManager.pushedHero(inSlotBtn._myKind, eTeam.Team1);
                         break;
                     }
                 }

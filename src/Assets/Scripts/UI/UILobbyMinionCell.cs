@@ -24,7 +24,7 @@ public class UILobbyMinionCell : MonoBehaviour
         _txtLevel.text = lv.ToString();
         _txtPrice.text = Util.GetThousandCommaText(GetPrice());
         _txtPrice.color = UserData._myRealGold >= GetPrice() ? Color.white : Color.red;
-        if (lv >= Util.GetStageRimitIdx(true))
+        if (lv >= Util.GetStageLimitIdx(true))
         {
             _txtPrice.text = "MAX";
             _txtPrice.color = Color.red;
@@ -40,13 +40,13 @@ public class UILobbyMinionCell : MonoBehaviour
     public void OnClickLevelUp()
     {
         int price = GetPrice();
-        if (_goLock.activeSelf || UserData.GetMinionLevel(_minionKind) >= Util.GetStageRimitIdx(true) || UserData._myRealGold < price)
+        if (_goLock.activeSelf || UserData.GetMinionLevel(_minionKind) >= Util.GetStageLimitIdx(true) || UserData._myRealGold < price)
             return;
 
         GameSceneClass._gUiCurrency.UpdateGold(-price);
         LevelUp(1);
         MGSound.instance.playEff("effect_etc_coin", 1, false);
-        if (UserData.GetMinionLevel(_minionKind) < Util.GetStageRimitIdx(true))
+        if (UserData.GetMinionLevel(_minionKind) < Util.GetStageLimitIdx(true))
             GameSceneClass._gLevelUpBtn.OnShow(_btnLevelUp.transform.position, _minionKind, OnCallbackLv10, OnCallbackLv100, null, _btnLevelUp.name);
         else
             GameSceneClass._gLevelUpBtn.OnClose();

@@ -100,7 +100,7 @@ public class UIShowHeroBtn : MonoBehaviour
 			levelupOnBtnObj.GetComponent<Button>().onClick.RemoveAllListeners();
 			levelupOnBtnObj.GetComponent<Button>().onClick.AddListener(delegate
 			{
-				btnLevlup();
+				btnLevelUp();
 			});
 			levelupOnCostText = levelupOnBtnObj.transform.Find("moneyText").GetComponent<Text>();
 		}
@@ -205,7 +205,7 @@ public class UIShowHeroBtn : MonoBehaviour
 			levelupOnBtnObj.GetComponent<Button>().image.sprite = MGRes.instance._greenBtn;
 			levelupOnCostText.color = Color.white;
 		}
-		if (UserData._myHeroData[eHeroName]._myLv >= Util.GetStageRimitIdx(isHero: true))
+		if (UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(isHero: true))
 		{
 			levelupOnCostText.color = Color.red;
 			levelupOnCostText.text = "MAX";
@@ -222,7 +222,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		attackPowerText.text = Util.GetNumberByKMBT(_myHeroDt.getAttackDamage());
 		levelText.text = UserData._myHeroData[eHeroName]._myLv.ToString();
 		levelupOnCostText.text = Util.GetNumberByKMBT(levelupCost);
-		if (UserData._myHeroData[eHeroName]._myLv >= Util.GetStageRimitIdx(isHero: true))
+		if (UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(isHero: true))
 		{
 			levelupOnCostText.color = Color.red;
 			levelupOnCostText.text = "MAX";
@@ -230,9 +230,9 @@ public class UIShowHeroBtn : MonoBehaviour
 		}
 	}
 
-	private void btnLevlup()
+	private void btnLevelUp()
 	{
-		if (!(UserData._myRealGold >= (double)levelupCost) || UserData._myHeroData[eHeroName]._myLv >= Util.GetStageRimitIdx(isHero: true))
+		if (!(UserData._myRealGold >= (double)levelupCost) || UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(isHero: true))
 		{
 			return;
 		}
@@ -241,7 +241,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		GameSceneClass._gUiCurrency.UpdateGold(-levelupCost);
 		UserData._myHeroData[eHeroName]._myLv++;
 		int myLv = UserData._myHeroData[eHeroName]._myLv;
-		if (myLv < Util.GetStageRimitIdx(isHero: true))
+		if (myLv < Util.GetStageLimitIdx(isHero: true))
 		{
 			ShowLevelUpBtn();
 		}
@@ -361,7 +361,7 @@ public class UIShowHeroBtn : MonoBehaviour
 			_btnEnhanceUp.GetComponent<Image>().sprite = _sprGrayBtn;
 			_txtNeedStone.color = Color.red;
 		}
-		if (heroEnhanceLv >= Util.GetStageRimitIdx(isHero: false))
+		if (heroEnhanceLv >= Util.GetStageLimitIdx(isHero: false))
 		{
 			_btnEnhanceUp.GetComponent<Image>().sprite = _sprGrayBtn;
 			_txtNeedStone.color = Color.red;
@@ -372,7 +372,7 @@ public class UIShowHeroBtn : MonoBehaviour
 	public void OnClickEnhanceUp()
 	{
 		heroEnhanceLv = UserData._myHeroData[eHeroName]._enhanceLv;
-		if (heroEnhanceLv >= Util.GetStageRimitIdx(isHero: false))
+		if (heroEnhanceLv >= Util.GetStageLimitIdx(isHero: false))
 		{
 			return;
 		}

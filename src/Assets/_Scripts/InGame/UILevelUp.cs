@@ -136,77 +136,77 @@ public class UILevelUp : MonoBehaviour
         if (inRange)
         {
             int mLv = UserData.GetMinionLevel(eKind) - 1;
-            _upCnt100 = Util.GetStageRimitIdx(true) - 1 - mLv;
+            _upCnt100 = Util.GetStageLimitIdx(true) - 1 - mLv;
             _upCnt10 = 10;
 
-            if (UserData.GetMinionLevel(eKind) > Util.GetStageRimitIdx(true) - 10)
+            if (UserData.GetMinionLevel(eKind) > Util.GetStageLimitIdx(true) - 10)
             {
-                _priceLv10 = DBLoader.upgradeDts[type].CostFirst * (Util.GetStageRimitIdx(true) - UserData.GetMinionLevel(eKind)) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(mLv, mLv + ((Util.GetStageRimitIdx(true) - 1) - UserData.GetMinionLevel(eKind)));
-                _upCnt10 = Util.GetStageRimitIdx(true) - 1 - mLv;
+                _priceLv10 = DBLoader.upgradeDts[type].CostFirst * (Util.GetStageLimitIdx(true) - UserData.GetMinionLevel(eKind)) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(mLv, mLv + ((Util.GetStageLimitIdx(true) - 1) - UserData.GetMinionLevel(eKind)));
+                _upCnt10 = Util.GetStageLimitIdx(true) - 1 - mLv;
             }
             else
             {
                 _priceLv10 = DBLoader.upgradeDts[type].CostFirst * 10 + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(mLv, mLv + 9);
             }
             
-            _priceLv100 = DBLoader.upgradeDts[type].CostFirst * (Util.GetStageRimitIdx(true) - UserData.GetMinionLevel(eKind)) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(mLv, mLv + ((Util.GetStageRimitIdx(true) - 1) - UserData.GetMinionLevel(eKind)));
+            _priceLv100 = DBLoader.upgradeDts[type].CostFirst * (Util.GetStageLimitIdx(true) - UserData.GetMinionLevel(eKind)) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(mLv, mLv + ((Util.GetStageLimitIdx(true) - 1) - UserData.GetMinionLevel(eKind)));
         }
         else if (eKind == ePrefabs.Castle)
         {
-            _upCnt100 = Util.GetStageRimitIdx(true) - UserData._GateLevel;
+            _upCnt100 = Util.GetStageLimitIdx(true) - UserData._GateLevel;
             _upCnt10 = 10;
             
-            if (UserData._GateLevel > Util.GetStageRimitIdx(true) - 10)
+            if (UserData._GateLevel > Util.GetStageLimitIdx(true) - 10)
             {
-                _priceLv10 = DBLoader.upgradeDts[0].CostFirst * (Util.GetStageRimitIdx(true)  - UserData._GateLevel) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(UserData._GateLevel - 1, UserData._GateLevel - 1 + ((Util.GetStageRimitIdx(true) - 1) - UserData._GateLevel));
-                _upCnt10 = Util.GetStageRimitIdx(true) - UserData._GateLevel;
+                _priceLv10 = DBLoader.upgradeDts[0].CostFirst * (Util.GetStageLimitIdx(true)  - UserData._GateLevel) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(UserData._GateLevel - 1, UserData._GateLevel - 1 + ((Util.GetStageLimitIdx(true) - 1) - UserData._GateLevel));
+                _upCnt10 = Util.GetStageLimitIdx(true) - UserData._GateLevel;
             }
             else
             {
                 _priceLv10 = DBLoader.upgradeDts[0].CostFirst * 10 + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(UserData._GateLevel - 1, UserData._GateLevel - 1 + 9);
             }
 
-            _priceLv100 = DBLoader.upgradeDts[0].CostFirst * (Util.GetStageRimitIdx(true)  - UserData._GateLevel) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(UserData._GateLevel - 1, UserData._GateLevel - 1 + ((Util.GetStageRimitIdx(true) - 1) - UserData._GateLevel));
+            _priceLv100 = DBLoader.upgradeDts[0].CostFirst * (Util.GetStageLimitIdx(true)  - UserData._GateLevel) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(UserData._GateLevel - 1, UserData._GateLevel - 1 + ((Util.GetStageLimitIdx(true) - 1) - UserData._GateLevel));
         }
         else if (1500 <= (int)eKind && 3000 > (int)eKind)
         {
             int heroLv = UserData._myHeroData[eKind]._myLv;
             heroLv--;
             
-            _upCnt100 = Util.GetStageRimitIdx(true) - 1 - heroLv;
+            _upCnt100 = Util.GetStageLimitIdx(true) - 1 - heroLv;
             _upCnt10 = 10;
 
-            if (UserData._myHeroData[eKind]._myLv > Util.GetStageRimitIdx(true) - 10)
+            if (UserData._myHeroData[eKind]._myLv > Util.GetStageLimitIdx(true) - 10)
             {
-                _priceLv10 = DBLoader.upgradeDts[5].CostFirst * (Util.GetStageRimitIdx(true) - (UserData._myHeroData[eKind]._myLv)) + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + ((Util.GetStageRimitIdx(true) - 1) - UserData._myHeroData[eKind]._myLv));
-                _upCnt10 = Util.GetStageRimitIdx(true) - 1 - heroLv;
+                _priceLv10 = DBLoader.upgradeDts[5].CostFirst * (Util.GetStageLimitIdx(true) - (UserData._myHeroData[eKind]._myLv)) + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myHeroData[eKind]._myLv));
+                _upCnt10 = Util.GetStageLimitIdx(true) - 1 - heroLv;
             }
             else
             {
                 _priceLv10 = DBLoader.upgradeDts[5].CostFirst * 10 + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + 9);
             }
 
-            _priceLv100 = DBLoader.upgradeDts[5].CostFirst * (Util.GetStageRimitIdx(true) - (UserData._myHeroData[eKind]._myLv)) + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + ((Util.GetStageRimitIdx(true) - 1) - UserData._myHeroData[eKind]._myLv));
+            _priceLv100 = DBLoader.upgradeDts[5].CostFirst * (Util.GetStageLimitIdx(true) - (UserData._myHeroData[eKind]._myLv)) + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myHeroData[eKind]._myLv));
         }
         else if (1300 <= (int)eKind && 1500 > (int)eKind)
         {
             int towerLv = UserData._myTowerData[eKind]._myLv;
             towerLv--;
             
-            _upCnt100 = Util.GetStageRimitIdx(true) - 1 - towerLv;
+            _upCnt100 = Util.GetStageLimitIdx(true) - 1 - towerLv;
             _upCnt10 = 10;
 
-            if (UserData._myTowerData[eKind]._myLv > Util.GetStageRimitIdx(true) - 10)
+            if (UserData._myTowerData[eKind]._myLv > Util.GetStageLimitIdx(true) - 10)
             {
-                _priceLv10 = DBLoader.upgradeDts[6].CostFirst * (Util.GetStageRimitIdx(true) - (UserData._myTowerData[eKind]._myLv)) + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + ((Util.GetStageRimitIdx(true) - 1) - UserData._myTowerData[eKind]._myLv));
-                _upCnt10 = Util.GetStageRimitIdx(true) - 1 - towerLv;
+                _priceLv10 = DBLoader.upgradeDts[6].CostFirst * (Util.GetStageLimitIdx(true) - (UserData._myTowerData[eKind]._myLv)) + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myTowerData[eKind]._myLv));
+                _upCnt10 = Util.GetStageLimitIdx(true) - 1 - towerLv;
             }
             else
             {
                 _priceLv10 = DBLoader.upgradeDts[6].CostFirst * 10 + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + 9);
             }
 
-            _priceLv100 = DBLoader.upgradeDts[6].CostFirst * (Util.GetStageRimitIdx(true) - (UserData._myTowerData[eKind]._myLv)) + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + ((Util.GetStageRimitIdx(true) - 1) - UserData._myTowerData[eKind]._myLv));
+            _priceLv100 = DBLoader.upgradeDts[6].CostFirst * (Util.GetStageLimitIdx(true) - (UserData._myTowerData[eKind]._myLv)) + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myTowerData[eKind]._myLv));
         }
         
         _txtTitle10.text = string.Format("{0} UPGRADE", _upCnt10);

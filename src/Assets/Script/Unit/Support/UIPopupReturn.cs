@@ -31,12 +31,12 @@ public class UIPopupReturn : UIPopup
 
         _txtDesc.text = "1";
 
-        _returnRewardText.text = (UserStageData._ifIdx * DBLoader.etcStageDts[0].IfStoneReward * (1 + (UserTownData.GetRetunStonePlusUpgradeCnt() * 0.1f))).ToString();
+        _returnRewardText.text = (UserStageData._ifIdx * DBLoader.etcStageDts[0].IfStoneReward * (1 + (UserTownData.GetReturnStonePlusUpgradeCnt() * 0.1f))).ToString();
     }
 
     void btnReturn()
     {
-        GameSceneClass._gUiCurrency.UpdateEnhanceStone(UserStageData._ifIdx * DBLoader.etcStageDts[0].IfStoneReward * (1 + (UserTownData.GetRetunStonePlusUpgradeCnt() * 0.1f)));
+        GameSceneClass._gUiCurrency.UpdateEnhanceStone(UserStageData._ifIdx * DBLoader.etcStageDts[0].IfStoneReward * (1 + (UserTownData.GetReturnStonePlusUpgradeCnt() * 0.1f)));
 
         UserStageData._ifIdx = 1;
 

@@ -74,7 +74,7 @@ public class UIShowTowerBtn : MonoBehaviour
         if (levelupOnBtnObj != null)
         {
             levelupOnBtnObj.GetComponent<Button>().onClick.RemoveAllListeners();
-            levelupOnBtnObj.GetComponent<Button>().onClick.AddListener(delegate { btnLevlup(); });
+            levelupOnBtnObj.GetComponent<Button>().onClick.AddListener(delegate { btnLevelUp(); });
 
             levelupOnCostText = levelupOnBtnObj.transform.Find("moneyText").GetComponent<Text>();
         }
@@ -155,7 +155,7 @@ public class UIShowTowerBtn : MonoBehaviour
         levelText.text = UserData._myTowerData[eTowerName]._myLv.ToString();
 
         levelupOnCostText.text = Util.GetNumberByKMBT(levelupCost);
-        if (UserData._myTowerData[eTowerName]._myLv >= Util.GetStageRimitIdx(true))
+        if (UserData._myTowerData[eTowerName]._myLv >= Util.GetStageLimitIdx(true))
         {
             levelupOnCostText.text = "MAX";
             levelupOnCostText.color = Color.red;
@@ -181,11 +181,11 @@ public class UIShowTowerBtn : MonoBehaviour
         }
     }
 
-    void btnLevlup()
+    void btnLevelUp()
     {
         if (UserData._myRealGold >= levelupCost)
         {
-            if (UserData._myTowerData[eTowerName]._myLv >= Util.GetStageRimitIdx(true))
+            if (UserData._myTowerData[eTowerName]._myLv >= Util.GetStageLimitIdx(true))
                 return;
 
             _btnCnt++;
@@ -195,9 +195,9 @@ public class UIShowTowerBtn : MonoBehaviour
             GameSceneClass._gUiCurrency.UpdateGold(-levelupCost);
 
             UserData._myTowerData[eTowerName]._myLv++;
-            if (UserData._myTowerData[eTowerName]._myLv < Util.GetStageRimitIdx(true))
+            if (UserData._myTowerData[eTowerName]._myLv < Util.GetStageLimitIdx(true))
                 ShowLevelUpBtn();
-            if (UserData._myTowerData[eTowerName]._myLv >= Util.GetStageRimitIdx(true))
+            if (UserData._myTowerData[eTowerName]._myLv >= Util.GetStageLimitIdx(true))
                 GameSceneClass._gLevelUpBtn.OnClose();
 
             if (detailPopupObj != null && detailPopupObj.gameObject.activeSelf)
@@ -309,7 +309,7 @@ public class UIShowTowerBtn : MonoBehaviour
 
     public void OnClickEnhanceUp()
     {
-        if (towerEnhanceLv >= Util.GetStageRimitIdx(false))
+        if (towerEnhanceLv >= Util.GetStageLimitIdx(false))
             return;
 
         double needStone = DBLoader.GetNeedStoneData((int) towerEnhanceLv).NeedStoneCnt;
@@ -350,7 +350,7 @@ public class UIShowTowerBtn : MonoBehaviour
 
         _txtNeedStone.text = Util.GetNumberByKMBT(enhanceStonePrice);
 
-        if (towerEnhanceLv >= Util.GetStageRimitIdx(false))
+        if (towerEnhanceLv >= Util.GetStageLimitIdx(false))
         {
             _btnEnhance.GetComponent<Image>().sprite = _sprGrayBtn;
             _txtNeedStone.color = Color.red;
