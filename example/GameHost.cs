@@ -331,8 +331,8 @@ public static class GameHost
         Add<Button>(lobby._adsPopupObj.transform, "CloseButton").onClick.AddListener(lobby._adsPopupObj.OnClose);
         lobby._notifyPopupObj = Add<UIPopupNotify>(l, "UIPopupNotify", false);
         lobby._notifyPopupObj._notifyIcons = Objs(lobby._notifyPopupObj.transform, "Icon", 2);
-        On<UIPopupFirstReward>(lobby._firstRewardPopupObj);
-        UIPopupReturn ret = On<UIPopupReturn>(lobby._returnPopupObj);
+        AddHidden<UIPopupFirstReward>(lobby._firstRewardPopupObj);
+        UIPopupReturn ret = AddHidden<UIPopupReturn>(lobby._returnPopupObj);
         Add<Button>(ret.transform, "CloseButton").onClick.AddListener(ret.OnClose);
         lobby._towerRemovePopupObj.SetActive(false);
         lobby._shopPopupObj = Add<UIPopupShop>(l, "UIPopupShop", false);
@@ -416,7 +416,7 @@ public static class GameHost
                 items._tab[k].onValueChanged.AddListener(v => { if (v) items.OnClickTab(k); });
             items._storageTab[k].onValueChanged.AddListener(v => { if (v) items.OnClickStorageTab(k); });
         }
-        UIStorageSlotAdd slotAdd = On<UIStorageSlotAdd>(items._goStoragePopup);
+        UIStorageSlotAdd slotAdd = AddHidden<UIStorageSlotAdd>(items._goStoragePopup);
         Add<Button>(slotAdd.transform, "ExtensionButton").onClick.AddListener(slotAdd.OnClickExtension);
         UIItemBoxBoard boxes = Add<UIItemBoxBoard>(itemBoard.transform, "UIItemBoxBoard");
         for (int i = 0; i < 3; i++)
@@ -503,7 +503,7 @@ public static class GameHost
         top._buffBarObj = Add<UIBuffBar>(tb, "UIBuffBar");
         top._moreBtnObj.SetActive(false);
         top._shopTabs = Comps<Toggle>(shop.transform, "ShopTab", 4);
-        UIShowPause pause = On<UIShowPause>(top._pausePopupObj);
+        UIShowPause pause = AddHidden<UIShowPause>(top._pausePopupObj);
         Add<Button>(tb, "PauseButton").onClick.AddListener(top.setGameStatus);
         pause._myButtons = Named(pause.transform, "ResumeButton", "RestartButton", "MainMenuButton");
         UIShowOption opt = Add<UIShowOption>(tb, "UIShowOption", false);
@@ -577,7 +577,7 @@ public static class GameHost
         toggles[0].isOn = true;
     }
 
-    static T On<T>(GameObject go) where T : Component
+    static T AddHidden<T>(GameObject go) where T : Component
     {
         go.SetActive(false);
         return go.AddComponent<T>();

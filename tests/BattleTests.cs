@@ -332,14 +332,14 @@ public class BattleTests
         MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
         Assert.Null(UnityEngine.Object.FindObjectOfType<UIRootLoading>()); // the scene loads in the next frame
         GameHost.RunFrames(1);
-        UIRootLoading l = UnityEngine.Object.FindObjectOfType<UIRootLoading>();
-        Assert.True(l._loadingTooltipObj[tip].activeSelf);
+        UIRootLoading loading = UnityEngine.Object.FindObjectOfType<UIRootLoading>();
+        Assert.True(loading._loadingTooltipObj[tip].activeSelf);
         GameHost.RunFrames(3);
-        Assert.Equal(eLoadingStatus.GotoScene, l._myStat);
+        Assert.Equal(eLoadingStatus.GotoScene, loading._myStat);
         Assert.True(ReferenceEquals(old, GameSceneClass._gMGGame));
         GameHost.RunSeconds(1.2f);
         Assert.False(ReferenceEquals(old, GameSceneClass._gMGGame));
-        Assert.True(l == null);
+        Assert.True(loading == null);
         Assert.Equal((tip + 1) % 5, Environments._tooltipCount);
     }
 

@@ -7,7 +7,7 @@ using Xunit;
 
 public class DataTests
 {
-    static void Reload()
+    static void ReloadData()
     {
         GDEDataManager.Init("gde_data");
         DBLoader.Init();
@@ -150,7 +150,7 @@ public class DataTests
         shop.Set_BasicVal();
         DBLoader.rewardDts[0].GoldFirst = 77;
         DBLoader.extraValDts[0].LangCode = "KOR";
-        Reload();
+        ReloadData();
         shop = DBLoader.GetShopData("set_1");
         Assert.Equal(9.5f, shop.Price);
         Assert.Equal(1f, shop.BasicVal[0]);
@@ -162,7 +162,7 @@ public class DataTests
         shop.ResetAll();
         DBLoader.rewardDts[0].ResetAll();
         DBLoader.extraValDts[0].Reset_LangCode();
-        Reload();
+        ReloadData();
         Assert.Equal(1000f, DBLoader.GetShopData("set_1").BasicVal[0]);
         Assert.Equal(10, DBLoader.rewardDts[0].GoldFirst);
         Assert.Equal("ENG", DBLoader.extraValDts[0].LangCode);
@@ -215,7 +215,7 @@ public class DataTests
         UserData._myWaveData._myBestWaveIdx = 33;
         UserData._myAutoBalData.winCount = 3;
         UserData.SaveData();
-        Reload();
+        ReloadData();
         UserData.LoadData();
         HeroData h = UserData._myHeroData[ePrefabs.Paladin];
         TowerData t = UserData._myTowerData[ePrefabs.Tower_2];

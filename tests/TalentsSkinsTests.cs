@@ -144,7 +144,7 @@ public class TalentsSkinsTests
     public void SkinSlotsShowTheEquippedSkinsAndListTheSkinsOfTheirType()
     {
         StartGame();
-        UISkinShopPopup skin = OpenSkinsLobbyOnly();
+        UISkinShopPopup skin = LobbySkinPopup();
         Assert.Equal("Basic Gate", skin._lobbyTxtNameList[0].text);
         Assert.Equal("Base_1", skin._imgLobbyBase.sprite.name);
         Assert.Equal("Basic Bowman", skin._lobbyTxtNameList[1].text);
@@ -167,7 +167,7 @@ public class TalentsSkinsTests
         Assert.False(c._imgBase.gameObject.activeSelf);
     }
 
-    static UISkinShopPopup OpenSkinsLobbyOnly()
+    static UISkinShopPopup LobbySkinPopup()
     {
         return GameSceneClass._gLobbyUiRoot.transform.parent.Find("UISkinShopPopup").GetComponent<UISkinShopPopup>();
     }
@@ -179,7 +179,7 @@ public class TalentsSkinsTests
         UserTownData.SetUpgradeCnt("bldg_barrack_01", 1);
         MGScene.instance.changeSceneWithLoading(eSceneName.Lobby);
         GameHost.RunSeconds(5);
-        UISkinShopPopup skin = OpenSkinsLobbyOnly();
+        UISkinShopPopup skin = LobbySkinPopup();
         Assert.False(skin._lobbyLockList[0].activeSelf);
         Assert.True(skin._lobbyLockList[1].activeSelf);
     }

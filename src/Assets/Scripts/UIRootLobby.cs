@@ -77,7 +77,7 @@ public class UIRootLobby : MonoBehaviour
     public Text _bowmanLevelText;
     public Text _gateHpText;
     public Text _bowmanDamageText;
-    int _towerUpgradeGold;
+    int _gateUpgradeGold;
     int _bowmanUpgradeGold;
     int _bombUpgradeGold;
     int _towerBuildJewel;
@@ -723,11 +723,11 @@ public class UIRootLobby : MonoBehaviour
             case eLobbyButtons.UpgradeGate:
                 if (UserData._GateLevel >= Util.GetStageLimitIdx(true))
                     return;
-                _towerUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
-                if (UserData._myRealGold >= (double)_towerUpgradeGold)
+                _gateUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
+                if (UserData._myRealGold >= (double)_gateUpgradeGold)
                 {
                     _castleBtnCnt++;
-                    GameSceneClass._gUiCurrency.UpdateGold(-_towerUpgradeGold);
+                    GameSceneClass._gUiCurrency.UpdateGold(-_gateUpgradeGold);
                     UserData._GateLevel++;
                     if (UserData._GateLevel < Util.GetStageLimitIdx(true))
                     {
@@ -912,8 +912,8 @@ public class UIRootLobby : MonoBehaviour
 
         if (!UserData._myTowerDeckList[slotNum].Equals(ePrefabs.None))
         {
-            ePrefabs temp = UserData._myTowerDeckList[slotNum];
-            UserData._myTowerData[temp]._myDeckNum = 0;
+            ePrefabs oldTower = UserData._myTowerDeckList[slotNum];
+            UserData._myTowerData[oldTower]._myDeckNum = 0;
             towerConViewObj.refreshDeckCheckUi();
             UserData._myTowerDeckList[slotNum] = ePrefabs.None;
             GameSceneClass._gMGGame._gStageManager._equipTowerEn[slotNum].setActive(false);
@@ -1093,8 +1093,8 @@ public class UIRootLobby : MonoBehaviour
                             _goNewItemIcon.SetActive(true);
                             UserItemData._newBox = 1;
                             UserItemData.SaveData();
-                            GameObject UITowerTuto1 = Instantiate(Global._prefabDic[ePrefabs.UIItemTutorial]);
-                            Transform tr = UITowerTuto1.transform;
+                            GameObject UIItemTuto = Instantiate(Global._prefabDic[ePrefabs.UIItemTutorial]);
+                            Transform tr = UIItemTuto.transform;
                             tr.SetParent(MGScene.instance._uiRootTransform, false);
                             tr.localPosition = Vector3.zero;
                             tr.localScale = new Vector3(1, 1, 1);
@@ -1161,8 +1161,8 @@ public class UIRootLobby : MonoBehaviour
         }
         else
         {
-            GameObject UIMap = Instantiate(Global._prefabDic[ePrefabs.UIMapTutorial]);
-            Transform tr = UIMap.transform;
+            GameObject UIMapTuto = Instantiate(Global._prefabDic[ePrefabs.UIMapTutorial]);
+            Transform tr = UIMapTuto.transform;
             tr.SetParent(MGScene.instance._uiRootTransform, false);
             tr.localPosition = Vector3.zero;
             tr.localScale = new Vector3(1, 1, 1);
@@ -1245,9 +1245,9 @@ public class UIRootLobby : MonoBehaviour
     //===========================================
     public void CheckMinon()
     {
-        _towerUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
-        _upgradeGateText.text = Util.GetThousandCommaText(_towerUpgradeGold);
-        if (UserData._myRealGold >= _towerUpgradeGold && UserData._GateLevel < Util.GetStageLimitIdx(true))
+        _gateUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
+        _upgradeGateText.text = Util.GetThousandCommaText(_gateUpgradeGold);
+        if (UserData._myRealGold >= _gateUpgradeGold && UserData._GateLevel < Util.GetStageLimitIdx(true))
         {
             _myButtons[(int)eLobbyButtons.UpgradeGate].image.sprite = MGRes.instance._greenBtn;
             _upgradeGateText.color = Color.white;
@@ -1322,7 +1322,7 @@ public class UIRootLobby : MonoBehaviour
 
     public void refreshUpgradePrice()
     {
-        _towerUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
+        _gateUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
 
         _gateLevelText.text = UserData._GateLevel.ToString();
         //성 강화 부분 성 숫자 표시
@@ -1558,8 +1558,8 @@ public class UIRootLobby : MonoBehaviour
             {
                 if (_bldgs.Value._bldgNo != 0)
                 {
-                    int temp = _bldgs.Value._endTime - Util.GetUnixTime();
-                    if (temp >= 1780)
+                    int remainTime = _bldgs.Value._endTime - Util.GetUnixTime();
+                    if (remainTime >= 1780)
                     {
                         if (tempEndTime == 0 || tempEndTime > _bldgs.Value._endTime)
                         {
@@ -1587,15 +1587,15 @@ public class UIRootLobby : MonoBehaviour
             }
         }
 
-        int hallTemp = UserData._myBldgData[0]._endTime - Util.GetUnixTime();
+        int hallRemainTime = UserData._myBldgData[0]._endTime - Util.GetUnixTime();
         if (UserData._hallLocalPush == 0)
         {
-            if (hallTemp >= 1780)
+            if (hallRemainTime >= 1780)
             {
                 print("회관 로컬 푸쉬 보낸다.");
                 string settingMessage11 = string.Format(Global.getText("LocalPush_Title"), Global.getText(UserData._myBldgData[0].GetBldgData().IndexName));
                 string settingMessage21 = string.Format(Global.getText("LocalPush_desc"), Global.getText(UserData._myBldgData[0].GetBldgData().IndexName));
-                NotificationManager.SendWithAppIcon(System.TimeSpan.FromSeconds(hallTemp), settingMessage11, settingMessage21, new Color(0, 0.6f, 1), NotificationIcon.Bell);
+                NotificationManager.SendWithAppIcon(System.TimeSpan.FromSeconds(hallRemainTime), settingMessage11, settingMessage21, new Color(0, 0.6f, 1), NotificationIcon.Bell);
                 UserData._hallLocalPush = 1;
                 PlayerPrefEx.setInt("_hallLocalPush", 1);
             }
@@ -1626,8 +1626,8 @@ public class UIRootLobby : MonoBehaviour
             UIInfinityPop.transform.SetParent(MGScene.instance._uiRootTransform, false);
             UIInfinityPop.transform.localPosition = Vector3.zero;
             UIInfinityPop.transform.localScale = new Vector3(1, 1, 1);
-            UIInfinityPopup UM = UIInfinityPop.GetComponent<UIInfinityPopup>();
-            UM.Init();
+            UIInfinityPopup infinityPopup = UIInfinityPop.GetComponent<UIInfinityPopup>();
+            infinityPopup.Init();
         }
         else
         {

@@ -275,11 +275,11 @@ public static class DBLoader
         return 0;
     }
 
-    public static GDETalentsData GetTalentsData(string index)
+    public static GDETalentsData GetTalentsData(string indexName)
     {
         for (int i = 0; i < _talentsDts.Count; i++)
         {
-            if(_talentsDts[i].IndexName == index)
+            if(_talentsDts[i].IndexName == indexName)
             {
                 return _talentsDts[i];
             }

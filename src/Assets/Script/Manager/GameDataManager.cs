@@ -76,8 +76,8 @@ public class TowerData
         _myKind = inKind;
         _myLv = 1;
         //등급 저장
-        string temp = _myKind.ToString();
-        _starGrade = System.Convert.ToInt32(temp.Substring(temp.Length - 1));
+        string kindName = _myKind.ToString();
+        _starGrade = System.Convert.ToInt32(kindName.Substring(kindName.Length - 1));
         _upgradeCost = DBLoader.upgradeDts[6].CostFirst + ((_myLv - 1) * DBLoader.upgradeDts[6].CostIncrease);
         _obtainNum = 0;
         _myDeckNum = 0;

@@ -22,10 +22,10 @@ public class MGRes : MonoBehaviour
         return GetBaseSprite("Item_" + itemNo);
     }
 
-    public Sprite GetBaseSprite(string spineName)
+    public Sprite GetBaseSprite(string spriteName)
     {
         Sprite spr;
-        Global._sprDic.TryGetValue(spineName, out spr);
+        Global._sprDic.TryGetValue(spriteName, out spr);
         return spr;
     }
 

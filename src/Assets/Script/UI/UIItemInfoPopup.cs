@@ -345,24 +345,24 @@ public class UIItemInfoPopup : UIPopup
                 GameDataEditor.GDEPrefixData _prefixData = DBLoader.GetPrefixData(_item._optionList[i]._etcIdx);
                 GameDataEditor.GDEOptionsData oOption = DBLoader.GetOptionData(_item._optionList[i]._etcIdx);
 
-                string _number = string.Empty;
+                string _optionFormat = string.Empty;
 
                 if(_abilData.Index == 1 || _abilData.Index == 3)
                 {
                     if(_item._optionList[i]._value > 0)
                     {
-                        _number = "+";
+                        _optionFormat = "+";
                     }
                 }
 
                 bool bKor = true;
                 if (Util.GetSystemLanguage() == "KOR")
                 {
-                    _number += _abilData.Abilties;
+                    _optionFormat += _abilData.Abilties;
                 }
                 else
                 {
-                    _number += _abilData.AbiltiesENG;
+                    _optionFormat += _abilData.AbiltiesENG;
                     bKor = false;
                 }
 
@@ -377,13 +377,13 @@ public class UIItemInfoPopup : UIPopup
 
                         if (fMin % 1 == 0.0f && fMax % 1 == 0.0f)
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{2} ~ {3}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{2} ~ {3}]</color>",
                                 bKor ? _suffixData.ItemTarget : _suffixData.ItemTargetEng,
                                 (_item._optionList[i]._value + (_equipData.UpgradeValue * _item._upgradeCnt)), (int)fMin, (int)fMax);
                         }
                         else
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{2} ~ {3}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{2} ~ {3}]</color>",
                                 bKor ? _suffixData.ItemTarget : _suffixData.ItemTargetEng,
                                 (_item._optionList[i]._value + (_equipData.UpgradeValue * _item._upgradeCnt)).ToString("#0.##"), fMin, fMax);
                         }
@@ -392,12 +392,12 @@ public class UIItemInfoPopup : UIPopup
                     {
                         if (fMin % 1 == 0.0f && fMax % 1 == 0.0f)
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{1} ~ {2}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{1} ~ {2}]</color>",
                             (_item._optionList[i]._value + (_equipData.UpgradeValue * _item._upgradeCnt)), (int)fMin, (int)fMax);
                         }
                         else
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{1} ~ {2}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{1} ~ {2}]</color>",
                                 (_item._optionList[i]._value + (_equipData.UpgradeValue * _item._upgradeCnt)).ToString("#0.##"), fMin, fMax);
                         }
                     }
@@ -416,13 +416,13 @@ public class UIItemInfoPopup : UIPopup
                     {
                         if (fMin % 1 == 0.0f && fMax % 1 == 0.0f)
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{2} ~ {3}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{2} ~ {3}]</color>",
                                 bKor ? _suffixData.ItemTarget : _suffixData.ItemTargetEng,
                                 _item._optionList[i]._value, (int)fMin, (int)fMax);
                         }
                         else
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{2} ~ {3}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{2} ~ {3}]</color>",
                                 bKor ? _suffixData.ItemTarget : _suffixData.ItemTargetEng,
                                 _item._optionList[i]._value.ToString("#0.##"), fMin, fMax);
                         }
@@ -431,11 +431,11 @@ public class UIItemInfoPopup : UIPopup
                     {
                         if (fMin % 1 == 0.0f && fMax % 1 == 0.0f)
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{1} ~ {2}]</color>", _item._optionList[i]._value, (int)fMin, (int)fMax);
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{1} ~ {2}]</color>", _item._optionList[i]._value, (int)fMin, (int)fMax);
                         }
                         else
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{1} ~ {2}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{1} ~ {2}]</color>",
                                 _item._optionList[i]._value.ToString("#0.##"), fMin, fMax);
                         }
                     }
@@ -450,13 +450,13 @@ public class UIItemInfoPopup : UIPopup
                     {
                         if (fMin % 1 == 0.0f && fMax % 1 == 0.0f)
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{2} ~ {3}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{2} ~ {3}]</color>",
                                 bKor ? _suffixData.ItemTarget : _suffixData.ItemTargetEng,
                                 _item._optionList[i]._value, (int)fMin, (int)fMax);
                         }
                         else
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{2} ~ {3}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{2} ~ {3}]</color>",
                                 bKor ? _suffixData.ItemTarget : _suffixData.ItemTargetEng,
                                 _item._optionList[i]._value.ToString("#0.##"), fMin, fMax);
                         }
@@ -466,11 +466,11 @@ public class UIItemInfoPopup : UIPopup
                     {
                         if (fMin % 1 == 0.0f && fMax % 1 == 0.0f)
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{1} ~ {2}]</color>", _item._optionList[i]._value, (int)fMin, (int)fMax);
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{1} ~ {2}]</color>", _item._optionList[i]._value, (int)fMin, (int)fMax);
                         }
                         else
                         {
-                            _txtOptionList[i].text = string.Format(_number + " <color=silver>[{1} ~ {2}]</color>",
+                            _txtOptionList[i].text = string.Format(_optionFormat + " <color=silver>[{1} ~ {2}]</color>",
                                 _item._optionList[i]._value.ToString("#0.##"), fMin, fMax);
                         }
                     }

@@ -133,13 +133,13 @@ public class UIShowHeroBtn : MonoBehaviour
 			}
 		}
 		updateHeroData();
-		SkeletonGraphic component = base.gameObject.transform.Find("Frame/IMG_Icon/Hero").GetComponent<SkeletonGraphic>();
-		component.startingAnimation = "Idle";
-		component.startingLoop = true;
-		component.skeletonDataAsset = Global._SSdDic[eSpineName.ToString()];
-		component.Initialize(true);
-		component.gameObject.SetActive(false);
-		component.gameObject.SetActive(true);
+		SkeletonGraphic heroSkeleton = base.gameObject.transform.Find("Frame/IMG_Icon/Hero").GetComponent<SkeletonGraphic>();
+		heroSkeleton.startingAnimation = "Idle";
+		heroSkeleton.startingLoop = true;
+		heroSkeleton.skeletonDataAsset = Global._SSdDic[eSpineName.ToString()];
+		heroSkeleton.Initialize(true);
+		heroSkeleton.gameObject.SetActive(false);
+		heroSkeleton.gameObject.SetActive(true);
 		levelupOnBtnObj.name = $"BTN_{eHeroName}";
 	}
 
@@ -349,9 +349,9 @@ public class UIShowHeroBtn : MonoBehaviour
 	{
 		heroEnhanceLv = UserData._myHeroData[eHeroName]._enhanceLv;
 		double needStoneCnt = DBLoader.GetNeedStoneData(heroEnhanceLv).NeedStoneCnt;
-		double num = Math.Ceiling(needStoneCnt * (1f + UserTownData.GetUpgradeCnt("bldg_lab_05") * DBLoader.GetBldgData("bldg_lab_05").UpgradeVal));
-		_txtNeedStone.text = Util.GetNumberByKMBT(num);
-		if (UserData._myRealEnhanceStone >= num)
+		double enhanceStonePrice = Math.Ceiling(needStoneCnt * (1f + UserTownData.GetUpgradeCnt("bldg_lab_05") * DBLoader.GetBldgData("bldg_lab_05").UpgradeVal));
+		_txtNeedStone.text = Util.GetNumberByKMBT(enhanceStonePrice);
+		if (UserData._myRealEnhanceStone >= enhanceStonePrice)
 		{
 			_btnEnhanceUp.GetComponent<Image>().sprite = MGRes.instance._enhanceBtn;
 			_txtNeedStone.color = Color.white;
@@ -377,11 +377,11 @@ public class UIShowHeroBtn : MonoBehaviour
 			return;
 		}
 		double needStoneCnt = DBLoader.GetNeedStoneData(heroEnhanceLv).NeedStoneCnt;
-		double num = Math.Ceiling(needStoneCnt * (1f + UserTownData.GetUpgradeCnt("bldg_lab_05") * DBLoader.GetBldgData("bldg_lab_05").UpgradeVal));
-		if (UserData._myRealEnhanceStone >= num)
+		double enhanceStonePrice = Math.Ceiling(needStoneCnt * (1f + UserTownData.GetUpgradeCnt("bldg_lab_05") * DBLoader.GetBldgData("bldg_lab_05").UpgradeVal));
+		if (UserData._myRealEnhanceStone >= enhanceStonePrice)
 		{
 			UICursorData._pickHeroName = eHeroName;
-			GameSceneClass._gUiCurrency.UpdateEnhanceStone(0.0 - num);
+			GameSceneClass._gUiCurrency.UpdateEnhanceStone(0.0 - enhanceStonePrice);
 			UserData._myHeroData[eHeroName]._enhanceLv++;
 			PlayerPrefEx.setDic("_myHeroData", UserData._myHeroData);
 			updateHeroData();

@@ -22,13 +22,13 @@ public class UIShowMyWP : MonoBehaviour
 	{
 		_mySb = new StringBuilder();
 		Global._wpIconPos = _temp.position;
-		float num = 400f / Environments._maxWP;
+		float lineGap = 400f / Environments._maxWP;
 		for (int i = 0; i < _gageLine.Length; i++)
 		{
 			if (i < (float)Environments._maxWP - 1f)
 			{
 				_gageLine[i].gameObject.SetActive(true);
-				_gageLine[i].localPosition = new Vector2(num * (float)(i + 1), _gageLine[i].localPosition.y);
+				_gageLine[i].localPosition = new Vector2(lineGap * (float)(i + 1), _gageLine[i].localPosition.y);
 			}
 		}
 	}

@@ -348,11 +348,11 @@ public class Building : MonoBehaviour
 
     private void GageSetting()
     {
-        int currentTime = _bldg._endTime - _bldg._startTime;
-        float percent = 1 - (float)currentTime / (float)_bldg.GetNeedTime();
+        int remainTime = _bldg._endTime - _bldg._startTime;
+        float percent = 1 - (float)remainTime / (float)_bldg.GetNeedTime();
 
         _rtGageBar.sizeDelta = new Vector2(230f * percent, _rtGageBar.sizeDelta.y);
-        _txtGageTime.text = string.Format("{0}", Util.GetReplaceTime(currentTime));
+        _txtGageTime.text = string.Format("{0}", Util.GetReplaceTime(remainTime));
     }
 
     public void UpdateLevelText()
@@ -364,13 +364,13 @@ public class Building : MonoBehaviour
     {
         while (true)
         {
-            int currentTime = _bldg._endTime - _bldg._startTime;
-            float percent = 1 - (float)currentTime / (float)_bldg.GetNeedTime();
+            int remainTime = _bldg._endTime - _bldg._startTime;
+            float percent = 1 - (float)remainTime / (float)_bldg.GetNeedTime();
 
-            _txtGageTime.text = string.Format("{0}", Util.GetReplaceTime(currentTime));
+            _txtGageTime.text = string.Format("{0}", Util.GetReplaceTime(remainTime));
             _rtGageBar.sizeDelta = new Vector2(230f * percent, _rtGageBar.sizeDelta.y);
 
-            if (currentTime < 0 || (UserData._buildInstantly == 1 &&  !(_bldg.GetBldgData().IndexName == "bldg_workerhut" && _bldg._upgradeCnt == 0)))
+            if (remainTime < 0 || (UserData._buildInstantly == 1 &&  !(_bldg.GetBldgData().IndexName == "bldg_workerhut" && _bldg._upgradeCnt == 0)))
             {
 
                 if (UserData._bldgLocalPush != 0)
