@@ -357,7 +357,7 @@ public class UIRootLobby : MonoBehaviour
 
     public void NewItemCheck()
     {
-        _goNewItemIcon.SetActive((UserItemData._newGem == 1 || UserItemData._newItem == 1 ||UserItemData._newBox == 1));
+        _goNewItemIcon.SetActive(UserItemData._newGem == 1 || UserItemData._newItem == 1 ||UserItemData._newBox == 1);
     }
 
     public void InitHerosUiData()
@@ -724,7 +724,7 @@ public class UIRootLobby : MonoBehaviour
                 if (UserData._GateLevel >= Util.GetStageLimitIdx(true))
                     return;
                 _gateUpgradeGold = (DBLoader.upgradeDts[0].CostFirst + (DBLoader.upgradeDts[0].CostIncrease * (UserData._GateLevel - 1)));
-                if (UserData._myRealGold >= (double)_gateUpgradeGold)
+                if (UserData._myRealGold >= _gateUpgradeGold)
                 {
                     _castleBtnCnt++;
                     GameSceneClass._gUiCurrency.UpdateGold(-_gateUpgradeGold);
@@ -919,13 +919,11 @@ public class UIRootLobby : MonoBehaviour
             GameSceneClass._gMGGame._gStageManager._equipTowerEn[slotNum].setActive(false);
         }
 
-        CONEntity _inTowerCon = null;
-        _inTowerCon = GameSceneClass._gMGGame._gTeamManager.createTeamCharacter(UICursorData._pickTowerName, eTeam.Team1);
+        CONEntity _inTowerCon = GameSceneClass._gMGGame._gTeamManager.createTeamCharacter(UICursorData._pickTowerName, eTeam.Team1);
 
         TowerData td = UserData._myTowerData[UICursorData._pickTowerName];
         ((CONCharacter)_inTowerCon).initTower(td._myLv, td._enhanceLv, td._reinforce1Lv, td._reinforce2Lv);
 
-        float posX = Environments._genPos1 + 10f;
         float posZ = 11f;
 
         switch ((eTowerSlot)slotNum)

@@ -79,12 +79,12 @@ public class UIShowHeroBtn : MonoBehaviour
 		lockObj.SetActive(true);
 		_goStoneLock.SetActive(!UserStageData._stageDataList[49]._clear);
 		GDEStageData stageData = DBLoader.GetStageData(DBLoader.stageDts.Count);
-		_txtStoneLock.text = string.Format(Global.getText("UI_Stage_09"), (!(Util.GetSystemLanguage() == "KOR")) ? stageData.StageIndexENG : stageData.StageIndexKOR);
+		_txtStoneLock.text = string.Format(Global.getText("UI_Stage_09"), Util.GetSystemLanguage() != "KOR" ? stageData.StageIndexENG : stageData.StageIndexKOR);
 	}
 
 	private void OnEnable()
 	{
-		if (!base.name.Contains("NewHeroUx"))
+		if (!name.Contains("NewHeroUx"))
 		{
 			updateHeroData();
 		}
@@ -92,7 +92,7 @@ public class UIShowHeroBtn : MonoBehaviour
 
 	public void InitHeroData(ePrefabs eSpineName)
 	{
-		eHeroName = (ePrefabs)Enum.Parse(typeof(ePrefabs), base.gameObject.name);
+		eHeroName = (ePrefabs)Enum.Parse(typeof(ePrefabs), gameObject.name);
 		fixedBtnObj.SetActive(false);
 		_txtName.text = Global.getText($"UI_Hero_Name_{eHeroName}");
 		if (levelupOnBtnObj != null)
@@ -133,7 +133,7 @@ public class UIShowHeroBtn : MonoBehaviour
 			}
 		}
 		updateHeroData();
-		SkeletonGraphic heroSkeleton = base.gameObject.transform.Find("Frame/IMG_Icon/Hero").GetComponent<SkeletonGraphic>();
+		SkeletonGraphic heroSkeleton = gameObject.transform.Find("Frame/IMG_Icon/Hero").GetComponent<SkeletonGraphic>();
 		heroSkeleton.startingAnimation = "Idle";
 		heroSkeleton.startingLoop = true;
 		heroSkeleton.skeletonDataAsset = Global._SSdDic[eSpineName.ToString()];
@@ -145,7 +145,7 @@ public class UIShowHeroBtn : MonoBehaviour
 
 	public void updateHeroData()
 	{
-		eHeroName = (ePrefabs)Enum.Parse(typeof(ePrefabs), base.gameObject.name);
+		eHeroName = (ePrefabs)Enum.Parse(typeof(ePrefabs), gameObject.name);
 		if (UserData._myHeroData[eHeroName]._bOwned)
 		{
 			lockObj.SetActive(false);
@@ -154,9 +154,9 @@ public class UIShowHeroBtn : MonoBehaviour
 		lockDetailText.text = string.Empty;
 		for (int i = 0; i < DBLoader.stageDts.Count; i++)
 		{
-			if (base.gameObject.name == DBLoader.stageDts[i].StageRewardHero)
+			if (gameObject.name == DBLoader.stageDts[i].StageRewardHero)
 			{
-				lockDetailText.text = string.Format(Global.getText("UI_Stage_09"), (!(Util.GetSystemLanguage() == "KOR")) ? DBLoader.stageDts[i].StageIndexENG : DBLoader.stageDts[i].StageIndexKOR);
+				lockDetailText.text = string.Format(Global.getText("UI_Stage_09"), Util.GetSystemLanguage() != "KOR" ? DBLoader.stageDts[i].StageIndexENG : DBLoader.stageDts[i].StageIndexKOR);
 			}
 		}
 		if (lockDetailText.text.Length == 0)
@@ -189,13 +189,13 @@ public class UIShowHeroBtn : MonoBehaviour
 
 	public void updateHeroData2()
 	{
-		eHeroName = (ePrefabs)Enum.Parse(typeof(ePrefabs), base.gameObject.name);
+		eHeroName = (ePrefabs)Enum.Parse(typeof(ePrefabs), gameObject.name);
 	}
 
 	public void refreshPriceColorText()
 	{
 		levelupCost = UserData._myHeroData[eHeroName]._levelUpCost;
-		if (UserData._myRealGold <= 0.0 || UserData._myRealGold < (double)levelupCost)
+		if (UserData._myRealGold <= 0.0 || UserData._myRealGold < levelupCost)
 		{
 			levelupOnBtnObj.GetComponent<Button>().image.sprite = MGRes.instance._grayBtn;
 			levelupOnCostText.color = Color.red;
@@ -205,7 +205,7 @@ public class UIShowHeroBtn : MonoBehaviour
 			levelupOnBtnObj.GetComponent<Button>().image.sprite = MGRes.instance._greenBtn;
 			levelupOnCostText.color = Color.white;
 		}
-		if (UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(isHero: true))
+		if (UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(true))
 		{
 			levelupOnCostText.color = Color.red;
 			levelupOnCostText.text = "MAX";
@@ -222,7 +222,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		attackPowerText.text = Util.GetNumberByKMBT(_myHeroDt.getAttackDamage());
 		levelText.text = UserData._myHeroData[eHeroName]._myLv.ToString();
 		levelupOnCostText.text = Util.GetNumberByKMBT(levelupCost);
-		if (UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(isHero: true))
+		if (UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(true))
 		{
 			levelupOnCostText.color = Color.red;
 			levelupOnCostText.text = "MAX";
@@ -232,7 +232,7 @@ public class UIShowHeroBtn : MonoBehaviour
 
 	private void btnLevelUp()
 	{
-		if (!(UserData._myRealGold >= (double)levelupCost) || UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(isHero: true))
+		if (!(UserData._myRealGold >= levelupCost) || UserData._myHeroData[eHeroName]._myLv >= Util.GetStageLimitIdx(true))
 		{
 			return;
 		}
@@ -241,7 +241,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		GameSceneClass._gUiCurrency.UpdateGold(-levelupCost);
 		UserData._myHeroData[eHeroName]._myLv++;
 		int myLv = UserData._myHeroData[eHeroName]._myLv;
-		if (myLv < Util.GetStageLimitIdx(isHero: true))
+		if (myLv < Util.GetStageLimitIdx(true))
 		{
 			ShowLevelUpBtn();
 		}
@@ -253,7 +253,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		{
 			UICursorData._pickHeroName = eHeroName;
 			detailPopupObj.setHeroEnDt();
-			detailPopupObj.refreshHeroPopupData(null, refreshAnim: true);
+			detailPopupObj.refreshHeroPopupData(null, true);
 		}
 		levelupCost = DBLoader.upgradeDts[5].CostFirst + DBLoader.upgradeDts[5].CostIncrease * (myLv - 1);
 		UserData._myHeroData[eHeroName]._levelUpCost = levelupCost;
@@ -270,7 +270,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		{
 			UICursorData._pickHeroName = eHeroName;
 			detailPopupObj.setHeroEnDt();
-			detailPopupObj.refreshHeroPopupData(null, refreshAnim: true);
+			detailPopupObj.refreshHeroPopupData(null, true);
 		}
 		levelupCost = DBLoader.upgradeDts[5].CostFirst + DBLoader.upgradeDts[5].CostIncrease * (myLv - 1);
 		UserData._myHeroData[eHeroName]._levelUpCost = levelupCost;
@@ -281,8 +281,7 @@ public class UIShowHeroBtn : MonoBehaviour
 
 	public void ShowLevelUpBtn()
 	{
-		Vector3 position = levelupOnBtnObj.transform.position;
-		GameSceneClass._gLevelUpBtn.OnShow(position, eHeroName, delegate
+		GameSceneClass._gLevelUpBtn.OnShow(levelupOnBtnObj.transform.position, eHeroName, delegate
 		{
 			OnCallbackLv10();
 		}, delegate
@@ -328,7 +327,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		UserData._myHeroDeckList.Add(UICursorData._pickHeroName);
 		PlayerPrefEx.setList("_myHeroDeckList", UserData._myHeroDeckList);
 		GameSceneClass._gMGGame._gStageManager.addHero(UICursorData._pickHeroName);
-		GameSceneClass._gLobbyUiRoot.SetHeroFaceCut(UICursorData._pickHeroName.ToString(), bOnOff: true);
+		GameSceneClass._gLobbyUiRoot.SetHeroFaceCut(UICursorData._pickHeroName.ToString(), true);
 		updateHeroData();
 	}
 
@@ -338,7 +337,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		UserData._myHeroDeckList.Remove(UICursorData._pickHeroName);
 		PlayerPrefEx.setList("_myHeroDeckList", UserData._myHeroDeckList);
 		GameSceneClass._gMGGame._gStageManager.delHero(UICursorData._pickHeroName);
-		GameSceneClass._gLobbyUiRoot.SetHeroFaceCut(UICursorData._pickHeroName.ToString(), bOnOff: false);
+		GameSceneClass._gLobbyUiRoot.SetHeroFaceCut(UICursorData._pickHeroName.ToString(), false);
 		UserData._myHeroData[eHeroName]._myDeckNum = 0;
 		PlayerPrefEx.setDic("_myHeroData", UserData._myHeroData);
 		updateHeroData();
@@ -361,7 +360,7 @@ public class UIShowHeroBtn : MonoBehaviour
 			_btnEnhanceUp.GetComponent<Image>().sprite = _sprGrayBtn;
 			_txtNeedStone.color = Color.red;
 		}
-		if (heroEnhanceLv >= Util.GetStageLimitIdx(isHero: false))
+		if (heroEnhanceLv >= Util.GetStageLimitIdx(false))
 		{
 			_btnEnhanceUp.GetComponent<Image>().sprite = _sprGrayBtn;
 			_txtNeedStone.color = Color.red;
@@ -372,7 +371,7 @@ public class UIShowHeroBtn : MonoBehaviour
 	public void OnClickEnhanceUp()
 	{
 		heroEnhanceLv = UserData._myHeroData[eHeroName]._enhanceLv;
-		if (heroEnhanceLv >= Util.GetStageLimitIdx(isHero: false))
+		if (heroEnhanceLv >= Util.GetStageLimitIdx(false))
 		{
 			return;
 		}
@@ -381,7 +380,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		if (UserData._myRealEnhanceStone >= enhanceStonePrice)
 		{
 			UICursorData._pickHeroName = eHeroName;
-			GameSceneClass._gUiCurrency.UpdateEnhanceStone(0.0 - enhanceStonePrice);
+			GameSceneClass._gUiCurrency.UpdateEnhanceStone(-enhanceStonePrice);
 			UserData._myHeroData[eHeroName]._enhanceLv++;
 			PlayerPrefEx.setDic("_myHeroData", UserData._myHeroData);
 			updateHeroData();
@@ -401,7 +400,7 @@ public class UIShowHeroBtn : MonoBehaviour
 		{
 			_lockBtn = true;
 			GameSceneClass._gTownSubUi.changeTown();
-			GameSceneClass._gTownUiRoot.OnShowBldgInfo("bldg_guild", isLoading: true);
+			GameSceneClass._gTownUiRoot.OnShowBldgInfo("bldg_guild", true);
 		}
 		Debug.LogWarning("타운 퀵 메뉴 호출");
 	}

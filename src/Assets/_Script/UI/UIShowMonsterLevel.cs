@@ -15,7 +15,7 @@ public class UIShowMonsterLevel : MonoBehaviour
 
 	private void Update()
 	{
-		if (!(GameSceneClass._gMGGame == null))
+		if (GameSceneClass._gMGGame != null)
 		{
 			_mySb.Remove(0, _mySb.Length);
 			_mySb.AppendFormat("몬스터 레벨 : {0}", UserData._myWaveData.monLevel);

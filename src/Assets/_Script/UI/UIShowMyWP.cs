@@ -25,22 +25,22 @@ public class UIShowMyWP : MonoBehaviour
 		float lineGap = 400f / Environments._maxWP;
 		for (int i = 0; i < _gageLine.Length; i++)
 		{
-			if (i < (float)Environments._maxWP - 1f)
+			if (i < Environments._maxWP - 1f)
 			{
 				_gageLine[i].gameObject.SetActive(true);
-				_gageLine[i].localPosition = new Vector2(lineGap * (float)(i + 1), _gageLine[i].localPosition.y);
+				_gageLine[i].localPosition = new Vector2(lineGap * (i + 1), _gageLine[i].localPosition.y);
 			}
 		}
 	}
 
 	private void Start()
 	{
-		GamePlayData._wpDic[eTeam.Team1] = (float)Environments._maxWP * ((float)UserTownData.GetManaHaveUpgradeCnt() * 0.05f);
+		GamePlayData._wpDic[eTeam.Team1] = Environments._maxWP * (UserTownData.GetManaHaveUpgradeCnt() * 0.05f);
 	}
 
 	private void Update()
 	{
-		if (!(GameSceneClass._gMGGame == null))
+		if (GameSceneClass._gMGGame != null)
 		{
 			_curWPInt = Mathf.FloorToInt(GamePlayData._wpDic[eTeam.Team1]);
 			if (_prevWPInt != _curWPInt)

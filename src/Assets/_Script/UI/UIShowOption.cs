@@ -25,8 +25,7 @@ public class UIShowOption : UIPopup
 		{
 			return;
 		}
-		Button[] myButtons = _myButtons;
-		foreach (Button button in myButtons)
+		foreach (Button button in _myButtons)
 		{
 			GameObject btnObj = button.gameObject;
 			button.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -50,7 +49,7 @@ public class UIShowOption : UIPopup
 	{
 		for (int i = 0; i < _myButtons.Length; i++)
 		{
-			if (!(inGo == _myButtons[i].gameObject))
+			if (inGo != _myButtons[i].gameObject)
 			{
 				continue;
 			}
@@ -59,13 +58,13 @@ public class UIShowOption : UIPopup
 				if (Environments._bgmOn == 1)
 				{
 					Environments._bgmOn = 0;
-					_bgmImg.SetActive(value: true);
+					_bgmImg.SetActive(true);
 					MGSound.instance.stopBgm();
 				}
 				else
 				{
 					Environments._bgmOn = 1;
-					_bgmImg.SetActive(value: false);
+					_bgmImg.SetActive(false);
 					if (MGScene.instance._curScene.Equals(eSceneName.Game))
 					{
 						MGSound.instance.playBgm("BGM_Battle");
@@ -83,12 +82,12 @@ public class UIShowOption : UIPopup
 				if (Environments._effOn == 1)
 				{
 					Environments._effOn = 0;
-					effImg.SetActive(value: true);
+					effImg.SetActive(true);
 				}
 				else
 				{
 					Environments._effOn = 1;
-					effImg.SetActive(value: false);
+					effImg.SetActive(false);
 					MGSound.instance.playEff("effect_etc_summon");
 				}
 				PlayerPrefEx.setInt("EffOn", Environments._effOn);
@@ -97,24 +96,24 @@ public class UIShowOption : UIPopup
 			else if (inGo.name.Equals("RateusButton"))
 			{
 				Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.towergame");
-				base.gameObject.SetActive(value: false);
+				gameObject.SetActive(false);
 				break;
 			}
 			else if (inGo.name.Equals("NoticeButton"))
 			{
-				GameSceneClass._gUIServerNotiPopup.Init(init: true);
+				GameSceneClass._gUIServerNotiPopup.Init(true);
 				break;
 			}
 			else if (inGo.name.Equals("CafeButton"))
 			{
 				Application.OpenURL("https://support.example/hc/en-us/community/topics");
-				base.gameObject.SetActive(value: false);
+				gameObject.SetActive(false);
 				break;
 			}
 			else if (inGo.name.Equals("QuestionButton"))
 			{
 				Util.SendMailEvent();
-				base.gameObject.SetActive(value: false);
+				gameObject.SetActive(false);
 				break;
 			}
 			else if (inGo.name.Equals("ButtonClose"))

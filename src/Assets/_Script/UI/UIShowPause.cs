@@ -11,8 +11,7 @@ public class UIShowPause : MonoBehaviour
 		{
 			return;
 		}
-		Button[] myButtons = _myButtons;
-		foreach (Button button in myButtons)
+		foreach (Button button in _myButtons)
 		{
 			GameObject btnObj = button.gameObject;
 			button.GetComponent<Button>().onClick.RemoveAllListeners();
@@ -27,7 +26,7 @@ public class UIShowPause : MonoBehaviour
 	{
 		for (int i = 0; i < _myButtons.Length; i++)
 		{
-			if (!(inGo == _myButtons[i].gameObject))
+			if (inGo != _myButtons[i].gameObject)
 			{
 				continue;
 			}

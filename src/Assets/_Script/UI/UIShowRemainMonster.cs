@@ -15,7 +15,7 @@ public class UIShowRemainMonster : MonoBehaviour
 
 	private void Update()
 	{
-		if (!(GameSceneClass._gMGGame == null))
+		if (GameSceneClass._gMGGame != null)
 		{
 			_mySb.Remove(0, _mySb.Length);
 			_mySb.AppendFormat("몬스터 : {0} / {1}", MGGameStatistics._instance.checkKillMonster(), GameSceneClass._gMGGame._gWaveManager.monMaxNumInWave);

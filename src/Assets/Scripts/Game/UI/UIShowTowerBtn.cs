@@ -94,8 +94,7 @@ public class UIShowTowerBtn : MonoBehaviour
         }
 
         eTowerName = (ePrefabs) Enum.Parse(typeof(ePrefabs), gameObject.name);
-        string towerData = string.Format("UI_Tower_Name_{0}", UserData._myTowerData[eTowerName]._myKind);
-        _txtTowerName.text = Global.getText(towerData);
+        _txtTowerName.text = Global.getText(string.Format("UI_Tower_Name_{0}", UserData._myTowerData[eTowerName]._myKind));
 
         for (var i = 0; i < starGradeObj.transform.childCount; i++)
         {
@@ -147,8 +146,6 @@ public class UIShowTowerBtn : MonoBehaviour
 
         reinforce2Lv = UserData._myTowerData[eTowerName]._reinforce2Lv;
         reinforce2NeedNum = DBLoader.upgradeDts[8].CostFirst + reinforce2Lv;
-
-        var towerCnt = UserData._myTowerData[eTowerName]._obtainNum;
 
         enhanceLvText.text = towerEnhanceLv.ToString();
         attackPowerText.text = Util.GetNumberByKMBT(_myTowerDt.getAttackDamage());
