@@ -129,11 +129,10 @@ public static class GameHost
     {
         foreach (ePrefabs k in Enum.GetValues(typeof(ePrefabs)))
         {
-            int v = (int)k;
             if (k == ePrefabs.None || k == ePrefabs.Castle || k == ePrefabs.towerMax || k == ePrefabs.heroStart || k == ePrefabs.heroMax)
                 continue;
             GameObject go = Resources.CreatePrefab("Prefabs/" + k);
-            if (v >= (int)ePrefabs.BaseBlank)
+            if (k >= ePrefabs.BaseBlank)
             {
                 CONCharacter ch = k == ePrefabs.BaseBlank ? go.AddComponent<CONBoss>()
                     : k == ePrefabs.MinionHumanSword ? go.AddComponent<CONMinionHumanSword>() : go.AddComponent<CONCharacter>();

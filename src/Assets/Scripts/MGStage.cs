@@ -218,8 +218,8 @@ public class MGStage
 
         _itemAutoMana = false;
 
-        double dRandPercent = UnityEngine.Random.Range(1, 101);
-        if (uint.Parse(dRandPercent.ToString()) <= UserItemData._itemBaseData._itemStartAutoManaPercent)
+        int randPercent = UnityEngine.Random.Range(1, 101);
+        if (randPercent <= UserItemData._itemBaseData._itemStartAutoManaPercent)
         {
             _itemAutoMana = true;
         }
@@ -236,7 +236,7 @@ public class MGStage
         Debug.Log(UserData._currentSpeedRateIdx + "------------");
 
         //이속아이템 처리 2배 속도는 장비에서 하므로
-        if ((UserItemData._itemBaseData._itemGameSpeed != 2.5f && UserData._speed2Cnt > 0))
+        if (UserItemData._itemBaseData._itemGameSpeed != 2.5f && UserData._speed2Cnt > 0)
         {
             UserData.UpdateSpeed2(-1);
             if (UserData._speed2Cnt <= 0)
@@ -478,12 +478,12 @@ public class MGStage
             {
                 minNodeNum = 5;
             }
-            if (UserData._FootManData.lv <= 5 && _footManEn[(UserData._FootManData.lv - 1)] == null)
+            if (UserData._FootManData.lv <= 5 && _footManEn[UserData._FootManData.lv - 1] == null)
             {
-                _footManEn[(UserData._FootManData.lv - 1)] = CreateMinion(ePrefabs.MinionHumanSword, UserData._FootManData.lv);
+                _footManEn[UserData._FootManData.lv - 1] = CreateMinion(ePrefabs.MinionHumanSword, UserData._FootManData.lv);
                 Vector2 _footManPos = GetFootManPos(UserData._FootManData.lv - 1);
-                float _baseZ = _footManEn[(UserData._FootManData.lv - 1)].transform.position.z;
-                _footManEn[(UserData._FootManData.lv - 1)].transform.position = new Vector3(_footManPos.x, _footManPos.y, _baseZ);
+                float _baseZ = _footManEn[UserData._FootManData.lv - 1].transform.position.z;
+                _footManEn[UserData._FootManData.lv - 1].transform.position = new Vector3(_footManPos.x, _footManPos.y, _baseZ);
             }
             for (int i = 0; i < _footManEn.Length; ++i)
             {
@@ -508,9 +508,7 @@ public class MGStage
                 {
                     continue;
                 }
-                double skinLv_double = UserData._BombManData.lv / 2f;
-
-                int skinIdx = (int)Math.Ceiling(skinLv_double);
+                int skinIdx = (int)Math.Ceiling(UserData._BombManData.lv / 2f);
 
                 if (i == 1 && UserData._BombManData.lv % 2f != 0) {
                     skinIdx--;
@@ -533,9 +531,7 @@ public class MGStage
                 {
                     continue;
                 }
-                double skinLv_double = UserData._CatapultData.lv / 2f;
-
-                int skinIdx = (int)Math.Ceiling(skinLv_double);
+                int skinIdx = (int)Math.Ceiling(UserData._CatapultData.lv / 2f);
 
                 if (i == 1 && UserData._CatapultData.lv % 2f != 0)
                 {
@@ -599,9 +595,7 @@ public class MGStage
                 bombHuman.transform.position = new Vector2(-7.39f, 1.33f);
             }
 
-            double skinLv_double = UserData._BombManData.lv / 2f;
-
-            int skinIdx = (int)Math.Ceiling(skinLv_double);
+            int skinIdx = (int)Math.Ceiling(UserData._BombManData.lv / 2f);
             if (idx == 1 && UserData._BombManData.lv % 2f != 0)
             {
                 skinIdx--;
@@ -627,9 +621,7 @@ public class MGStage
                 catapultHuman.transform.position = new Vector2(-10.98f, 2.79f);
             }
 
-            double skinLv_double = UserData._CatapultData.lv / 2f;
-
-            int skinIdx = (int)Math.Ceiling(skinLv_double);
+            int skinIdx = (int)Math.Ceiling(UserData._CatapultData.lv / 2f);
 
             if (idx == 1 && UserData._CatapultData.lv % 2f != 0)
             {
@@ -881,8 +873,7 @@ public class MGStage
 
     private int getBowmanSkinLevel(int bowLv)
     {
-        double skinLv = 1;
-        skinLv = Math.Ceiling(bowLv / 9.0);
+        double skinLv = Math.Ceiling(bowLv / 9.0);
         
         Debug.Log("============= skinLv : " + skinLv);
         if (bowLv >= 162)

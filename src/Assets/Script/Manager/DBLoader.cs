@@ -542,9 +542,9 @@ public static class DBLoader
             GameObject outreturn;
             Debug.Log(files[i].ToString());
 
-            if (Global._prefabDic.TryGetValue((ePrefabs)Enum.Parse(typeof(ePrefabs), (Util.GetFileName(files[i].ToString()))), out outreturn) == false)
+            if (Global._prefabDic.TryGetValue((ePrefabs)Enum.Parse(typeof(ePrefabs), Util.GetFileName(files[i].ToString())), out outreturn) == false)
             {
-                Global._prefabDic.Add((ePrefabs)Enum.Parse(typeof(ePrefabs), (Util.GetFileName(files[i].ToString()))), (GameObject)files[i]);
+                Global._prefabDic.Add((ePrefabs)Enum.Parse(typeof(ePrefabs), Util.GetFileName(files[i].ToString())), (GameObject)files[i]);
             }
         }
     }
@@ -591,9 +591,7 @@ public static class DBLoader
     {
         char[] delimiter = delimStr.ToCharArray();
 
-        string[] parse = str.Split(delimiter);
-
-        return parse;
+        return str.Split(delimiter);
     }
 
     public static int GetInt(int value)

@@ -121,14 +121,13 @@ public class UIItemInfoPopup : UIPopup
 
     void SetRating(eRating _rating)
     {
-        int iIdx = (int)_rating - 1;
         _itemBg1.color = Util.GetRatingTextColor(_item.GetRating(), false, DBLoader.GetEquipmentData(_item._iNo).Tier);
         _itemBg2.sprite = _whiteBg;
        _itemBg2.color = Util.GetRatingTextColor(_item.GetRating(), false, DBLoader.GetEquipmentData(_item._iNo).Tier);
 
         for(int i=0; i< _ratingStarList.Length; i++)
         {
-            _ratingStarList[i].gameObject.SetActive((i<= (DBLoader.GetEquipmentData(_item._iNo).Tier - 1)));
+            _ratingStarList[i].gameObject.SetActive(i<= (DBLoader.GetEquipmentData(_item._iNo).Tier - 1));
         }
     }
 
@@ -190,7 +189,7 @@ public class UIItemInfoPopup : UIPopup
             {
                 _typeIdx = 2;
 
-                _txtIdentifyGold.text = string.Format("{0}", DBLoader.itemEtcDts[0].IdentityPrice[DBLoader.GetEquipmentData(_item._iNo).Tier-1]); ;
+                _txtIdentifyGold.text = string.Format("{0}", DBLoader.itemEtcDts[0].IdentityPrice[DBLoader.GetEquipmentData(_item._iNo).Tier-1]);
 
                 if (DBLoader.itemEtcDts[0].IdentityPrice[DBLoader.GetEquipmentData(_item._iNo).Tier-1] > UserData._myRealGold)
                 {

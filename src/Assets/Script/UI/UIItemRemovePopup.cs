@@ -37,8 +37,6 @@ public class UIItemRemovePopup : UIPopup
 
     void SetRating(eRating _rating)
     {
-        int iIdx = (int)_rating - 1;
-
         if (_item.GetItemData().Type == "Gem")
         {
             _itemBg1.color = Util.GetRatingTextColor(_item.GetRating(), true, -1);

@@ -38,7 +38,7 @@ public class Bldg
         }
 
         float cost = _needGold;
-        for (int i = _upgradeCnt, j = 0; j < i; j++)
+        for (int i = 0; i < _upgradeCnt; i++)
         {
             if (cost > 9)
             {
@@ -67,7 +67,7 @@ public class Bldg
 
 
         double cost = _needWood;
-        for (int i = _upgradeCnt, j = 0; j < i; j++)
+        for (int i = 0; i < _upgradeCnt; i++)
         {
             if (cost > 9)
             {
@@ -96,7 +96,7 @@ public class Bldg
         }
 
         double cost = _needJewel;
-        for (int i = _upgradeCnt, j = 0; j < i; j++)
+        for (int i = 0; i < _upgradeCnt; i++)
         {
             if (cost > 9)
             {
@@ -137,8 +137,7 @@ public class Bldg
         
         for (int i = 0; i < upgradeCnt; i++)
         {
-            float temp = cost * (float)bldgData.MagnifyTime;
-            cost = (int)temp;
+            cost = (int)(cost * bldgData.MagnifyTime);
         }
 
         if (UserData._buildInstantly == 1)
@@ -349,7 +348,7 @@ public class Building : MonoBehaviour
     private void GageSetting()
     {
         int remainTime = _bldg._endTime - _bldg._startTime;
-        float percent = 1 - (float)remainTime / (float)_bldg.GetNeedTime();
+        float percent = 1 - (float)remainTime / _bldg.GetNeedTime();
 
         _rtGageBar.sizeDelta = new Vector2(230f * percent, _rtGageBar.sizeDelta.y);
         _txtGageTime.text = string.Format("{0}", Util.GetReplaceTime(remainTime));
@@ -365,7 +364,7 @@ public class Building : MonoBehaviour
         while (true)
         {
             int remainTime = _bldg._endTime - _bldg._startTime;
-            float percent = 1 - (float)remainTime / (float)_bldg.GetNeedTime();
+            float percent = 1 - (float)remainTime / _bldg.GetNeedTime();
 
             _txtGageTime.text = string.Format("{0}", Util.GetReplaceTime(remainTime));
             _rtGageBar.sizeDelta = new Vector2(230f * percent, _rtGageBar.sizeDelta.y);

@@ -55,7 +55,7 @@ public class Item
         {
             return eRating.Unique;
         }
-        return (eRating)System.Enum.ToObject(typeof(eRating), this._rating);
+        return (eRating)this._rating;
     }
 
     public eEquipment GetEquipmentType()

@@ -95,8 +95,7 @@ public class UITownTutorial : MonoBehaviour {
     }
 
     public void OnClickBtn() {
-        int step = _step;
-        switch (step) {
+        switch (_step) {
             case 1: {
                     MGScene.instance._tutirial = true;
                     GameSceneClass._gTownUiRoot._goTownLayout.SetActive(true);
@@ -234,8 +233,7 @@ public class UITownTutorial : MonoBehaviour {
     }
 
     public void OnClickBackGround() {
-        int step = _step;
-        switch (step) {
+        switch (_step) {
             case 6: {
                     _goBottomBg.transform.DOLocalMoveY(_downPos, 0.7f).SetEase(Ease.InOutBack).OnComplete(() => {
                         GameSceneClass._gTownUiRoot._goNotiLayout.SetActive(false);

@@ -45,7 +45,7 @@ public class UIPopupFirstReward : MonoBehaviour
         MGSound._instance.playEff("fx_click_02");
 
         UserData._FirstReward = 1;
-        PlayerPrefEx.setInt("_FirstReward", (int)UserData._FirstReward);
+        PlayerPrefEx.setInt("_FirstReward", UserData._FirstReward);
 
         gameObject.SetActive(false);
 

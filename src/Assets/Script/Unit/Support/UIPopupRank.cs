@@ -88,7 +88,7 @@ public class UIPopupRank : MonoBehaviour
 
     void makeOneCell(int _idx, string _ca_uid, string _nickname, string _wave, string _enhanceLv)
     {
-        GameObject __goClone = (GameObject)Instantiate(_cellClone.gameObject);
+        GameObject __goClone = Instantiate(_cellClone.gameObject);
         __goClone.SetActive(true);
         __goClone.transform.SetParent(_scrollRt.content);
         __goClone.name = string.Format("Rank_{0}", _idx);
@@ -118,8 +118,7 @@ public class UIPopupRank : MonoBehaviour
     {
         if (!_bNowLoading)
         {
-            Transform tmpTrm = GameSceneClass._gLobbyUiRoot._nickEditPopupObj.transform;
-            tmpTrm.gameObject.SetActive(true);
+            GameSceneClass._gLobbyUiRoot._nickEditPopupObj.gameObject.SetActive(true);
         }
     }
 

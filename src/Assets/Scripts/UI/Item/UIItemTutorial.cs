@@ -33,11 +33,9 @@ public class UIItemTutorial : MonoBehaviour
         if (UserItemData._tutorialStep == 0)
         {
             Item item = new Item();
-
-            Item item2 = new Item();
-            item2._iNo = 11;
-            item2._idx = UserItemData._myItemBoxList.Count;
-            UserItemData._myItemBoxList.Add(item2);
+            item._iNo = 11;
+            item._idx = UserItemData._myItemBoxList.Count;
+            UserItemData._myItemBoxList.Add(item);
             
             UserItemData._tutorialStep++;
             UserItemData.SaveData();

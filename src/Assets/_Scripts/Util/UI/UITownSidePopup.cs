@@ -129,7 +129,7 @@ public class UITownSidePopup : MonoBehaviour {
             if (_bldg._upgradeCnt < 2) {
                 cell._needGroupObj.SetActive(false);
                 cell._needLevelObj.SetActive(true);
-                cell._txtNeedLevel.text = string.Format("LV{0} {1}", (2), Global.getText("UI_NeedUpgrade"));
+                cell._txtNeedLevel.text = string.Format("LV{0} {1}", 2, Global.getText("UI_NeedUpgrade"));
                 cell._btnBuy.GetComponent<Image>().sprite = cell._btnGray;
             } else {
                 string needIndexName = string.Empty;
