@@ -168,7 +168,7 @@ public class UILevelUp : MonoBehaviour
 
             _priceLv100 = DBLoader.upgradeDts[0].CostFirst * (Util.GetStageLimitIdx(true)  - UserData._GateLevel) + DBLoader.upgradeDts[type].CostIncrease * Util.GetSumNfromM(UserData._GateLevel - 1, UserData._GateLevel - 1 + ((Util.GetStageLimitIdx(true) - 1) - UserData._GateLevel));
         }
-        else if (1500 <= (int)eKind && 3000 > (int)eKind)
+        else if ((int)ePrefabs.heroStart <= (int)eKind && 3000 > (int)eKind)
         {
             int heroLv = UserData._myHeroData[eKind]._myLv;
             heroLv--;
@@ -178,7 +178,7 @@ public class UILevelUp : MonoBehaviour
 
             if (UserData._myHeroData[eKind]._myLv > Util.GetStageLimitIdx(true) - 10)
             {
-                _priceLv10 = DBLoader.upgradeDts[5].CostFirst * (Util.GetStageLimitIdx(true) - (UserData._myHeroData[eKind]._myLv)) + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myHeroData[eKind]._myLv));
+                _priceLv10 = DBLoader.upgradeDts[5].CostFirst * (Util.GetStageLimitIdx(true) - UserData._myHeroData[eKind]._myLv) + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myHeroData[eKind]._myLv));
                 _upCnt10 = Util.GetStageLimitIdx(true) - 1 - heroLv;
             }
             else
@@ -186,9 +186,9 @@ public class UILevelUp : MonoBehaviour
                 _priceLv10 = DBLoader.upgradeDts[5].CostFirst * 10 + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + 9);
             }
 
-            _priceLv100 = DBLoader.upgradeDts[5].CostFirst * (Util.GetStageLimitIdx(true) - (UserData._myHeroData[eKind]._myLv)) + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myHeroData[eKind]._myLv));
+            _priceLv100 = DBLoader.upgradeDts[5].CostFirst * (Util.GetStageLimitIdx(true) - UserData._myHeroData[eKind]._myLv) + DBLoader.upgradeDts[5].CostIncrease * Util.GetSumNfromM(heroLv, heroLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myHeroData[eKind]._myLv));
         }
-        else if (1300 <= (int)eKind && 1500 > (int)eKind)
+        else if ((int)ePrefabs.Castle <= (int)eKind && (int)ePrefabs.heroStart > (int)eKind)
         {
             int towerLv = UserData._myTowerData[eKind]._myLv;
             towerLv--;
@@ -198,7 +198,7 @@ public class UILevelUp : MonoBehaviour
 
             if (UserData._myTowerData[eKind]._myLv > Util.GetStageLimitIdx(true) - 10)
             {
-                _priceLv10 = DBLoader.upgradeDts[6].CostFirst * (Util.GetStageLimitIdx(true) - (UserData._myTowerData[eKind]._myLv)) + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myTowerData[eKind]._myLv));
+                _priceLv10 = DBLoader.upgradeDts[6].CostFirst * (Util.GetStageLimitIdx(true) - UserData._myTowerData[eKind]._myLv) + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myTowerData[eKind]._myLv));
                 _upCnt10 = Util.GetStageLimitIdx(true) - 1 - towerLv;
             }
             else
@@ -206,7 +206,7 @@ public class UILevelUp : MonoBehaviour
                 _priceLv10 = DBLoader.upgradeDts[6].CostFirst * 10 + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + 9);
             }
 
-            _priceLv100 = DBLoader.upgradeDts[6].CostFirst * (Util.GetStageLimitIdx(true) - (UserData._myTowerData[eKind]._myLv)) + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myTowerData[eKind]._myLv));
+            _priceLv100 = DBLoader.upgradeDts[6].CostFirst * (Util.GetStageLimitIdx(true) - UserData._myTowerData[eKind]._myLv) + DBLoader.upgradeDts[6].CostIncrease * Util.GetSumNfromM(towerLv, towerLv + ((Util.GetStageLimitIdx(true) - 1) - UserData._myTowerData[eKind]._myLv));
         }
         
         _txtTitle10.text = string.Format("{0} UPGRADE", _upCnt10);
